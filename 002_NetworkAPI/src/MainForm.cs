@@ -244,7 +244,7 @@ namespace NetworkAPI
             // Start is sent with the current checkbox flags.
             status = appliance.Start(nobackground, false, nowindowsframe, false);
 
-            if (status == Appliance.CommandStatus.Success)
+            if (status == Appliance.CommandStatus.OK)
             {
                 stopBox.Enabled = true;
             }
@@ -628,9 +628,9 @@ namespace NetworkAPI
             // Both HTML sources and Output must report Success; any other status counts as
             // unsupported.
             if (appliance.Capabilities.IsSupported(Appliance.Capability.
-                    Source_HTML) != Appliance.CommandStatus.Success
+                    Source_HTML) != Appliance.CommandStatus.OK
                 || appliance.Capabilities.IsSupported(Appliance.Capability.Output)
-                != Appliance.CommandStatus.Success)
+                != Appliance.CommandStatus.OK)
             {
                 return false;
             }
@@ -641,7 +641,7 @@ namespace NetworkAPI
         {
             // No Background
             if (appliance.Capabilities.IsSupported(Appliance.Capability.
-                   Start_NoBackground) == Appliance.CommandStatus.Success)
+                   Start_NoBackground) == Appliance.CommandStatus.OK)
             {
                 // A hidden checkbox keeps whatever state it had; the flags change only through the
                 // checkbox handlers.
@@ -654,7 +654,7 @@ namespace NetworkAPI
 
             // No Windows Frame
             if (appliance.Capabilities.IsSupported(Appliance.Capability.
-                    Start_NoWindowsFrame) == Appliance.CommandStatus.Success)
+                    Start_NoWindowsFrame) == Appliance.CommandStatus.OK)
             {
                 nowindowsframeCheck.Visible = true;
             }

@@ -91,7 +91,7 @@ namespace NetworkAPI
         /// appliance. Information such as the current IP settings of the appliance, CPU load, etc. Use a IPXInfo
         /// instance in conjunction with the Appliance instance to obtain useful
         /// </summary>
-        public class IPXInfo
+        public partial class IPXInfo
         {
             /********* IPv4 Only Fields **************/
             

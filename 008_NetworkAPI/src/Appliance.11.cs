@@ -7,7 +7,7 @@ namespace NetworkAPI
     /// Holds only enum definitions shared by the connection clients and the control tool; it has no
     /// state or behaviour of its own.
     /// </summary>
-    public class Appliance
+    public partial class Appliance
     {
         /// <summary>
         /// Members carry no explicit values, so each one's integer is its position in the list;

@@ -319,7 +319,7 @@ namespace NetworkAPI
 
       // The multicast address and TTL are only sent for multicast routing. For unicast, the stored
       // values are not transmitted.
-      if (settings.RoutingScheme == RtspServerSettings.RoutingScheme.Multicast)
+      if (settings.RoutingScheme == RtspServerSettings.RtspRoutingScheme.Rtsp_Multicast)
       {
         if (settings.MulticastAddress != null) // optional
           optionalParams.Append(" /MC:\"" + settings.MulticastAddress + "\"");
@@ -354,7 +354,7 @@ namespace NetworkAPI
       // Only SRT has a capability mapping here. Any other server type stays Unsupported and is
       // never sent to the appliance.
       CommandStatus status = CommandStatus.Unsupported;
-      if (type == StreamingServerSettings.StreamingServerType.SRT)
+      if (type == StreamingServerSettings.StreamingServerType.Stream_SRT)
         status = capabilities.IsSupported(Capability.StreamingServer_SRT); 
         
       if (status != CommandStatus.OK)
@@ -869,7 +869,7 @@ namespace NetworkAPI
       // contacting the appliance.
       CommandStatus status = CommandStatus.Unsupported;
 
-      if (settings.Type == StreamingServerSettings.StreamingServerType.SRT)
+      if (settings.Type == StreamingServerSettings.StreamingServerType.Stream_SRT)
         status = capabilities.IsSupported(Capability.StreamingServer_SRT);
 
       if (status != CommandStatus.OK)
@@ -894,7 +894,7 @@ namespace NetworkAPI
       if (settings.BasePort != null) // optional
         optionalParams.Append(" /BP:" + settings.BasePort);
 
-      if (settings.Type == StreamingServerSettings.StreamingServerType.SRT)
+      if (settings.Type == StreamingServerSettings.StreamingServerType.Stream_SRT)
       {
         if (settings.DestinationAddress != null) // optional
           optionalParams.Append(" /DA:\"" + settings.DestinationAddress + "\"");

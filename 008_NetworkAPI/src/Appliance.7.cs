@@ -4,7 +4,6 @@ using System.IO;
 using System.Drawing;
 using System.Text.RegularExpressions;
 using System.Globalization;
-using NetworkAPI.IPX.Web.API;
 using System.Net;
 using System.Linq;
 
@@ -1074,44 +1073,6 @@ namespace NetworkAPI
 
     public partial class AudioEncoderSettings : IEquatable<AudioEncoderSettings>
     {
-      #region Types
-      public enum AacStreamFormat
-      {
-          Aac_Default = 0,
-          Aac_RAW = 1,
-          Aac_ADTS = 2,
-      }
-
-      public enum AacProfile
-      {
-          Aac_Default = 0,
-          Aac_LC = 1,
-          Aac_HEV1 = 2,
-          Aac_HEV2 = 3,
-      }
-
-      public enum AacQualityLevel
-      {
-        Aac_Default=0, 
-        Aac_Low=1, 
-        Aac_Medium=2, 
-        Aac_High=3
-      }
-
-      public enum AacTns
-      {
-        Aac_Default=0, 
-        Aac_Disabled=1, 
-        Aac_Enabled=2
-      }
-
-      public enum AacEncoderStateAudio
-      {
-        Aac_Inactive=0, 
-        Aac_Active=1
-      }
-      #endregion
-
       #region Methods
 
       /// <summary>

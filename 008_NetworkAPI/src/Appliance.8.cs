@@ -1730,7 +1730,7 @@ namespace NetworkAPI
                 if (BlendingType.DstColorKey != blendingType)
                 {
                     // Don't add BlendingType parameter unless it is supported
-                    if (capabilities.IsSupported(Capability.Source_ImageOverlay_BlendingType) == CapabilityState.Supported)
+                    if (capabilities.IsSupported(Capability.Source_ImageOverlay_BlendingType) == CommandStatus.OK)
                     {
                         // The blending type goes out as its enum name, so renaming a BlendingType
                         // member changes the text sent to the appliance.
@@ -1764,8 +1764,8 @@ namespace NetworkAPI
                 else
                 {
                     // Don't add these parameters if DestinationColorKey is not supported
-                    if (capabilities.IsSupported(Capability.Source_ImageOverlay_BlendingType_DstColorKey) == CapabilityState.Supported &&
-                        capabilities.IsSupported(Capability.Source_ImageOverlay_DstColorKey) == CapabilityState.Supported)
+                    if (capabilities.IsSupported(Capability.Source_ImageOverlay_BlendingType_DstColorKey) == CommandStatus.OK &&
+                        capabilities.IsSupported(Capability.Source_ImageOverlay_DstColorKey) == CommandStatus.OK)
                     {
                         command.Append(" /BT:" + blendingType.ToString());
                         command.Append(" /DCK:" + destinationColorKey);

@@ -43,7 +43,7 @@ namespace NetworkAPI
                 {
                     if (capabilities.IsSupported(Capability.Source_Input_ColorDecimation) == CommandStatus.OK)
                         optionsCommand.Append(" /CD:" + (settings.ColorDecimation ? "On" : "Off"));
-                    if (settings.Filtering != SourceSettings.FilteringMode.None && capabilities.IsSupported(Capability.Source_Input_Filtering) == CommandStatus.OK)
+                    if (settings.Filtering != SourceSettings.FilteringType.Undefined && capabilities.IsSupported(Capability.Source_Input_Filtering) == CommandStatus.OK)
                         optionsCommand.Append(" /F:" + settings.Filtering.ToString());
                     if (capabilities.IsSupported(Capability.Source_Input_DetectionFilters) == CommandStatus.OK)
                         optionsCommand.Append(" /DF:" + GetDetectionFilterString(settings.DetectionFilter));
@@ -72,7 +72,7 @@ namespace NetworkAPI
                 {
                     if (capabilities.IsSupported(Capability.Source_VLC_AudioVolume) == CommandStatus.OK)
                         optionsCommand.Append(" /V:" + settings.AudioVolume.ToString());
-                    if (settings.State != SourceSettings.StreamState.None && settings.State != SourceSettings.StreamState.Stopped && capabilities.IsSupported(Capability.Source_VLC_State) == CommandStatus.OK)
+                    if (settings.State != SourceSettings.StreamState.Undefined && settings.State != SourceSettings.StreamState.Stopped && capabilities.IsSupported(Capability.Source_VLC_State) == CommandStatus.OK)
                         optionsCommand.Append(" /M:" + settings.State.ToString());
                 }
 

@@ -54,7 +54,7 @@ namespace NetworkAPI
             public CommandStatus SetSettings(StreamingServerSettings settings)
             {
                 CommandStatus paramStatus = CommandStatus.Unsupported;
-                if (settings.Type == StreamingServerSettings.StreamingServerType.SRT)
+                if (settings.Type == StreamingServerSettings.StreamingServerType.Stream_SRT)
                 {
                     paramStatus = appliance.capabilities.IsSupported(Capability.StreamingServer_SRT);
                 }

@@ -232,7 +232,7 @@ namespace NetworkAPI
                     return false;
                 }
 
-                if (this.ErrorFromResult(result) == CommandStatus.InternalError)
+                if (ErrorFromResult(result) == CommandStatus.InternalError)
                 {
                     return false;
                 }
@@ -264,7 +264,7 @@ namespace NetworkAPI
                     return false;
                 }
 
-                if (this.ErrorFromResult(result) == CommandStatus.InternalError)
+                if (ErrorFromResult(result) == CommandStatus.InternalError)
                 {
                     return false;
                 }
@@ -636,7 +636,7 @@ namespace NetworkAPI
             // Query replies count as data only when ErrorFromResult finds no known status
             // (UnknownError). Any other status is returned as-is and the out value stays at its
             // default.
-            if (CommandStatus.UnknownError != (status = this.ErrorFromResult(result)))	
+            if (CommandStatus.UnknownError != (status = ErrorFromResult(result)))	
 			{
 			    return status;
 			}
@@ -674,7 +674,7 @@ namespace NetworkAPI
             // Sends for example "SetOutputLayout 2x2".
             string commandString = "SetOutputLayout " + layoutSize.Width.ToString() + "x" + layoutSize.Height.ToString();
 
-            return this.ErrorFromResult(this.SendCommand(commandString));
+            return ErrorFromResult(this.SendCommand(commandString));
         }
 
         /// <summary>
@@ -701,7 +701,7 @@ namespace NetworkAPI
             // unchanged, including zero or negative.
             string commandString = "SetOutputLayout " + layoutSize.Width.ToString() + "x" + layoutSize.Height.ToString() + " /HB:" + horizontalBezel.ToString() + " /VB:" + verticalBezel.ToString();
 
-            return this.ErrorFromResult(this.SendCommand(commandString));
+            return ErrorFromResult(this.SendCommand(commandString));
         }
 
         /// <summary>
@@ -727,7 +727,7 @@ namespace NetworkAPI
                 return CommandStatus.Unsupported;
 			}
 
-			if (CommandStatus.UnknownError != (status = this.ErrorFromResult(result)))	
+			if (CommandStatus.UnknownError != (status = ErrorFromResult(result)))	
 			{
 			    return status;
 			}
@@ -775,7 +775,7 @@ namespace NetworkAPI
 
             string message = this.SendCommand("Output");
 
-            if (CommandStatus.UnknownError != (status = this.ErrorFromResult(message)))	
+            if (CommandStatus.UnknownError != (status = ErrorFromResult(message)))	
 			{
 			    return status;
 			}
@@ -814,7 +814,7 @@ namespace NetworkAPI
 
             string commandString = "SetMode " + modeIndex.ToString();
 
-            return this.ErrorFromResult(this.SendCommand(commandString));
+            return ErrorFromResult(this.SendCommand(commandString));
         }
 
         /// <summary>
@@ -847,7 +847,7 @@ namespace NetworkAPI
             if (tenBitModeEnabled == true)
                 commandString += " /10Bit";
 
-            return this.ErrorFromResult(this.SendCommand(commandString));
+            return ErrorFromResult(this.SendCommand(commandString));
         }
 
         /// <summary>
@@ -869,7 +869,7 @@ namespace NetworkAPI
 
             string result = this.SendCommand("GetModes");
 
-            if (CommandStatus.UnknownError != (status = this.ErrorFromResult(result)))
+            if (CommandStatus.UnknownError != (status = ErrorFromResult(result)))
             {
                 return status;
             }
@@ -899,7 +899,7 @@ namespace NetworkAPI
             string result = this.SendCommand("Output");
 
             CommandStatus status;
-            if (CommandStatus.UnknownError != (status = this.ErrorFromResult(result)))
+            if (CommandStatus.UnknownError != (status = ErrorFromResult(result)))
             {
                 return status;
             }
@@ -1218,7 +1218,7 @@ namespace NetworkAPI
             string result = SendCommand("Source");
 
             CommandStatus status;
-            if (CommandStatus.UnknownError != (status = this.ErrorFromResult(result)))
+            if (CommandStatus.UnknownError != (status = ErrorFromResult(result)))
             {
                 sources = null;
                 return status;

@@ -10,8 +10,6 @@ namespace NetworkAPI
     {
         public partial class Layout
         {
-            private Appliance appliance;
-
 
             /// <summary>
             /// An empty image sends only the layout name, which the device treats as clearing the
