@@ -13,7 +13,7 @@ public class ApplianceTests
     {
         using (var standIn = new StandIn())
         {
-            var appliance = new Appliance("127.0.0.1", type == ConnectionType.Telnet ? standIn.TelnetPort : standIn.HttpsPort);
+            var appliance = new Appliance(standIn.Address, type == ConnectionType.Telnet ? standIn.TelnetPort : standIn.HttpsPort);
             Assert.Equal(CommandStatus.OK, appliance.Connect(string.Empty, type));
             Assert.Equal(CommandStatus.OK, appliance.Capabilities.IsSupported(Capability.Output));
             Assert.Equal(CommandStatus.OK, appliance.Start(true));
@@ -37,7 +37,7 @@ public class ApplianceTests
     {
         using (var standIn = new StandIn())
         {
-            var appliance = new Appliance("127.0.0.1", standIn.TelnetPort);
+            var appliance = new Appliance(standIn.Address, standIn.TelnetPort);
             appliance.Connect(string.Empty, ConnectionType.Telnet);
             appliance.Start();
             appliance.CreateSource("b page", SourceSettings.SourceType.HTML);

@@ -13,13 +13,17 @@ public sealed class StandIn : IDisposable
 {
     private readonly Process process;
 
-    /// <summary>Free ports unless given; the programs with fixed ports need 23 and 46272.</summary>
+    /// <summary>
+    /// Free ports unless given; the programs with fixed ports need 23 and 46272. It listens on
+    /// 127.0.0.1, or on the loopback address in STANDIN_ADDRESS (so that test runs can share a machine).
+    /// </summary>
     public StandIn(int telnetPort = 0, int httpsPort = 0)
     {
+        Address = Environment.GetEnvironmentVariable("STANDIN_ADDRESS") ?? "127.0.0.1";
         TelnetPort = telnetPort == 0 ? FreePort() : telnetPort;
         HttpsPort = httpsPort == 0 ? FreePort() : httpsPort;
         string dll = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/ApplianceStandIn/bin/Debug/net10.0/ApplianceStandIn.dll");
-        process = Process.Start(new ProcessStartInfo("dotnet", "\"" + Path.GetFullPath(dll) + "\" --telnet-port " + TelnetPort + " --https-port " + HttpsPort)
+        process = Process.Start(new ProcessStartInfo("dotnet", "\"" + Path.GetFullPath(dll) + "\" --address " + Address + " --telnet-port " + TelnetPort + " --https-port " + HttpsPort)
         {
             UseShellExecute = false,
             RedirectStandardOutput = true,
@@ -28,6 +32,8 @@ public sealed class StandIn : IDisposable
         process.StandardOutput.ReadLine();
     }
 
+    public string Address { get; }
+
     public int TelnetPort { get; }
 
     public int HttpsPort { get; }
@@ -35,7 +41,7 @@ public sealed class StandIn : IDisposable
     /// <summary>Sends one command over a connection of its own and returns the reply text.</summary>
     public string Query(string command)
     {
-        using (var client = new TcpClient("127.0.0.1", TelnetPort))
+        using (var client = new TcpClient(Address, TelnetPort))
         {
             var stream = client.GetStream();
             ReadPrompt(stream);

@@ -12,7 +12,7 @@ if [ -z "${DISPLAY:-}" ]; then
     sleep 2
 fi
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
-mono "$runner" tests/bin/Debug/net48/Tests.dll -parallel none -noshadow -xml tests/results.xml
+mono "$runner" tests/bin/Debug/net48/Tests.exe -parallel none -noshadow -xml tests/results.xml
 rc=$?
 total=$(grep -o 'total="[0-9]*"' tests/results.xml | head -1 | grep -o '[0-9]*')
 failed=$(grep -o 'failed="[0-9]*"' tests/results.xml | head -1 | grep -o '[0-9]*')

@@ -1,9 +1,9 @@
-// Stand-in for the video appliance (a device, not rebuilt here): it listens on 127.0.0.1 for
+// Stand-in for the video appliance (a device, not rebuilt here): it listens on 127.0.0.1 (a setting) for
 // Telnet (default port 23) and HTTPS (default port 46272, with a self-signed certificate made at
 // start) and answers the Network API command language from an in-memory model, so that the
 // library and the sample programs can do real round trips. It renders and streams no video.
 //
-//   dotnet stubs/ApplianceStandIn/bin/Debug/net10.0/ApplianceStandIn.dll [--telnet-port N] [--https-port N] [--settings FILE]
+//   dotnet stubs/ApplianceStandIn/bin/Debug/net10.0/ApplianceStandIn.dll [--address A] [--telnet-port N] [--https-port N] [--settings FILE]
 using System.Net;
 using System.Net.Sockets;
 using System.Security.Cryptography;
@@ -15,7 +15,7 @@ var settings = Settings.Load(args);
 var dispatcher = new Dispatcher(settings);
 
 // Telnet: the prompt "\r\n>" on connect, then one reply a command line, each ending in the prompt.
-var listener = new TcpListener(IPAddress.Loopback, settings.TelnetPort);
+var listener = new TcpListener(IPAddress.Parse(settings.Address), settings.TelnetPort);
 listener.Start();
 _ = Task.Run(async () =>
 {
@@ -50,7 +50,7 @@ _ = Task.Run(async () =>
 var builder = WebApplication.CreateSlimBuilder();
 builder.Logging.ClearProviders();
 builder.WebHost.ConfigureKestrel(options =>
-    options.Listen(IPAddress.Loopback, settings.HttpsPort, listen => listen.UseHttps(SelfSignedCertificate())));
+    options.Listen(IPAddress.Parse(settings.Address), settings.HttpsPort, listen => listen.UseHttps(SelfSignedCertificate())));
 var app = builder.Build();
 app.MapPost("/command", async (HttpRequest request) =>
 {
@@ -58,7 +58,7 @@ app.MapPost("/command", async (HttpRequest request) =>
     return Results.Text(command + "\r\n" + dispatcher.Execute(command) + "\r\n>");
 });
 await app.StartAsync();
-Console.WriteLine("Appliance stand-in: Telnet on 127.0.0.1:" + settings.TelnetPort + ", HTTPS on 127.0.0.1:" + settings.HttpsPort);
+Console.WriteLine("Appliance stand-in: Telnet on " + settings.Address + ":" + settings.TelnetPort + ", HTTPS on " + settings.Address + ":" + settings.HttpsPort);
 await app.WaitForShutdownAsync();
 
 static X509Certificate2 SelfSignedCertificate()

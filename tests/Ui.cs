@@ -1,0 +1,45 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+
+/// <summary>Drives a program's form as a user would: fills its fields and clicks its buttons.</summary>
+public static class Ui
+{
+    public static T Get<T>(Control form, string name) where T : Control => (T)form.Controls.Find(name, true).Single();
+
+    public static void Type(Control form, string name, string text) => Get<Control>(form, name).Text = text;
+
+    public static void Check(Control form, string name, bool check = true)
+    {
+        var control = Get<Control>(form, name);
+        if (control is RadioButton radio)
+            radio.Checked = check;
+        else
+            ((CheckBox)control).Checked = check;
+    }
+
+    public static void Select(Control form, string name, string item)
+    {
+        var box = Get<ComboBox>(form, name);
+        box.SelectedIndex = box.Items.IndexOf(item);
+    }
+
+    public static void Click(Control form, string name) => Get<Button>(form, name).PerformClick();
+
+    /// <summary>Answers the next modal form of type T (or whose type is named T's name) once it shows.</summary>
+    public static void WhenOpen<T>(Action<T> answer) where T : Form => WhenOpen(typeof(T).Name, form => answer((T)form));
+
+    public static void WhenOpen(string typeName, Action<Form> answer)
+    {
+        var timer = new Timer { Interval = 50 };
+        timer.Tick += (sender, e) =>
+        {
+            var form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.GetType().Name == typeName && f.Visible);
+            if (form == null)
+                return;
+            timer.Dispose();
+            answer(form);
+        };
+        timer.Start();
+    }
+}
