@@ -162,7 +162,7 @@ namespace NetworkAPI
             Console = status + Environment.NewLine + Environment.NewLine;
             
             // manageBox is only enabled when connected and both essential capabilities report
-            // Success.
+            // OK.
             if (appliance.IsConnected)
             {
                 // If connected and source isn't supported
@@ -625,7 +625,7 @@ namespace NetworkAPI
         /// <returns></returns>
         private bool CheckEssentialCapabilities()
         {
-            // Both HTML sources and Output must report Success; any other status counts as
+            // Both HTML sources and Output must report OK; any other status counts as
             // unsupported.
             if (appliance.Capabilities.IsSupported(Appliance.Capability.
                     Source_HTML) != Appliance.CommandStatus.OK
