@@ -42,7 +42,7 @@ public class ApplianceTests
             appliance.Start();
             appliance.CreateSource("b page", SourceSettings.SourceType.HTML);
             Assert.Equal(CommandStatus.OK, appliance.GetSources(out string[] sources));
-            Assert.Equal(new[] { "b page", "Input1", "Input2" }, sources);
+            Assert.Equal(new[] { "b page", "Input1", "Input2", "Input3" }, sources);
 
             appliance.CreateLayout("L");
             appliance.GetLayout("L", out Layout layout);

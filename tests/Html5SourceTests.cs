@@ -87,7 +87,7 @@ public class Html5SourceTests
             });
             Ui.Click(form, "createButton");
             Assert.Contains("www.example.orgnews", Ui.Get<ComboBox>(form, "sourceBox").Items.Cast<string>());
-            Assert.Equal("HTML\r\nWidth: 1920\r\nHeight: 1080\r\nStatus: Inactive\r\nPath: http://www.example.org/news\r\nRenderingMode: Opaque",
+            Assert.Equal("HTML\r\nWidth: 1920\r\nHeight: 1080\r\nStatus: Active\r\nPath: http://www.example.org/news\r\nRenderingMode: Opaque",
                 standIn.Query("Source \"www.example.orgnews\""));
         }
     }
@@ -112,7 +112,7 @@ public class Html5SourceTests
         {
             Ui.Click(form, "stopButton");
             Assert.Equal("State: NotStarted\r\nCurrentLayout:", standIn.Query("Status"));
-            Assert.Equal(string.Empty, standIn.Query("Layout"));
+            Assert.Equal("NotFound", standIn.Query("Layout"));
             Assert.Equal("NotFound", standIn.Query("Source \"Google\""));
         }
     }
@@ -124,7 +124,7 @@ public class Html5SourceTests
         {
             Assert.Equal(0, ClosingDriver.Run("html", standIn));
             Assert.Equal("State: NotStarted\r\nCurrentLayout:", standIn.Query("Status"));
-            Assert.Equal(string.Empty, standIn.Query("Layout"));
+            Assert.Equal("NotFound", standIn.Query("Layout"));
             Assert.Equal("NotFound", standIn.Query("Source \"Google\""));
         }
     }

@@ -58,11 +58,11 @@ public partial class Dispatcher
         return null;
     }
 
-    /// <summary>Layout → the names; Layout "L" [/W] → its background, with /W its windows too.</summary>
+    /// <summary>Layout → the names (NotFound for none); Layout "L" [/W] → its background, with /W its windows too.</summary>
     private string Verb_Layout(Command c)
     {
         if (c.Args.Count == 0)
-            return Quoted(layouts.Select(l => l.Name));
+            return layouts.Count == 0 ? "NotFound" : Quoted(layouts.Select(l => l.Name));
         string refused = CheckLayout(c, out var layout);
         if (refused != null)
             return refused;
@@ -239,7 +239,7 @@ public partial class Dispatcher
         return "OK";
     }
 
-    /// <summary>The appliance's images: the image files in the images folder.</summary>
+    /// <summary>The appliance's images: the image files of its Images folder.</summary>
     private string Verb_Image(Command c)
     {
         var names = ImageNames();
@@ -248,7 +248,7 @@ public partial class Dispatcher
 
     private List<string> ImageNames()
     {
-        string folder = settings.ImageFolder;
+        string folder = settings.Folders.GetValueOrDefault("Images");
         if (!Directory.Exists(folder))
             return new List<string>();
         return Directory.GetFiles(folder).Select(Path.GetFileName)

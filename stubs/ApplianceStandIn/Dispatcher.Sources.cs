@@ -26,6 +26,12 @@ public partial class Dispatcher
     {
         ["P"] = "Path",
         ["TR"] = "RenderingMode",
+        ["URL"] = "URL",
+        ["SDP"] = "URL",
+        ["AR"] = "Recovery",
+        ["ARA"] = "Recovery attempts",
+        ["ARD"] = "Recovery delay",
+        ["IL"] = "RTSP_Interleaved",
     };
 
     private readonly List<Source> sources = new();
@@ -61,6 +67,15 @@ public partial class Dispatcher
         source.Fields["Width"] = "0";
         source.Fields["Height"] = "0";
         source.Fields["Status"] = "Inactive";
+        if (type == "IPSource")
+        {
+            source.Fields["URL"] = string.Empty;
+            source.Fields["Connected"] = "NO";
+            source.Fields["Recovery"] = "Disabled";
+            source.Fields["Recovery attempts"] = "1";
+            source.Fields["Recovery delay"] = "1";
+            source.Fields["RTSP_Interleaved"] = "OFF";
+        }
         sources.Add(source);
         return "OK";
     }
@@ -92,7 +107,46 @@ public partial class Dispatcher
         }
         foreach (var value in values)
             source.Fields[value.Key] = value.Value;
+        ShowContent(source);
         return "OK";
+    }
+
+    /// <summary>
+    /// What the source shows once its path or URL is set: an image's own size, a video file's
+    /// or a stream's frame size (Settings.VideoSize), a page's render size. A file that is not
+    /// there leaves the source inactive.
+    /// </summary>
+    private void ShowContent(Source source)
+    {
+        source.Fields.TryGetValue("Path", out string path);
+        string file = LocalPath(source.Type == "VLC" && path != null && path.StartsWith("file:///") ? path["file:///".Length..] : path);
+        var videoSize = settings.VideoSize.Split('x');
+        bool active;
+        switch (source.Type)
+        {
+            case "Image":
+                active = File.Exists(file);
+                var size = active ? ImageSize(file) : (0, 0);
+                source.Fields["Width"] = size.Item1.ToString();
+                source.Fields["Height"] = size.Item2.ToString();
+                break;
+            case "VLC":
+                active = File.Exists(file);
+                source.Fields["Width"] = active ? videoSize[0] : "0";
+                source.Fields["Height"] = active ? videoSize[1] : "0";
+                source.Fields["State"] = active ? "Playing" : "Stopped";
+                break;
+            case "IPSource":
+                active = source.Fields["URL"].Length > 0;
+                source.Fields["Width"] = active ? videoSize[0] : "0";
+                source.Fields["Height"] = active ? videoSize[1] : "0";
+                source.Fields["Connected"] = active ? "YES" : "NO";
+                break;
+            default:
+                active = !string.IsNullOrEmpty(path);
+                break;
+        }
+        source.Fields["Status"] = active ? "Active" : "Inactive";
     }
 
     private string Verb_DeleteSource(Command c)
