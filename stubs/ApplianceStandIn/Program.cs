@@ -57,6 +57,12 @@ app.MapPost("/command", async (HttpRequest request) =>
     string command = await new StreamReader(request.Body, Encoding.UTF8).ReadToEndAsync();
     return Results.Text(command + "\r\n" + dispatcher.Execute(command) + "\r\n>");
 });
+// GET /preview?source=..&width=..&height=..&flag=.. answers the frame's bytes, or the status text that refuses it.
+app.MapGet("/preview", (HttpRequest request) =>
+{
+    string status = dispatcher.Preview(request.Query["source"], request.Query["width"], request.Query["height"], out byte[] frame);
+    return status == "OK" ? Results.Bytes(frame, "application/octet-stream") : Results.Text(status, statusCode: 400);
+});
 await app.StartAsync();
 Console.WriteLine("Appliance stand-in: Telnet on " + settings.Address + ":" + settings.TelnetPort + ", HTTPS on " + settings.Address + ":" + settings.HttpsPort);
 await app.WaitForShutdownAsync();
