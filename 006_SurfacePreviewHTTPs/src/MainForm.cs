@@ -56,7 +56,7 @@ namespace Surface_Preview_HTTPs
         {     
             // The connect dialog shares this form's appliance, so its connection state can be read
             // after the dialog closes.
-            connectionForm = new ConnectForm(appliance, useSSL: true);
+            connectionForm = new ConnectForm(appliance, isHTTPsDefaultSelection: true);
 
             InitializeComponent();
         }
@@ -398,7 +398,7 @@ namespace Surface_Preview_HTTPs
                         appliance.GetLayout(desiredLayout, out layout);
                         
                         int noOfWindows =0;
-                        layout.GetNumberOfWindows(out noOfWindows);
+                        layout?.GetNumberOfWindows(out noOfWindows);
                     
                         // The name is added once for every matching token, so an HTML source that
                         // appears more than once is listed more than once.
