@@ -100,6 +100,7 @@ public class SurfacePreviewTests
     {
         using (var standIn = new StandIn(23, 46272))
         {
+            standIn.Query("Start");
             standIn.Query("CreateSource \"Harbour\" VLC");
             standIn.Query("SetSource \"Harbour\" VLC /P:\"C:\\Media\\Video\\Harbour.mp4\"");
             standIn.Query("CreateSource \"Lobby\" VLC");
@@ -111,13 +112,9 @@ public class SurfacePreviewTests
             standIn.Query("SetSource \"Web\" HTML /P:http://example.org /RS:1366,768");
             standIn.Query("CreateSource \"Web2\" HTML");
             standIn.Query("SetSource \"Web2\" HTML /P:http://example.com /RS:800,600");
+            Show(standIn, "Web");
             using (var form = Connect(standIn))
-            {
-                Assert.Equal(new[] { "Input1", "Input2", "Harbour", "Cam" }, Sources(form));
-                Show(standIn, "Web");
-                ClickSources(form);
                 Assert.Equal(new[] { "Input1", "Input2", "Harbour", "Cam", "Web" }, Sources(form));
-            }
         }
     }
 

@@ -398,7 +398,7 @@ namespace Surface_Preview_HTTPs
                         appliance.GetLayout(desiredLayout, out layout);
                         
                         int noOfWindows =0;
-                        layout?.GetNumberOfWindows(out noOfWindows);
+                        layout.GetNumberOfWindows(out noOfWindows);
                     
                         // The name is added once for every matching token, so an HTML source that
                         // appears more than once is listed more than once.

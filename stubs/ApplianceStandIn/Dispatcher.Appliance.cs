@@ -29,7 +29,6 @@ public partial class Dispatcher
         if (!started)
             return "AlreadyStopped";
         started = false;
-        currentLayout = string.Empty;
         return "OK";
     }
 
