@@ -166,6 +166,7 @@ namespace Layout_Sample
             this.newLayoutText.Name = "newLayoutText";
             this.newLayoutText.Size = new System.Drawing.Size(121, 20);
             this.newLayoutText.TabIndex = 3;
+            this.newLayoutText.KeyDown += new System.Windows.Forms.KeyEventHandler(this.NewLayoutTest_KeyPress);
             // 
             // okbutton
             // 

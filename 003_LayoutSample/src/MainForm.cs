@@ -235,11 +235,11 @@ namespace Layout_Sample
             basic.ShowDialog();
             Cursor.Current = Cursors.WaitCursor;
             // The name alone is not enough. NewLayoutForm stores the typed name even when creation
-            // fails, so the status must be Success as well.
+            // fails, so the status must be OK as well.
             Appliance.CommandStatus status = basic.GetLayoutStatus();
 
             //Check validity of new layout name entered
-            if (!string.IsNullOrEmpty(basic.NewLayoutName) && status == Appliance.CommandStatus.Success)
+            if (!string.IsNullOrEmpty(basic.NewLayoutName) && status == Appliance.CommandStatus.OK)
             {
                 //Apply New Layout and update current layout UI
                 SetUICurrentLayout(basic.NewLayoutName);
@@ -273,7 +273,7 @@ namespace Layout_Sample
                 appliance.GetLayout(layoutDropdown.SelectedLayout, out renameLayout);
 
                 Appliance.CommandStatus changeName = renameLayout.Rename(layoutDropdown.NewName);
-                if(changeName != Appliance.CommandStatus.Success)
+                if(changeName != Appliance.CommandStatus.OK)
                 {
                     MessageBox.Show(changeName.ToString(), "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
@@ -316,7 +316,7 @@ namespace Layout_Sample
                 createdStatus = copyLayout.Copy(layoutDropdown.NewName);
             }
 
-            if(createdStatus != Appliance.CommandStatus.Success)
+            if(createdStatus != Appliance.CommandStatus.OK)
             {
                 MessageBox.Show(createdStatus.ToString(), "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
@@ -597,6 +597,9 @@ namespace Layout_Sample
             // The background button stays off whenever the connect dialog reported Nobackground.
             this.layoutBackgroundButton.Enabled = this.connectForm.Nobackground ? false : true;
             this.selectLayoutButton.Enabled = true;
+            this.addWindow.Enabled = true;
+            this.deleteWindow.Enabled = true;
+            this.editWindow.Enabled = true;
         }
 
 
@@ -958,10 +961,10 @@ namespace Layout_Sample
             //set default on
             layoutBackgroundButton.Visible = true;
 
-            // The button is hidden only when neither capability reports Success. Support for
+            // The button is hidden only when neither capability reports OK. Support for
             // images or colors alone keeps it visible.
-            if (this.appliance.Capabilities.IsSupported(Appliance.Capability.LayoutImage) != Appliance.CapabilityStatus.Success
-                && this.appliance.Capabilities.IsSupported(Appliance.Capability.LayoutColor) != Appliance.CapabilityStatus.Success)
+            if (this.appliance.Capabilities.IsSupported(Appliance.Capability.LayoutImage) != Appliance.CommandStatus.OK
+                && this.appliance.Capabilities.IsSupported(Appliance.Capability.LayoutColor) != Appliance.CommandStatus.OK)
             {
                 layoutBackgroundButton.Visible = false;
             }
