@@ -28,6 +28,11 @@ public static class ClosingDriver
             case "html":
                 form = Html5SourceTests.Start(args[1], "Google");
                 break;
+            case "layout":
+                var layoutForm = LayoutSampleTests.Connect(args[1]);
+                LayoutSampleTests.Create(layoutForm, "Main");
+                form = layoutForm;
+                break;
             default:
                 return 2;
         }

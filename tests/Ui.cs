@@ -26,10 +26,13 @@ public static class Ui
 
     public static void Click(Control form, string name) => Get<Button>(form, name).PerformClick();
 
-    /// <summary>Answers the next modal form of type T (or whose type is named T's name) once it shows.</summary>
-    public static void WhenOpen<T>(Action<T> answer) where T : Form => WhenOpen(typeof(T).Name, form => answer((T)form));
+    /// <summary>
+    /// Answers the next modal form of type T (or whose type is named T's name) once it shows;
+    /// disposing the timer returned stops waiting for a form that may not come.
+    /// </summary>
+    public static Timer WhenOpen<T>(Action<T> answer) where T : Form => WhenOpen(typeof(T).Name, form => answer((T)form));
 
-    public static void WhenOpen(string typeName, Action<Form> answer)
+    public static Timer WhenOpen(string typeName, Action<Form> answer)
     {
         var timer = new Timer { Interval = 50 };
         timer.Tick += (sender, e) =>
@@ -41,5 +44,6 @@ public static class Ui
             answer(form);
         };
         timer.Start();
+        return timer;
     }
 }
