@@ -1,3 +1,4 @@
+extern alias Input;
 using System;
 using System.Diagnostics;
 using System.Windows.Forms;
@@ -27,6 +28,9 @@ public static class ClosingDriver
         {
             case "html":
                 form = Html5SourceTests.Start(args[1], "Google");
+                break;
+            case "input":
+                form = Ui.Start<Input::NetworkAPI.MainForm>(args[1], "Input1");
                 break;
             default:
                 return 2;

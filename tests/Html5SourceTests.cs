@@ -10,28 +10,10 @@ using Xunit;
 public class Html5SourceTests
 {
     /// <summary>Opens the program's window and connects it to the stand-in.</summary>
-    public static MainForm Connect(string address, bool https = false)
-    {
-        var form = new MainForm();
-        form.Show();
-        Ui.Type(form, "ipaddrText", address);
-        Ui.Check(form, https ? "httpsButton" : "telnetButton");
-        Ui.Click(form, "connectButton");
-        return form;
-    }
+    public static MainForm Connect(string address, bool https = false) => Ui.Connect<MainForm>(address, https);
 
     /// <summary>Connects, starts and adds the windows of the preset sources named.</summary>
-    public static MainForm Start(string address, params string[] added)
-    {
-        var form = Connect(address);
-        Ui.Click(form, "startButton");
-        foreach (var name in added)
-        {
-            Ui.Select(form, "sourceBox", name);
-            Ui.Click(form, "addsourceButton");
-        }
-        return form;
-    }
+    public static MainForm Start(string address, params string[] added) => Ui.Start<MainForm>(address, added);
 
     [Theory]
     [InlineData(false)]

@@ -26,6 +26,30 @@ public static class Ui
 
     public static void Click(Control form, string name) => Get<Button>(form, name).PerformClick();
 
+    /// <summary>Opens a program's window and connects it through its own connect box (002, 005, 007, 009, 011).</summary>
+    public static T Connect<T>(string address, bool https = false) where T : Form, new()
+    {
+        var form = new T();
+        form.Show();
+        Type(form, "ipaddrText", address);
+        Check(form, https ? "httpsButton" : "telnetButton");
+        Click(form, "connectButton");
+        return form;
+    }
+
+    /// <summary>Connects, starts and adds a window for each source named, as chosen in the source box.</summary>
+    public static T Start<T>(string address, params string[] added) where T : Form, new()
+    {
+        var form = Connect<T>(address);
+        Click(form, "startButton");
+        foreach (var name in added)
+        {
+            Select(form, "sourceBox", name);
+            Click(form, "addsourceButton");
+        }
+        return form;
+    }
+
     /// <summary>Answers the next modal form of type T (or whose type is named T's name) once it shows.</summary>
     public static void WhenOpen<T>(Action<T> answer) where T : Form => WhenOpen(typeof(T).Name, form => answer((T)form));
 

@@ -158,7 +158,7 @@ namespace NetworkAPI
             // are always false.
             returnStatus = appliance.Start(this.nobackground, false, this.nowindowsframe, false);
             
-            if (returnStatus == Appliance.CommandStatus.Succeeded)
+            if (returnStatus == Appliance.CommandStatus.OK)
             {
                 this.stopBox.Enabled = true;
             }
@@ -394,13 +394,13 @@ namespace NetworkAPI
 
         private Boolean CheckEssentialCapabilities()
         {
-            // Input sources and outputs must both be supported. Anything other than Succeeded
+            // Input sources and outputs must both be supported. Anything other than OK
             // counts as unsupported.
-            if (appliance.Capabilities.IsSupported(Appliance.Capability.Source_Input) != Appliance.CommandStatus.Succeeded)
+            if (appliance.Capabilities.IsSupported(Appliance.Capability.Source_Input) != Appliance.CommandStatus.OK)
             {
                 return false;
             }
-            if (appliance.Capabilities.IsSupported(Appliance.Capability.Output) != Appliance.CommandStatus.Succeeded)
+            if (appliance.Capabilities.IsSupported(Appliance.Capability.Output) != Appliance.CommandStatus.OK)
             {
                 return false;
             }
@@ -411,7 +411,7 @@ namespace NetworkAPI
         {
             // Each option is hidden when the controller does not report support for it, so Start
             // never sees it checked.
-            if (appliance.Capabilities.IsSupported(Appliance.Capability.Start_NoBackground) == Appliance.CommandStatus.Succeeded)
+            if (appliance.Capabilities.IsSupported(Appliance.Capability.Start_NoBackground) == Appliance.CommandStatus.OK)
             {
                 nobackgroundCheck.Visible = true;
             }
@@ -419,7 +419,7 @@ namespace NetworkAPI
             {
                 nobackgroundCheck.Visible = false;
             }
-            if (appliance.Capabilities.IsSupported(Appliance.Capability.Start_NoWindowsFrame) == Appliance.CommandStatus.Succeeded)
+            if (appliance.Capabilities.IsSupported(Appliance.Capability.Start_NoWindowsFrame) == Appliance.CommandStatus.OK)
             {
                 nowindowsframeCheck.Visible = true;
             }
