@@ -1,4 +1,5 @@
 extern alias Input;
+extern alias IP;
 using System;
 using System.Diagnostics;
 using System.Windows.Forms;
@@ -31,6 +32,11 @@ public static class ClosingDriver
                 break;
             case "input":
                 form = Ui.Start<Input::NetworkAPI.MainForm>(args[1], "Input1");
+                break;
+            case "ip":
+                form = Ui.Start<IP::NetworkAPI.MainForm>(args[1]);
+                IpSourceTests.AddIpStream(form, "rtsp://10.0.0.5:554/cam1");
+                Ui.Click(form, "addsourceButton");
                 break;
             default:
                 return 2;

@@ -9,15 +9,25 @@ using Xunit;
 [Collection("Forms")]
 public class InputSourceTests
 {
+    /// <summary>Connects a program's window over Telnet or HTTPS; Manage opens once its capability checks pass.</summary>
+    public static void ConnectOffersStart<T>(bool https) where T : Form, new()
+    {
+        using (var standIn = new StandIn(23, 46272))
+        using (var form = Ui.Connect<T>(standIn.Address, https))
+            Assert.True(Ui.Get<GroupBox>(form, "manageBox").Enabled);
+    }
+
+    /// <summary>What Stop and closing leave: a stopped appliance with no layout.</summary>
+    public static void AssertStoppedWithNoLayout(StandIn standIn)
+    {
+        Assert.Equal("State: NotStarted\r\nCurrentLayout:", standIn.Query("Status"));
+        Assert.Equal("NotFound", standIn.Query("Layout"));
+    }
+
     [Theory]
     [InlineData(false)]
     [InlineData(true)]
-    public void Connect_ChecksTheInputCapabilityAndOffersStart(bool https)
-    {
-        using (var standIn = new StandIn(23, 46272))
-        using (var form = Ui.Connect<MainForm>(standIn.Address, https))
-            Assert.True(Ui.Get<GroupBox>(form, "manageBox").Enabled);
-    }
+    public void Connect_ChecksTheInputCapabilityAndOffersStart(bool https) => ConnectOffersStart<MainForm>(https);
 
     [Fact]
     public void Start_RestartsTheApplianceListsOnlyTheInputsAndAppliesAFreshTestLayout()
@@ -67,8 +77,7 @@ public class InputSourceTests
         using (var form = Ui.Start<MainForm>(standIn.Address, "Input1"))
         {
             Ui.Click(form, "stopButton");
-            Assert.Equal("State: NotStarted\r\nCurrentLayout:", standIn.Query("Status"));
-            Assert.Equal("NotFound", standIn.Query("Layout"));
+            AssertStoppedWithNoLayout(standIn);
             Assert.False(Ui.Get<GroupBox>(form, "displayBox").Enabled);
         }
     }
@@ -79,8 +88,7 @@ public class InputSourceTests
         using (var standIn = new StandIn(23, 46272))
         {
             Assert.Equal(0, ClosingDriver.Run("input", standIn));
-            Assert.Equal("State: NotStarted\r\nCurrentLayout:", standIn.Query("Status"));
-            Assert.Equal("NotFound", standIn.Query("Layout"));
+            AssertStoppedWithNoLayout(standIn);
         }
     }
 }

@@ -187,7 +187,7 @@ namespace NetworkAPI
             //Start the window manager on Priviria
             Appliance.CommandStatus status = appliance.Start(nobackground, false, nowindowsframe, false);
 
-            if (status == Appliance.CommandStatus.Success)
+            if (status == Appliance.CommandStatus.OK)
             {
                 //User has succeeded in becomming the active controller
                 stopBox.Enabled = true;
@@ -286,6 +286,7 @@ namespace NetworkAPI
             //Enable input UI buttons
             if (sourceBox.Items.Count != 0)
             {
+                sourceBox.SelectedIndex = 0;
                 sourceBox.Enabled = true;
                 addsourceButton.Enabled = true;
                 removesourceButton.Enabled = true;
@@ -513,13 +514,13 @@ namespace NetworkAPI
         }
 
         /// <summary>
-        /// Both IP source support and output support must report Success. Either failing rejects
+        /// Both IP source support and output support must report OK. Either failing rejects
         /// the controller.
         /// </summary>
         private bool CheckEssentialCapabilities()
         {
-            if ((appliance.Capabilities.IsSupported(Appliance.Capability.Source_IPSource) != Appliance.CommandStatus.Success) ||
-                (appliance.Capabilities.IsSupported(Appliance.Capability.Output) != Appliance.CommandStatus.Success))
+            if ((appliance.Capabilities.IsSupported(Appliance.Capability.Source_IPSource) != Appliance.CommandStatus.OK) ||
+                (appliance.Capabilities.IsSupported(Appliance.Capability.Output) != Appliance.CommandStatus.OK))
             {
                 return false;
             }
@@ -533,7 +534,7 @@ namespace NetworkAPI
         /// </summary>
         private void CheckOptionalCapabilities()
         {
-            if (appliance.Capabilities.IsSupported(Appliance.Capability.Start_NoBackground) == Appliance.CommandStatus.Success)
+            if (appliance.Capabilities.IsSupported(Appliance.Capability.Start_NoBackground) == Appliance.CommandStatus.OK)
             {
                 nobackgroundCheck.Visible = true;
             }
@@ -542,7 +543,7 @@ namespace NetworkAPI
                 nobackgroundCheck.Visible = false;
             }
 
-            if (appliance.Capabilities.IsSupported(Appliance.Capability.Start_NoWindowsFrame) == Appliance.CommandStatus.Success)
+            if (appliance.Capabilities.IsSupported(Appliance.Capability.Start_NoWindowsFrame) == Appliance.CommandStatus.OK)
             {
                 nowindowsframeCheck.Visible = true;
             }
