@@ -28,6 +28,9 @@ public static class ClosingDriver
             case "html":
                 form = Html5SourceTests.Start(args[1], "Google");
                 break;
+            case "image":
+                form = ImageSourceTests.Start(args[1], "Logo.bmp");
+                break;
             default:
                 return 2;
         }

@@ -5,46 +5,14 @@ using Html::NetworkAPI;
 using NetworkAPI;
 using Xunit;
 
-// The HTML source program (002) against the stand-in, through its own form.
+// The HTML source program (002) against the stand-in, through its own form; the jobs it does
+// like the other source programs are in SourceProgramTests.
 [Collection("Forms")]
-public class Html5SourceTests
+public class Html5SourceTests : SourceProgramTests<MainForm>
 {
-    /// <summary>Opens the program's window and connects it to the stand-in.</summary>
-    public static MainForm Connect(string address, bool https = false)
-    {
-        var form = new MainForm();
-        form.Show();
-        Ui.Type(form, "ipaddrText", address);
-        Ui.Check(form, https ? "httpsButton" : "telnetButton");
-        Ui.Click(form, "connectButton");
-        return form;
-    }
+    protected override string Program => "html";
 
-    /// <summary>Connects, starts and adds the windows of the preset sources named.</summary>
-    public static MainForm Start(string address, params string[] added)
-    {
-        var form = Connect(address);
-        Ui.Click(form, "startButton");
-        foreach (var name in added)
-        {
-            Ui.Select(form, "sourceBox", name);
-            Ui.Click(form, "addsourceButton");
-        }
-        return form;
-    }
-
-    [Theory]
-    [InlineData(false)]
-    [InlineData(true)]
-    public void Connect_ChecksTheCapabilitiesAndOffersStart(bool https)
-    {
-        using (var standIn = new StandIn(23, 46272))
-        using (var form = Connect(standIn.Address, https))
-        {
-            Assert.True(Ui.Get<GroupBox>(form, "manageBox").Enabled);
-            Assert.Contains("OK", Ui.Get<Control>(form, "consoleText").Text);
-        }
-    }
+    protected override string[] Offered => new[] { "Google", "CNN" };
 
     [Fact]
     public void Start_RestartsAStartedApplianceAndAppliesAFreshTestLayout()
@@ -89,43 +57,6 @@ public class Html5SourceTests
             Assert.Contains("www.example.orgnews", Ui.Get<ComboBox>(form, "sourceBox").Items.Cast<string>());
             Assert.Equal("HTML\r\nWidth: 1920\r\nHeight: 1080\r\nStatus: Active\r\nPath: http://www.example.org/news\r\nRenderingMode: Opaque",
                 standIn.Query("Source \"www.example.orgnews\""));
-        }
-    }
-
-    [Fact]
-    public void Remove_DeletesTheWindowsOfTheChosenSource()
-    {
-        using (var standIn = new StandIn(23, 46272))
-        using (var form = Start(standIn.Address, "Matrox", "CNN", "Matrox"))
-        {
-            Ui.Click(form, "removesourceButton");
-            Assert.Equal("0-0", standIn.Query("Window \"test1\""));
-            Assert.Contains("Source: CNN", standIn.Query("Window \"test1\" 0"));
-        }
-    }
-
-    [Fact]
-    public void Stop_DeletesTheLayoutAndSourcesAndStops()
-    {
-        using (var standIn = new StandIn(23, 46272))
-        using (var form = Start(standIn.Address, "Google"))
-        {
-            Ui.Click(form, "stopButton");
-            Assert.Equal("State: NotStarted\r\nCurrentLayout:", standIn.Query("Status"));
-            Assert.Equal("NotFound", standIn.Query("Layout"));
-            Assert.Equal("NotFound", standIn.Query("Source \"Google\""));
-        }
-    }
-
-    [Fact]
-    public void Closing_CleansUpAsStopDoes()
-    {
-        using (var standIn = new StandIn(23, 46272))
-        {
-            Assert.Equal(0, ClosingDriver.Run("html", standIn));
-            Assert.Equal("State: NotStarted\r\nCurrentLayout:", standIn.Query("Status"));
-            Assert.Equal("NotFound", standIn.Query("Layout"));
-            Assert.Equal("NotFound", standIn.Query("Source \"Google\""));
         }
     }
 }

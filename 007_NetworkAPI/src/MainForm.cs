@@ -161,7 +161,7 @@ namespace NetworkAPI
             //Display Output Signal
             Appliance.CommandStatus s = appliance.Start(nobackground, false, nowindowsframe, false);
 
-            if (s == Appliance.CommandStatus.Success)
+            if (s == Appliance.CommandStatus.OK)
             {
                 stopBox.Enabled = true;
             }
@@ -426,7 +426,7 @@ namespace NetworkAPI
                     {
                         continue;
                     }
-                    var sourceSettings = new Appliance.SourceSettings { Path = prompt.Path + t, Type = Appliance.SourceSettings.SourceType.Image };
+                    var sourceSettings = new Appliance.SourceSettings { Path = path + t, Type = Appliance.SourceSettings.SourceType.Image };
                     var imageSource = new Appliance.Source(appliance, t);
 
                     appliance.CreateSource(t, sourceSettings.Type);
@@ -465,11 +465,11 @@ namespace NetworkAPI
 
         private bool CheckEssentialCapabilities()
         {
-            if (appliance.Capabilities.IsSupported(Appliance.Capability.Source_Image) != Appliance.CommandStatus.Success)
+            if (appliance.Capabilities.IsSupported(Appliance.Capability.Source_Image) != Appliance.CommandStatus.OK)
             {
                 return false;
             }
-            if (appliance.Capabilities.IsSupported(Appliance.Capability.Output) != Appliance.CommandStatus.Success)
+            if (appliance.Capabilities.IsSupported(Appliance.Capability.Output) != Appliance.CommandStatus.OK)
             {
                 return false;
             }
@@ -479,7 +479,7 @@ namespace NetworkAPI
         private void CheckOptionalCapabilities()
         {
             // Optional features only control whether their check boxes are visible.
-            if (appliance.Capabilities.IsSupported(Appliance.Capability.Start_NoBackground) == Appliance.CommandStatus.Success)
+            if (appliance.Capabilities.IsSupported(Appliance.Capability.Start_NoBackground) == Appliance.CommandStatus.OK)
             {
                 nobackgroundCheck.Visible = true;
             }
@@ -488,7 +488,7 @@ namespace NetworkAPI
                 nobackgroundCheck.Visible = false;
             }
 
-            if (appliance.Capabilities.IsSupported(Appliance.Capability.Start_NoWindowsFrame) == Appliance.CommandStatus.Success)
+            if (appliance.Capabilities.IsSupported(Appliance.Capability.Start_NoWindowsFrame) == Appliance.CommandStatus.OK)
             {
                 nowindowsframeCheck.Visible = true;
             }

@@ -1,0 +1,92 @@
+using System.Windows.Forms;
+using Xunit;
+
+/// <summary>
+/// The jobs that the source programs (002, 007, 011) do alike, through their own main forms
+/// (which name their controls alike), against the stand-in on the ports the programs use.
+/// </summary>
+public abstract class SourceProgramTests<T> where T : Form, new()
+{
+    /// <summary>The program's case in the closing driver, which adds the first offered source.</summary>
+    protected abstract string Program { get; }
+
+    /// <summary>Two of the sources that the program offers once started.</summary>
+    protected abstract string[] Offered { get; }
+
+    /// <summary>Opens the program's window and connects it to the stand-in.</summary>
+    public static T Connect(string address, bool https = false)
+    {
+        var form = new T();
+        form.Show();
+        Ui.Type(form, "ipaddrText", address);
+        Ui.Check(form, https ? "httpsButton" : "telnetButton");
+        Ui.Click(form, "connectButton");
+        return form;
+    }
+
+    /// <summary>Connects, starts and adds the windows of the sources named.</summary>
+    public static T Start(string address, params string[] added)
+    {
+        var form = Connect(address);
+        Ui.Click(form, "startButton");
+        foreach (var name in added)
+        {
+            Ui.Select(form, "sourceBox", name);
+            Ui.Click(form, "addsourceButton");
+        }
+        return form;
+    }
+
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void Connect_ChecksTheCapabilitiesAndOffersStart(bool https)
+    {
+        using (var standIn = new StandIn(23, 46272))
+        using (var form = Connect(standIn.Address, https))
+        {
+            Assert.True(Ui.Get<GroupBox>(form, "manageBox").Enabled);
+            Assert.Contains("OK", Ui.Get<Control>(form, "consoleText").Text);
+        }
+    }
+
+    [Fact]
+    public void Remove_DeletesTheWindowsOfTheChosenSource()
+    {
+        using (var standIn = new StandIn(23, 46272))
+        using (var form = Start(standIn.Address, Offered[0], Offered[1], Offered[0]))
+        {
+            Ui.Click(form, "removesourceButton");
+            Assert.Equal("0-0", standIn.Query("Window \"test1\""));
+            Assert.Contains("Source: " + Offered[1], standIn.Query("Window \"test1\" 0"));
+        }
+    }
+
+    [Fact]
+    public void Stop_DeletesTheLayoutAndSourcesAndStops()
+    {
+        using (var standIn = new StandIn(23, 46272))
+        using (var form = Start(standIn.Address, Offered[0]))
+        {
+            Ui.Click(form, "stopButton");
+            AssertCleanedUp(standIn);
+        }
+    }
+
+    [Fact]
+    public void Closing_CleansUpAsStopDoes()
+    {
+        using (var standIn = new StandIn(23, 46272))
+        {
+            Assert.Equal(0, ClosingDriver.Run(Program, standIn));
+            AssertCleanedUp(standIn);
+        }
+    }
+
+    private void AssertCleanedUp(StandIn standIn)
+    {
+        Assert.Equal("State: NotStarted\r\nCurrentLayout:", standIn.Query("Status"));
+        Assert.Equal("NotFound", standIn.Query("Layout"));
+        Assert.Equal("NotFound", standIn.Query("Source \"" + Offered[0] + "\""));
+    }
+}
