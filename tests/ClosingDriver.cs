@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Linq;
 using System.Windows.Forms;
 
 /// <summary>
@@ -26,11 +27,19 @@ public static class ClosingDriver
         switch (args[0])
         {
             case "html":
-                form = Html5SourceTests.Start(args[1], "Google");
+                form = new Html5SourceTests().StartWithFirstSource(args[1]);
                 break;
             case "image":
-                form = ImageSourceTests.Start(args[1], "Logo.bmp");
+                form = new ImageSourceTests().StartWithFirstSource(args[1]);
                 break;
+            case "vlc":
+                form = new VlcSourceTests().StartWithFirstSource(args[1]);
+                break;
+            case "novlc":
+                // Start ends the program itself once its warning is answered.
+                Ui.WhenOpen("MessageBoxForm", box => box.Controls.OfType<Button>().Single().PerformClick());
+                VlcSourceTests.Start(args[1]);
+                return 1;
             default:
                 return 2;
         }

@@ -2,7 +2,6 @@ extern alias Html;
 using System.Linq;
 using System.Windows.Forms;
 using Html::NetworkAPI;
-using NetworkAPI;
 using Xunit;
 
 // The HTML source program (002) against the stand-in, through its own form; the jobs it does
@@ -12,22 +11,9 @@ public class Html5SourceTests : SourceProgramTests<MainForm>
 {
     protected override string Program => "html";
 
-    protected override string[] Offered => new[] { "Google", "CNN" };
+    protected override string[] Offered => new[] { "Matrox", "CNN", "Google", "Crestron", "Canadiens" };
 
-    [Fact]
-    public void Start_RestartsAStartedApplianceAndAppliesAFreshTestLayout()
-    {
-        using (var standIn = new StandIn(23, 46272))
-        {
-            standIn.Query("Start");
-            standIn.Query("CreateLayout \"test1\"");
-            using (var form = Start(standIn.Address))
-            {
-                Assert.Equal("State: Started\r\nCurrentLayout: test2", standIn.Query("Status"));
-                Assert.True(Ui.Get<GroupBox>(form, "displayBox").Enabled);
-            }
-        }
-    }
+    protected override string PathPrompt => "LocationPrompt";
 
     [Fact]
     public void Add_CreatesTheHtmlSourceAndCentresItsWindow()
@@ -48,12 +34,7 @@ public class Html5SourceTests : SourceProgramTests<MainForm>
         using (var standIn = new StandIn(23, 46272))
         using (var form = Start(standIn.Address))
         {
-            Ui.WhenOpen<LocationPrompt>(prompt =>
-            {
-                Ui.Type(prompt, "pathBox", "http://www.example.org/news");
-                Ui.Click(prompt, "buttonOk");
-            });
-            Ui.Click(form, "createButton");
+            AddPath(form, "http://www.example.org/news");
             Assert.Contains("www.example.orgnews", Ui.Get<ComboBox>(form, "sourceBox").Items.Cast<string>());
             Assert.Equal("HTML\r\nWidth: 1920\r\nHeight: 1080\r\nStatus: Active\r\nPath: http://www.example.org/news\r\nRenderingMode: Opaque",
                 standIn.Query("Source \"www.example.orgnews\""));

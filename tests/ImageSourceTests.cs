@@ -2,7 +2,6 @@ extern alias Image;
 using System.Linq;
 using System.Windows.Forms;
 using Image::NetworkAPI;
-using NetworkAPI;
 using Xunit;
 
 // The image source program (007) against the stand-in, through its own form; the jobs it does
@@ -12,32 +11,9 @@ public class ImageSourceTests : SourceProgramTests<MainForm>
 {
     protected override string Program => "image";
 
-    protected override string[] Offered => new[] { "Logo.bmp", "Background.png" };
+    protected override string[] Offered => new[] { "Background.png", "Logo.bmp" };
 
-    private static void AddPath(MainForm form, string path)
-    {
-        Ui.WhenOpen<LocationPrompt>(prompt =>
-        {
-            Ui.Type(prompt, "pathBox", path);
-            Ui.Click(prompt, "buttonOk");
-        });
-        Ui.Click(form, "createButton");
-    }
-
-    [Fact]
-    public void Start_ListsTheImagesFolderAndAppliesAFreshTestLayout()
-    {
-        using (var standIn = new StandIn(23, 46272))
-        {
-            standIn.Query("Start");
-            standIn.Query("CreateLayout \"test1\"");
-            using (var form = Start(standIn.Address))
-            {
-                Assert.Equal("State: Started\r\nCurrentLayout: test2", standIn.Query("Status"));
-                Assert.Equal(new[] { "Background.png", "Logo.bmp" }, Ui.Get<ComboBox>(form, "sourceBox").Items.Cast<string>());
-            }
-        }
-    }
+    protected override string PathPrompt => "LocationPrompt";
 
     [Fact]
     public void Add_CreatesTheImageSourceAndCentresItsWindowAtTheImageSize()

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
@@ -7,11 +8,14 @@ using Xunit;
 /// </summary>
 public abstract class SourceProgramTests<T> where T : Form, new()
 {
-    /// <summary>The program's case in the closing driver, which adds the first offered source.</summary>
+    /// <summary>The program's case in the closing driver, which starts it with the first offered source.</summary>
     protected abstract string Program { get; }
 
-    /// <summary>Two of the sources that the program offers once started.</summary>
+    /// <summary>The sources that the program offers once started, in order.</summary>
     protected abstract string[] Offered { get; }
+
+    /// <summary>The type name of the program's Add Path dialog.</summary>
+    protected abstract string PathPrompt { get; }
 
     /// <summary>Opens the program's window and connects it to the stand-in.</summary>
     public static T Connect(string address, bool https = false)
@@ -37,6 +41,20 @@ public abstract class SourceProgramTests<T> where T : Form, new()
         return form;
     }
 
+    /// <summary>Connects, starts and adds the window of the first offered source.</summary>
+    public T StartWithFirstSource(string address) => Start(address, Offered[0]);
+
+    /// <summary>Clicks Add Path and answers its dialog with the path given.</summary>
+    protected void AddPath(T form, string path)
+    {
+        Ui.WhenOpen(PathPrompt, prompt =>
+        {
+            Ui.Type(prompt, "pathBox", path);
+            Ui.Click(prompt, "buttonOk");
+        });
+        Ui.Click(form, "createButton");
+    }
+
     [Theory]
     [InlineData(false)]
     [InlineData(true)]
@@ -47,6 +65,21 @@ public abstract class SourceProgramTests<T> where T : Form, new()
         {
             Assert.True(Ui.Get<GroupBox>(form, "manageBox").Enabled);
             Assert.Contains("OK", Ui.Get<Control>(form, "consoleText").Text);
+        }
+    }
+
+    [Fact]
+    public void Start_RestartsAStartedApplianceAndAppliesAFreshTestLayout()
+    {
+        using (var standIn = new StandIn(23, 46272))
+        {
+            standIn.Query("Start");
+            standIn.Query("CreateLayout \"test1\"");
+            using (var form = Start(standIn.Address))
+            {
+                Assert.Equal("State: Started\r\nCurrentLayout: test2", standIn.Query("Status"));
+                Assert.Equal(Offered, Ui.Get<ComboBox>(form, "sourceBox").Items.Cast<string>());
+            }
         }
     }
 
@@ -66,7 +99,7 @@ public abstract class SourceProgramTests<T> where T : Form, new()
     public void Stop_DeletesTheLayoutAndSourcesAndStops()
     {
         using (var standIn = new StandIn(23, 46272))
-        using (var form = Start(standIn.Address, Offered[0]))
+        using (var form = StartWithFirstSource(standIn.Address))
         {
             Ui.Click(form, "stopButton");
             AssertCleanedUp(standIn);

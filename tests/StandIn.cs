@@ -12,18 +12,27 @@ using System.Text;
 public sealed class StandIn : IDisposable
 {
     private readonly Process process;
+    private readonly string settingsFile;
 
     /// <summary>
     /// Free ports unless given; the programs with fixed ports need 23 and 46272. It listens on
     /// 127.0.0.1, or on the loopback address in STANDIN_ADDRESS (so that test runs can share a machine).
+    /// Its settings are those it ships with, or the JSON text given.
     /// </summary>
-    public StandIn(int telnetPort = 0, int httpsPort = 0)
+    public StandIn(int telnetPort = 0, int httpsPort = 0, string settings = null)
     {
         Address = Environment.GetEnvironmentVariable("STANDIN_ADDRESS") ?? "127.0.0.1";
         TelnetPort = telnetPort == 0 ? FreePort() : telnetPort;
         HttpsPort = httpsPort == 0 ? FreePort() : httpsPort;
         string dll = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/ApplianceStandIn/bin/Debug/net10.0/ApplianceStandIn.dll");
-        process = Process.Start(new ProcessStartInfo("dotnet", "\"" + Path.GetFullPath(dll) + "\" --address " + Address + " --telnet-port " + TelnetPort + " --https-port " + HttpsPort)
+        string arguments = "\"" + Path.GetFullPath(dll) + "\" --address " + Address + " --telnet-port " + TelnetPort + " --https-port " + HttpsPort;
+        if (settings != null)
+        {
+            settingsFile = Path.GetTempFileName();
+            File.WriteAllText(settingsFile, settings);
+            arguments += " --settings \"" + settingsFile + "\"";
+        }
+        process = Process.Start(new ProcessStartInfo("dotnet", arguments)
         {
             UseShellExecute = false,
             RedirectStandardOutput = true,
@@ -72,5 +81,7 @@ public sealed class StandIn : IDisposable
     {
         process.Kill();
         process.WaitForExit();
+        if (settingsFile != null)
+            File.Delete(settingsFile);
     }
 }

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Lanterex.NetworkAPI;
+using NetworkAPI;
 
 namespace NetworkAPI
 {
@@ -25,7 +25,7 @@ namespace NetworkAPI
 		/// Result of the last connect. startButton_Click declares a local of the same name, so it
 		/// writes this field through "this.status".
 		/// </summary>
-		private Lanterex.NetworkAPI.Appliance.CommandStatus status;
+		private NetworkAPI.Appliance.CommandStatus status;
 		private System.ComponentModel.IContainer components;
 		private System.Windows.Forms.GroupBox connectBox;
 		private System.Windows.Forms.Button connectButton;
@@ -83,7 +83,7 @@ namespace NetworkAPI
 		/// </summary>
 		/// <param name="sender"></param>
 		/// <param name="e">Data from controller</param>
-		private void Console_Write(object sender, Lanterex.NetworkAPI.DataTransmissionEventArgs e)
+		private void Console_Write(object sender, NetworkAPI.DataTransmissionEventArgs e)
 		{
 			if (e.Data != String.Empty)
 			{
@@ -210,7 +210,7 @@ namespace NetworkAPI
 			Appliance.CommandStatus status = appliance.Start(nobackground, false, nowindowsframe, false);
 
 			
-			if (status == Appliance.CommandStatus.OperationSuccessful)
+			if (status == Appliance.CommandStatus.OK)
 			{
 				stopBox.Enabled = true;
 			}
@@ -566,20 +566,20 @@ namespace NetworkAPI
         /// <returns>bool. True if the controller has all the required calls to be supported.</returns>
         private bool CheckEssentialCapabilities()
         {
-            // Any status other than True, including an unknown one, counts as unsupported.
-            if (appliance.Capabilities.IsSupported(Appliance.Capability.Source_VLC) != Appliance.CapabilityStatus.True || 
-                appliance.Capabilities.IsSupported(Appliance.Capability.Output) != Appliance.CapabilityStatus.True)
+            // Any status other than OK, including an unknown one, counts as unsupported.
+            if (appliance.Capabilities.IsSupported(Appliance.Capability.Source_VLC) != Appliance.CommandStatus.OK || 
+                appliance.Capabilities.IsSupported(Appliance.Capability.Output) != Appliance.CommandStatus.OK)
                 return false;
             return true;
         }
         private void CheckOptionalCapabilities()
         {
             // Options the controller cannot apply at start are hidden.
-            if (appliance.Capabilities.IsSupported((Appliance.Capability.Start_NoBackground)) == Appliance.CapabilityStatus.True)
+            if (appliance.Capabilities.IsSupported((Appliance.Capability.Start_NoBackground)) == Appliance.CommandStatus.OK)
                     nobackgroundCheck.Visible = true;
                 else
                     nobackgroundCheck.Visible = false;
-            if (appliance.Capabilities.IsSupported((Appliance.Capability.Start_NoWindowsFrame)) == Appliance.CapabilityStatus.True)
+            if (appliance.Capabilities.IsSupported((Appliance.Capability.Start_NoWindowsFrame)) == Appliance.CommandStatus.OK)
                 nowindowsframeCheck.Visible = true;
             else
                 nowindowsframeCheck.Visible = false;
