@@ -2,6 +2,7 @@ extern alias Input;
 extern alias IP;
 using System;
 using System.Diagnostics;
+using System.Linq;
 using System.Windows.Forms;
 
 /// <summary>
@@ -28,7 +29,7 @@ public static class ClosingDriver
         switch (args[0])
         {
             case "html":
-                form = Html5SourceTests.Start(args[1], "Google");
+                form = new Html5SourceTests().StartWithFirstSource(args[1]);
                 break;
             case "layout":
                 var layoutForm = LayoutSampleTests.Connect(args[1]);
@@ -43,6 +44,17 @@ public static class ClosingDriver
                 IpSourceTests.AddIpStream(form, "rtsp://10.0.0.5:554/cam1");
                 Ui.Click(form, "addsourceButton");
                 break;
+            case "image":
+                form = new ImageSourceTests().StartWithFirstSource(args[1]);
+                break;
+            case "vlc":
+                form = new VlcSourceTests().StartWithFirstSource(args[1]);
+                break;
+            case "novlc":
+                // Start ends the program itself once its warning is answered.
+                Ui.WhenOpen("MessageBoxForm", box => box.Controls.OfType<Button>().Single().PerformClick());
+                VlcSourceTests.Start(args[1]);
+                return 1;
             default:
                 return 2;
         }
