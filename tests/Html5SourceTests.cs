@@ -55,7 +55,7 @@ public class Html5SourceTests
             standIn.Query("CreateLayout \"test1\"");
             using (var form = Start(standIn.Address))
             {
-                Assert.Equal("State: Started\r\nCurrentLayout: test2", standIn.Query("Status"));
+                Assert.Equal("State: Started\r\nScheduler: NotStarted\r\nCurrentLayout: test2", standIn.Query("Status"));
                 Assert.True(Ui.Get<GroupBox>(form, "displayBox").Enabled);
             }
         }
@@ -111,7 +111,7 @@ public class Html5SourceTests
         using (var form = Start(standIn.Address, "Google"))
         {
             Ui.Click(form, "stopButton");
-            Assert.Equal("State: NotStarted\r\nCurrentLayout:", standIn.Query("Status"));
+            Assert.Equal("State: NotStarted\r\nScheduler: NotStarted\r\nCurrentLayout:", standIn.Query("Status"));
             Assert.Equal("NotFound", standIn.Query("Layout"));
             Assert.Equal("NotFound", standIn.Query("Source \"Google\""));
         }
@@ -123,7 +123,7 @@ public class Html5SourceTests
         using (var standIn = new StandIn(23, 46272))
         {
             Assert.Equal(0, ClosingDriver.Run("html", standIn));
-            Assert.Equal("State: NotStarted\r\nCurrentLayout:", standIn.Query("Status"));
+            Assert.Equal("State: NotStarted\r\nScheduler: NotStarted\r\nCurrentLayout:", standIn.Query("Status"));
             Assert.Equal("NotFound", standIn.Query("Layout"));
             Assert.Equal("NotFound", standIn.Query("Source \"Google\""));
         }

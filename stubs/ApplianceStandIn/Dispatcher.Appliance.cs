@@ -10,6 +10,7 @@ public partial class Dispatcher
 
     private string Verb_Status(Command c) =>
         "State: " + (started ? "Started" : "NotStarted") + "\r\n" +
+        "Scheduler: " + (schedulerStarted ? "Started" : "NotStarted") + "\r\n" +
         "CurrentLayout: " + currentLayout;
 
     /// <summary>Start [NoBackground [WindowsAlwaysOnTop] [NoWindowsFrame] [StaticCapture]] [NoLayout]</summary>
