@@ -407,14 +407,14 @@ namespace Schedule_Sample
         }
 
         /// <summary>
-        /// Returns true if any one of the three scheduler capabilities reports Yes. Any other
-        /// Support value on all three fails.
+        /// Returns true if any one of the three scheduler capabilities reports OK. Any other
+        /// status on all three fails.
         /// </summary>
         private bool CheckEssentialCapabilities()
         {
-            if(appliance.Capabilities.IsSupported(Appliance.Capability.Scheduler_Window) != Appliance.Support.Yes &&
-               appliance.Capabilities.IsSupported(Appliance.Capability.Scheduler_Layout) != Appliance.Support.Yes &&
-               appliance.Capabilities.IsSupported(Appliance.Capability.Scheduler_Control) != Appliance.Support.Yes )
+            if(appliance.Capabilities.IsSupported(Appliance.Capability.Scheduler_Window) != Appliance.CommandStatus.OK &&
+               appliance.Capabilities.IsSupported(Appliance.Capability.Scheduler_Layout) != Appliance.CommandStatus.OK &&
+               appliance.Capabilities.IsSupported(Appliance.Capability.Scheduler_Control) != Appliance.CommandStatus.OK )
             {
                 return false;
             }

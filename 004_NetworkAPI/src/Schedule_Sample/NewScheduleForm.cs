@@ -272,19 +272,19 @@ namespace Schedule_Sample
 
            controllerCheckBox.Visible = true;
 
-           // Anything other than Supported hides the option. For the controller level only the
+           // Anything other than OK hides the option. For the controller level only the
            // checkbox is hidden, since it has no list.
-           if(appliance.Capabilities.IsSupported(Appliance.Capability.Scheduler_Control) != Appliance.Capability.Support.Supported)
+           if(appliance.Capabilities.IsSupported(Appliance.Capability.Scheduler_Control) != Appliance.CommandStatus.OK)
            {
               controllerCheckBox.Visible = false;
            }
-           if(appliance.Capabilities.IsSupported(Appliance.Capability.Scheduler_Layout) != Appliance.Capability.Support.Supported)
+           if(appliance.Capabilities.IsSupported(Appliance.Capability.Scheduler_Layout) != Appliance.CommandStatus.OK)
            {
               layoutCheckBox.Visible = false;
               layoutLabel.Visible = false;
               layoutList.Visible = false;
            }
-           if(appliance.Capabilities.IsSupported(Appliance.Capability.Scheduler_Window) != Appliance.Capability.Support.Supported)
+           if(appliance.Capabilities.IsSupported(Appliance.Capability.Scheduler_Window) != Appliance.CommandStatus.OK)
            {
               windowCheckBox.Visible = false;
               windowLabel.Visible = false;

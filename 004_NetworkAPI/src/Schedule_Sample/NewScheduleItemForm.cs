@@ -386,7 +386,7 @@ namespace Schedule_Sample
         /// <summary>
         /// Builds the command menus. The first Add on each list is unconditional, so every level
         /// always offers at least one command. Optional entries are added only when IsSupported
-        /// returns exactly Supported, and the order here is the order shown.
+        /// returns exactly OK, and the order here is the order shown.
         /// </summary>
         private void CheckOptionalCapabilities()
         {
@@ -396,57 +396,57 @@ namespace Schedule_Sample
             windowCommands.Add("SetWindow");
             setWindowCommands.Add("Source");
             
-            if (appliance.Capabilities.IsSupported(Appliance.Capability.Reboot) == Appliance.ECapabilityStatus.Supported)
+            if (appliance.Capabilities.IsSupported(Appliance.Capability.Reboot) == Appliance.CommandStatus.OK)
             {
                 controllerCommands.Add("Reboot");
             }
 
-            if (appliance.Capabilities.IsSupported(Appliance.Capability.Shutdown) == Appliance.ECapabilityStatus.Supported)
+            if (appliance.Capabilities.IsSupported(Appliance.Capability.Shutdown) == Appliance.CommandStatus.OK)
             { 
                 controllerCommands.Add("Shutdown");
             }
 
-            if (appliance.Capabilities.IsSupported(Appliance.Capability.LayoutColor) == Appliance.ECapabilityStatus.Supported)
+            if (appliance.Capabilities.IsSupported(Appliance.Capability.LayoutColor) == Appliance.CommandStatus.OK)
             {
                 layoutCommands.Add("SetLayoutColor");
             }
 
-            if (appliance.Capabilities.IsSupported(Appliance.Capability.LayoutImage) == Appliance.ECapabilityStatus.Supported)
+            if (appliance.Capabilities.IsSupported(Appliance.Capability.LayoutImage) == Appliance.CommandStatus.OK)
             {
                 layoutCommands.Add("SetLayoutImage");
             }
 
-            if (appliance.Capabilities.IsSupported(Appliance.Capability.Window_Zindex) == Appliance.ECapabilityStatus.Supported)
+            if (appliance.Capabilities.IsSupported(Appliance.Capability.Window_Zindex) == Appliance.CommandStatus.OK)
             {
                 setWindowCommands.Add("Z Index");
             }
 
-            if (appliance.Capabilities.IsSupported(Appliance.Capability.Window_BlendingType_Alpha) == Appliance.ECapabilityStatus.Supported)
+            if (appliance.Capabilities.IsSupported(Appliance.Capability.Window_BlendingType_Alpha) == Appliance.CommandStatus.OK)
             {
                 setWindowCommands.Add("Alpha");
             }
 
-            if (appliance.Capabilities.IsSupported(Appliance.Capability.Window_GeometryAngle) == Appliance.ECapabilityStatus.Supported)
+            if (appliance.Capabilities.IsSupported(Appliance.Capability.Window_GeometryAngle) == Appliance.CommandStatus.OK)
             {
                 setWindowCommands.Add("Angle");
             }
 
-            if (appliance.Capabilities.IsSupported(Appliance.Capability.Window_Brightness) == Appliance.ECapabilityStatus.Supported)
+            if (appliance.Capabilities.IsSupported(Appliance.Capability.Window_Brightness) == Appliance.CommandStatus.OK)
             {
                 setWindowCommands.Add("Brightness");
             }
 
-            if (appliance.Capabilities.IsSupported(Appliance.Capability.Window_Contrast) == Appliance.ECapabilityStatus.Supported)
+            if (appliance.Capabilities.IsSupported(Appliance.Capability.Window_Contrast) == Appliance.CommandStatus.OK)
             {
                 setWindowCommands.Add("Contrast");
             }
 
-            if (appliance.Capabilities.IsSupported(Appliance.Capability.Window_Hue) == Appliance.ECapabilityStatus.Supported)
+            if (appliance.Capabilities.IsSupported(Appliance.Capability.Window_Hue) == Appliance.CommandStatus.OK)
             {
                 setWindowCommands.Add("Hue");
             }
 
-            if (appliance.Capabilities.IsSupported(Appliance.Capability.Window_Saturation) == Appliance.ECapabilityStatus.Supported)
+            if (appliance.Capabilities.IsSupported(Appliance.Capability.Window_Saturation) == Appliance.CommandStatus.OK)
             {
                 setWindowCommands.Add("Saturation");
             }
