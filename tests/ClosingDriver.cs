@@ -28,6 +28,9 @@ public static class ClosingDriver
             case "html":
                 form = Html5SourceTests.Start(args[1], "Google");
                 break;
+            case "schedule":
+                form = ScheduleSampleTests.StartWithASchedule(args[1]);
+                break;
             default:
                 return 2;
         }

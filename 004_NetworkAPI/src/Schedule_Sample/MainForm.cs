@@ -227,6 +227,8 @@ namespace Schedule_Sample
         {
             Cursor.Current = Cursors.WaitCursor;
             Schedule cur = (Schedule)scheduleList.SelectedItem;
+            if (cur == null)
+                return;
             cur.ApplySchedule();
             RefreshGrid();
 

@@ -253,8 +253,8 @@ namespace Schedule_Sample
                 scheduleWindow, appliance);
 
 
-            // Hide, not Close, so the caller can still read Schedule after the dialog returns.
-            this.Hide();
+            // Closing a dialog shown with ShowDialog does not dispose it: the caller still reads Schedule.
+            this.Close();
             Cursor.Current = Cursors.Default;
         }
 

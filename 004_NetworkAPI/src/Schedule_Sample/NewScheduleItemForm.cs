@@ -315,9 +315,9 @@ namespace Schedule_Sample
                     break;
 
                 // Controller level. ApplyLayout with "Main" selected gives "ApplyLayout ""Main""
-                // ", the doubled quotes coming from the names already quoted in the list.
+                // ", the quotes of the name listed doubled inside the command's own.
                 default:
-                    command = "\"" + commandList.Text + " \"" + parameterList1.Text + " " + parameterList2.Text + " \"";
+                    command = "\"" + commandList.Text + " " + parameterList1.Text.Replace("\"", "\"\"") + " " + parameterList2.Text + "\"";
                     break;
             }
 
