@@ -55,6 +55,9 @@ public static class ClosingDriver
                 Ui.WhenOpen("MessageBoxForm", box => box.Controls.OfType<Button>().Single().PerformClick());
                 VlcSourceTests.Start(args[1]);
                 return 1;
+            case "schedule":
+                form = ScheduleSampleTests.StartWithASchedule(args[1]);
+                break;
             default:
                 return 2;
         }

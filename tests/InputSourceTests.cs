@@ -20,7 +20,7 @@ public class InputSourceTests
     /// <summary>What Stop and closing leave: a stopped appliance with no layout.</summary>
     public static void AssertStoppedWithNoLayout(StandIn standIn)
     {
-        Assert.Equal("State: NotStarted\r\nCurrentLayout:", standIn.Query("Status"));
+        Assert.Equal("State: NotStarted\r\nScheduler: NotStarted\r\nCurrentLayout:", standIn.Query("Status"));
         Assert.Equal("NotFound", standIn.Query("Layout"));
     }
 
@@ -39,7 +39,7 @@ public class InputSourceTests
             standIn.Query("CreateSource \"Camera\" IPSource");
             using (var form = Ui.Start<MainForm>(standIn.Address))
             {
-                Assert.Equal("State: Started\r\nCurrentLayout: test2", standIn.Query("Status"));
+                Assert.Equal("State: Started\r\nScheduler: NotStarted\r\nCurrentLayout: test2", standIn.Query("Status"));
                 Assert.Equal(new[] { "Input1", "Input2", "Input3" }, Ui.Get<ComboBox>(form, "sourceBox").Items.Cast<string>());
                 Assert.True(Ui.Get<GroupBox>(form, "displayBox").Enabled);
             }

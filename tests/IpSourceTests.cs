@@ -47,7 +47,7 @@ public class IpSourceTests
             CreateStream(standIn, "Lobby");
             using (var form = Ui.Start<MainForm>(standIn.Address))
             {
-                Assert.Equal("State: Started\r\nCurrentLayout: test2", standIn.Query("Status"));
+                Assert.Equal("State: Started\r\nScheduler: NotStarted\r\nCurrentLayout: test2", standIn.Query("Status"));
                 var sourceBox = Ui.Get<ComboBox>(form, "sourceBox");
                 Assert.Equal(new[] { "Lobby" }, sourceBox.Items.Cast<string>());
                 Assert.Equal("Lobby", sourceBox.SelectedItem);

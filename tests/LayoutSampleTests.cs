@@ -96,13 +96,13 @@ public class LayoutSampleTests
             standIn.Query("CreateLayout \"Main\"");
             using (var form = Connect(standIn.Address, standIn.TelnetPort))
             {
-                Assert.Equal("State: Started\r\nCurrentLayout:", standIn.Query("Status"));
+                Assert.Equal("State: Started\r\nScheduler: NotStarted\r\nCurrentLayout:", standIn.Query("Status"));
                 Assert.Equal("Current Layout: ", Current(form));
                 Assert.Equal("Video Wall Size: 1920 x 1080", Ui.Get<StatusStrip>(form, "statusStrip").Items["wallSizeText"].Text);
                 Assert.True(Enabled(form, "selectLayoutButton"));
                 Assert.False(Enabled(form, "renameLayoutButton"));
                 Ui.Click(form, "disconnectButton");
-                Assert.Equal("State: NotStarted\r\nCurrentLayout:", standIn.Query("Status"));
+                Assert.Equal("State: NotStarted\r\nScheduler: NotStarted\r\nCurrentLayout:", standIn.Query("Status"));
                 Assert.True(Enabled(form, "connectButton"));
             }
         }
@@ -117,7 +117,7 @@ public class LayoutSampleTests
             Create(form, "Main");
             Create(form, "Second");
             Assert.Equal("\"Main\"\r\n\"Second\"", standIn.Query("Layout"));
-            Assert.Equal("State: Started\r\nCurrentLayout: Second", standIn.Query("Status"));
+            Assert.Equal("State: Started\r\nScheduler: NotStarted\r\nCurrentLayout: Second", standIn.Query("Status"));
             Assert.Equal("Current Layout: Second", Current(form));
             Assert.True(Enabled(form, "renameLayoutButton"));
             Assert.False(Enabled(form, "layoutBackgroundButton"));
@@ -154,7 +154,7 @@ public class LayoutSampleTests
             Choose(form, "copyLayoutButton", "Wall", "Wall copy");
             Assert.Equal("\"Wall\"\r\n\"Wall copy\"", standIn.Query("Layout"));
             Assert.Equal(standIn.Query("Layout \"Wall\" /W"), standIn.Query("Layout \"Wall copy\" /W"));
-            Assert.Equal("State: Started\r\nCurrentLayout: Wall", standIn.Query("Status"));
+            Assert.Equal("State: Started\r\nScheduler: NotStarted\r\nCurrentLayout: Wall", standIn.Query("Status"));
             Assert.Equal("Current Layout: Wall", Current(form));
         }
     }
@@ -186,7 +186,7 @@ public class LayoutSampleTests
             Create(form, "Main");
             Create(form, "Second");
             Choose(form, "deleteLayoutButton", "Second");
-            Assert.Equal("State: Started\r\nCurrentLayout: Main", standIn.Query("Status"));
+            Assert.Equal("State: Started\r\nScheduler: NotStarted\r\nCurrentLayout: Main", standIn.Query("Status"));
             Assert.Equal("Current Layout: Main", Current(form));
 
             Choose(form, "deleteLayoutButton", "Main");
@@ -211,7 +211,7 @@ public class LayoutSampleTests
             standIn.Query("AddWindow \"Main\" 0,0,960,540 \"Input1\"");
             standIn.Query("AddWindow \"Main\" 960,0,1920,540");
             Choose(form, "selectLayoutButton", "Main");
-            Assert.Equal("State: Started\r\nCurrentLayout: Main", standIn.Query("Status"));
+            Assert.Equal("State: Started\r\nScheduler: NotStarted\r\nCurrentLayout: Main", standIn.Query("Status"));
             Assert.Equal(new[] { "0 Input1 0,0,960,540 0", "1  960,0,960,540 1" }, Rows(form));
         }
     }

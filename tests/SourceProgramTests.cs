@@ -59,7 +59,7 @@ public abstract class SourceProgramTests<T> where T : Form, new()
             standIn.Query("CreateLayout \"test1\"");
             using (var form = Start(standIn.Address))
             {
-                Assert.Equal("State: Started\r\nCurrentLayout: test2", standIn.Query("Status"));
+                Assert.Equal("State: Started\r\nScheduler: NotStarted\r\nCurrentLayout: test2", standIn.Query("Status"));
                 Assert.Equal(Offered, Ui.Get<ComboBox>(form, "sourceBox").Items.Cast<string>());
             }
         }
@@ -100,7 +100,7 @@ public abstract class SourceProgramTests<T> where T : Form, new()
 
     private void AssertCleanedUp(StandIn standIn)
     {
-        Assert.Equal("State: NotStarted\r\nCurrentLayout:", standIn.Query("Status"));
+        Assert.Equal("State: NotStarted\r\nScheduler: NotStarted\r\nCurrentLayout:", standIn.Query("Status"));
         Assert.Equal("NotFound", standIn.Query("Layout"));
         Assert.Equal("NotFound", standIn.Query("Source \"" + Offered[0] + "\""));
     }

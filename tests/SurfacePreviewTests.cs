@@ -71,7 +71,7 @@ public class SurfacePreviewTests
         using (var standIn = new StandIn(23, 46272))
         using (var form = Connect(standIn, https))
         {
-            Assert.Equal("State: Started\r\nCurrentLayout:", standIn.Query("Status"));
+            Assert.Equal("State: Started\r\nScheduler: NotStarted\r\nCurrentLayout:", standIn.Query("Status"));
             Assert.True(Ui.Get<GroupBox>(form, "settingsBox").Enabled);
             Assert.Equal("Input1", Ui.Get<ComboBox>(form, "sourceBox").Text);
             Assert.Equal(480, Value(form, "widthBox"));
@@ -86,12 +86,12 @@ public class SurfacePreviewTests
         using (var form = Connect(standIn))
         {
             Ui.Click(form, "disconnectButton");
-            Assert.Equal("State: NotStarted\r\nCurrentLayout:", standIn.Query("Status"));
+            Assert.Equal("State: NotStarted\r\nScheduler: NotStarted\r\nCurrentLayout:", standIn.Query("Status"));
             Assert.True(Ui.Get<Button>(form, "connectButton").Enabled);
             ConnectAgain(form, standIn);
             Assert.StartsWith("State: Started", standIn.Query("Status"));
             form.Close();
-            Assert.Equal("State: NotStarted\r\nCurrentLayout:", standIn.Query("Status"));
+            Assert.Equal("State: NotStarted\r\nScheduler: NotStarted\r\nCurrentLayout:", standIn.Query("Status"));
         }
     }
 

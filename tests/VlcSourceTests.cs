@@ -21,7 +21,7 @@ public class VlcSourceTests : SourceProgramTests<MainForm>
         using (var standIn = new StandIn(23, 46272, "{ \"Capabilities\": [ \"Output\", \"Source_VLC\", \"Dir\", \"GetInstalledApps\" ] }"))
         {
             Assert.Equal(0, ClosingDriver.Run("novlc", standIn));
-            Assert.Equal("State: NotStarted\r\nCurrentLayout:", standIn.Query("Status"));
+            Assert.Equal("State: NotStarted\r\nScheduler: NotStarted\r\nCurrentLayout:", standIn.Query("Status"));
             Assert.Equal("NotFound", standIn.Query("Layout"));
         }
     }
