@@ -692,9 +692,9 @@ namespace Encode_Sample {
         }
 
         private bool CheckEssentialCapabilities() {
-            // Both capabilities must return Status.OK. Any other status counts as unsupported.
-            return this.appliance.Capabilities.IsSupported(NetworkAPI.Appliance.Capability.Encoder) == NetworkAPI.Appliance.Status.OK &&
-                this.appliance.Capabilities.IsSupported(NetworkAPI.Appliance.Capability.RTSPServer) == NetworkAPI.Appliance.Status.OK;
+            // Both capabilities must return CommandStatus.OK. Any other status counts as unsupported.
+            return this.appliance.Capabilities.IsSupported(NetworkAPI.Appliance.Capability.Encoder) == NetworkAPI.Appliance.CommandStatus.OK &&
+                this.appliance.Capabilities.IsSupported(NetworkAPI.Appliance.Capability.RTSPServer) == NetworkAPI.Appliance.CommandStatus.OK;
         }
 
         protected override void Dispose(bool disposing) {
