@@ -301,7 +301,7 @@ namespace Encode_Sample {
             else this.bitrateNumb.Value = (decimal)(Convert.ToDouble(settings.TargetBitRate) / 1000000.0f);
 
             for (int i = 0; i < this.bitdepthComboBox.Items.Count; ++i) {
-                if (NetworkAPI.Appliance.EncoderSettings.ConvertBitDepthToLabelString(settings.BitDepth) == this.bitdepthComboBox.Items[i].ToString()) {
+                if (NetworkAPI.Appliance.EncoderSettings.ConvertBitDepthToLabelString(settings.BitDepth) == this.bitdepthComboBox.Items[i].ToString().Replace(" bpc", "")) {
                     this.bitdepthComboBox.SelectedIndex = i;
                     break;
                 }
@@ -402,7 +402,7 @@ namespace Encode_Sample {
             else this.bitrateNumb.Value = (decimal)(Convert.ToDouble(settings.TargetBitRate) / 1000000.0f);
 
             for (int i = 0; i < this.bitdepthComboBox.Items.Count; ++i) {
-                if (NetworkAPI.Appliance.EncoderSettings.ConvertBitDepthToLabelString(settings.BitDepth) == this.bitdepthComboBox.Items[i].ToString()) {
+                if (NetworkAPI.Appliance.EncoderSettings.ConvertBitDepthToLabelString(settings.BitDepth) == this.bitdepthComboBox.Items[i].ToString().Replace(" bpc", "")) {
                     this.bitdepthComboBox.SelectedIndex = i;
                     break;
                 }

@@ -257,11 +257,11 @@ namespace NetworkAPISamples.Common
             connectDialog.Controls.Add(button);
 
             bool canceled = false;
-            // Disabling the dialog first stops a second click from cancelling twice while the
+            // Disabling the button first stops a second click from cancelling twice while the
             // attempt is being abandoned.
             button.Click += (object o, EventArgs ea) =>
             {
-                connectDialog.Enabled = false;
+                button.Enabled = false;
                 canceled = true;
                 appliance.CancelConnectionAttempt();
                 connectDialog.Close();
