@@ -28,6 +28,10 @@ public static class ClosingDriver
             case "html":
                 form = Html5SourceTests.Start(args[1], "Google");
                 break;
+            case "encode":
+                form = EncodeSampleTests.Connect(args[1], 23);
+                Ui.Click(form, "deskEncButton");
+                break;
             default:
                 return 2;
         }
