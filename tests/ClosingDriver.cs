@@ -58,6 +58,10 @@ public static class ClosingDriver
             case "schedule":
                 form = ScheduleSampleTests.StartWithASchedule(args[1]);
                 break;
+            case "encode":
+                form = EncodeSampleTests.Connect(args[1], 23);
+                Ui.Click(form, "deskEncButton");
+                break;
             default:
                 return 2;
         }

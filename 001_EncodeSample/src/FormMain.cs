@@ -301,7 +301,7 @@ namespace Encode_Sample {
             else this.bitrateNumb.Value = (decimal)(Convert.ToDouble(settings.TargetBitRate) / 1000000.0f);
 
             for (int i = 0; i < this.bitdepthComboBox.Items.Count; ++i) {
-                if (NetworkAPI.Appliance.EncoderSettings.ConvertBitDepthToLabelString(settings.BitDepth) == this.bitdepthComboBox.Items[i].ToString()) {
+                if (NetworkAPI.Appliance.EncoderSettings.ConvertBitDepthToLabelString(settings.BitDepth) == this.bitdepthComboBox.Items[i].ToString().Replace(" bpc", "")) {
                     this.bitdepthComboBox.SelectedIndex = i;
                     break;
                 }
@@ -402,7 +402,7 @@ namespace Encode_Sample {
             else this.bitrateNumb.Value = (decimal)(Convert.ToDouble(settings.TargetBitRate) / 1000000.0f);
 
             for (int i = 0; i < this.bitdepthComboBox.Items.Count; ++i) {
-                if (NetworkAPI.Appliance.EncoderSettings.ConvertBitDepthToLabelString(settings.BitDepth) == this.bitdepthComboBox.Items[i].ToString()) {
+                if (NetworkAPI.Appliance.EncoderSettings.ConvertBitDepthToLabelString(settings.BitDepth) == this.bitdepthComboBox.Items[i].ToString().Replace(" bpc", "")) {
                     this.bitdepthComboBox.SelectedIndex = i;
                     break;
                 }
@@ -692,9 +692,9 @@ namespace Encode_Sample {
         }
 
         private bool CheckEssentialCapabilities() {
-            // Both capabilities must return Status.OK. Any other status counts as unsupported.
-            return this.appliance.Capabilities.IsSupported(NetworkAPI.Appliance.Capability.Encoder) == NetworkAPI.Appliance.Status.OK &&
-                this.appliance.Capabilities.IsSupported(NetworkAPI.Appliance.Capability.RTSPServer) == NetworkAPI.Appliance.Status.OK;
+            // Both capabilities must return CommandStatus.OK. Any other status counts as unsupported.
+            return this.appliance.Capabilities.IsSupported(NetworkAPI.Appliance.Capability.Encoder) == NetworkAPI.Appliance.CommandStatus.OK &&
+                this.appliance.Capabilities.IsSupported(NetworkAPI.Appliance.Capability.RTSPServer) == NetworkAPI.Appliance.CommandStatus.OK;
         }
 
         protected override void Dispose(bool disposing) {
