@@ -16,15 +16,7 @@ public class EncodeSampleTests
     {
         var form = new FormMain();
         form.Show();
-        Ui.WhenOpen<ConnectForm>(connect =>
-        {
-            Ui.Type(connect, "ipaddressText", address);
-            Ui.Check(connect, https ? "httpsButton" : "telnetButton");
-            Ui.Type(connect, "portText", port.ToString());
-            Ui.Check(connect, "nobackgroundCheck");
-            Ui.Click(connect, "okbutton");
-        });
-        Ui.Click(form, "connectButton");
+        Ui.ConnectThroughDialog(form, address, port, https);
         return form;
     }
 

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Layout::Layout_Sample;
-using NetworkAPISamples.Common;
 using Xunit;
 
 // The layout program (003) against the stand-in, through its own forms.
@@ -16,16 +15,7 @@ public class LayoutSampleTests
     {
         var form = new MainForm();
         form.Show();
-        Ui.WhenOpen<ConnectForm>(connect =>
-        {
-            Ui.Type(connect, "ipaddressText", address);
-            Ui.Type(connect, "portText", port.ToString());
-            Ui.Check(connect, "nobackgroundCheck", noBackground);
-            Ui.Click(connect, "okbutton");
-        });
-        // Only a local connection without No Background asks whether to go on.
-        using (Ui.WhenOpen("MessageBoxForm", box => box.DialogResult = DialogResult.Yes))
-            Ui.Click(form, "connectButton");
+        Ui.ConnectThroughDialog(form, address, port, noBackground: noBackground);
         return form;
     }
 

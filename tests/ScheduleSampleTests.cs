@@ -39,14 +39,7 @@ public class ScheduleSampleTests : IDisposable
     {
         var form = new MainForm();
         form.Show();
-        Ui.WhenOpen("ConnectForm", connect =>
-        {
-            Ui.Type(connect, "ipaddressText", address);
-            Ui.Type(connect, "portText", port.ToString());
-            Ui.Check(connect, "nobackgroundCheck");
-            Ui.Click(connect, "okbutton");
-        });
-        Ui.Click(form, "connectButton");
+        Ui.ConnectThroughDialog(form, address, port);
         return form;
     }
 

@@ -21,17 +21,8 @@ public class SurfacePreviewTests
         return form;
     }
 
-    private static void ConnectAgain(MainForm form, StandIn standIn, bool https = false)
-    {
-        Ui.WhenOpen("ConnectForm", dialog =>
-        {
-            Ui.Check(dialog, https ? "httpsButton" : "telnetButton");
-            Ui.Type(dialog, "ipaddressText", standIn.Address);
-            Ui.Check(dialog, "nobackgroundCheck");
-            Ui.Click(dialog, "okbutton");
-        });
-        Ui.Click(form, "connectButton");
-    }
+    private static void ConnectAgain(MainForm form, StandIn standIn, bool https = false) =>
+        Ui.ConnectThroughDialog(form, standIn.Address, https ? standIn.HttpsPort : standIn.TelnetPort, https);
 
     /// <summary>A layout with one window of the source, made the current one.</summary>
     private static void Show(StandIn standIn, string source)

@@ -26,6 +26,24 @@ public static class Ui
 
     public static void Click(Control form, string name) => Get<Button>(form, name).PerformClick();
 
+    /// <summary>
+    /// Clicks the program's connect button and answers the shared ConnectForm it opens (001, 003,
+    /// 004, 006). A local connection without No Background asks whether to go on: Yes.
+    /// </summary>
+    public static void ConnectThroughDialog(Form form, string address, int port, bool https = false, bool noBackground = true)
+    {
+        WhenOpen("ConnectForm", connect =>
+        {
+            Check(connect, https ? "httpsButton" : "telnetButton");
+            Type(connect, "ipaddressText", address);
+            Type(connect, "portText", port.ToString());
+            Check(connect, "nobackgroundCheck", noBackground);
+            Click(connect, "okbutton");
+        });
+        using (WhenOpen("MessageBoxForm", box => box.DialogResult = DialogResult.Yes))
+            Click(form, "connectButton");
+    }
+
     /// <summary>Opens a program's window and connects it through its own connect box (002, 005, 007, 009, 011).</summary>
     public static T Connect<T>(string address, bool https = false) where T : Form, new()
     {

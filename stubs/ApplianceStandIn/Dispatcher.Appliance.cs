@@ -25,11 +25,14 @@ public partial class Dispatcher
         return "OK";
     }
 
-    private string Verb_Stop(Command c)
+    private string Verb_Stop(Command c) => Turn(ref started, false);
+
+    /// <summary>Starts or stops what the state stands for; AlreadyStarted or AlreadyStopped when it already is.</summary>
+    private static string Turn(ref bool state, bool on)
     {
-        if (!started)
-            return "AlreadyStopped";
-        started = false;
+        if (state == on)
+            return on ? "AlreadyStarted" : "AlreadyStopped";
+        state = on;
         return "OK";
     }
 

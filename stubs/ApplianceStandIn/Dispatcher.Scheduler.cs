@@ -9,21 +9,9 @@ public partial class Dispatcher
     private bool schedulerStarted;
     private readonly List<(string Time, string Command)> scheduleItems = new();
 
-    private string Verb_StartScheduler(Command c)
-    {
-        if (schedulerStarted)
-            return "AlreadyStarted";
-        schedulerStarted = true;
-        return "OK";
-    }
+    private string Verb_StartScheduler(Command c) => Turn(ref schedulerStarted, true);
 
-    private string Verb_StopScheduler(Command c)
-    {
-        if (!schedulerStarted)
-            return "AlreadyStopped";
-        schedulerStarted = false;
-        return "OK";
-    }
+    private string Verb_StopScheduler(Command c) => Turn(ref schedulerStarted, false);
 
     /// <summary>SetScheduleItem Append when "command"</summary>
     private string Verb_SetScheduleItem(Command c)
