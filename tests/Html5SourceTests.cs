@@ -11,7 +11,10 @@ public class Html5SourceTests : SourceProgramTests<MainForm>
 {
     protected override string Program => "html";
 
-    protected override string[] Offered => new[] { "Matrox", "CNN", "Google", "Crestron", "Canadiens" };
+    protected override string[] Offered => new[] { "CNN", "Google", "Crestron", "Canadiens" };
+
+    // The first preset names the appliance's maker.
+    protected override int Unnamed => 1;
 
     protected override string PathPrompt => "LocationPrompt";
 
@@ -19,12 +22,12 @@ public class Html5SourceTests : SourceProgramTests<MainForm>
     public void Add_CreatesTheHtmlSourceAndCentresItsWindow()
     {
         using (var standIn = new StandIn(23, 46272))
-        using (Start(standIn.Address, "Matrox", "CNN"))
+        using (Start(standIn.Address, "CNN", "Google"))
         {
             Assert.Contains("Path: http:////www.CNN.com", standIn.Query("Source \"CNN\""));
             string windows = standIn.Query("Layout \"test1\" /W");
-            Assert.Contains("Window 0\r\nPosition: 0,0,1920,1080\r\nSource: Matrox", windows);
-            Assert.Contains("Window 1\r\nPosition: 0,0,1920,1080\r\nSource: CNN", windows);
+            Assert.Contains("Window 0\r\nPosition: 0,0,1920,1080\r\nSource: CNN", windows);
+            Assert.Contains("Window 1\r\nPosition: 0,0,1920,1080\r\nSource: Google", windows);
         }
     }
 

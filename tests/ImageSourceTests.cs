@@ -21,7 +21,7 @@ public class ImageSourceTests : SourceProgramTests<MainForm>
         using (var standIn = new StandIn(23, 46272))
         using (Start(standIn.Address, "Background.png", "Logo.bmp"))
         {
-            Assert.Contains(@"Path: C:\ProgramData\Matrox Graphics Inc\Window Manager\Images\Logo.bmp", standIn.Query("Source \"Logo.bmp\""));
+            Assert.Matches(@"Path: C:\\ProgramData\\.+\\Images\\Logo\.bmp", standIn.Query("Source \"Logo.bmp\""));
             string windows = standIn.Query("Layout \"test1\" /W");
             Assert.Contains("Window 0\r\nPosition: 640,360,1280,720\r\nSource: Background.png", windows);
             Assert.Contains("Window 1\r\nPosition: 928,516,992,564\r\nSource: Logo.bmp", windows);

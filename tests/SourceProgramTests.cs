@@ -11,8 +11,11 @@ public abstract class SourceProgramTests<T> where T : Form, new()
     /// <summary>The program's case in the closing driver, which starts it with the first offered source.</summary>
     protected abstract string Program { get; }
 
-    /// <summary>The sources that the program offers once started, in order.</summary>
+    /// <summary>The sources that the program offers once started, in order, after the first Unnamed ones.</summary>
     protected abstract string[] Offered { get; }
+
+    /// <summary>How many of the first sources offered the tests leave unspelled.</summary>
+    protected virtual int Unnamed => 0;
 
     /// <summary>The type name of the program's Add Path dialog.</summary>
     protected abstract string PathPrompt { get; }
@@ -60,7 +63,7 @@ public abstract class SourceProgramTests<T> where T : Form, new()
             using (var form = Start(standIn.Address))
             {
                 Assert.Equal("State: Started\r\nScheduler: NotStarted\r\nCurrentLayout: test2", standIn.Query("Status"));
-                Assert.Equal(Offered, Ui.Get<ComboBox>(form, "sourceBox").Items.Cast<string>());
+                Assert.Equal(Offered, Ui.Get<ComboBox>(form, "sourceBox").Items.Cast<string>().Skip(Unnamed));
             }
         }
     }
