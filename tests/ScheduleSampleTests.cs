@@ -165,6 +165,8 @@ public class ScheduleSampleTests : IDisposable
                 AddItem(form, Every(2, 0, "Reboot"));
                 AssertItems(form, standIn, "Index: 0\r\nInterval: 5400\r\nCommand: ApplyLayout \"Main\"\r\nIndex: 1\r\nInterval: 7200\r\nCommand: Reboot",
                     "ApplyLayout \"Main\"", "Reboot");
+                Assert.Equal(new[] { "5400 seconds", "7200 seconds" },
+                    Ui.Get<DataGridView>(form, "scheduleGrid").Rows.Cast<DataGridViewRow>().Select(r => r.Cells[2].Value));
             }
         }
     }

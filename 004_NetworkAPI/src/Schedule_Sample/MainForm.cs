@@ -336,6 +336,7 @@ namespace Schedule_Sample
                         scheduleGrid.Columns[2].HeaderText = "Weekly";
                         break;
                 }
+                time = time.Replace("\r", string.Empty);
                 innerItem = outputList[2];
                 string[] num;
                 // Everything before the first ':' is the label and is dropped. Any remaining ':'
