@@ -1026,7 +1026,7 @@ namespace NetworkAPI
                 textReturned = SendCommand("Dir \"" + path + "\"");
             }
 
-            if (textReturned.Equals("NoStarted", StringComparison.CurrentCultureIgnoreCase))
+            if (textReturned.Equals("NotStarted", StringComparison.CurrentCultureIgnoreCase))
             {
                 return CommandStatus.NotStarted;
             }
