@@ -182,11 +182,11 @@ namespace NetworkAPI
             if (assumption != CommandStatus.OK)
                 return assumption;
 
-            // No culture is passed, so ':' in "H:mm:ss" becomes the current culture's time
-            // separator. The hour isn't padded: 9:05:07 is sent as /Time:9:05:07. Month and day
+            // The invariant culture is passed, so ':' in "H:mm:ss" stays a colon and the year is
+            // Gregorian. The hour isn't padded: 9:05:07 is sent as /Time:9:05:07. Month and day
             // are always two digits, with the month first.
             String setDateTimeMessage = "SetDateTime " +
-                "/Date:" + dateTime.ToString("MM.dd.yyyy") + " /Time:" + dateTime.ToString("H:mm:ss");
+                "/Date:" + dateTime.ToString("MM.dd.yyyy", CultureInfo.InvariantCulture) + " /Time:" + dateTime.ToString("H:mm:ss", CultureInfo.InvariantCulture);
 
             // Send command to appliance and return parsed result
             return ErrorFromResult(SendCommand(setDateTimeMessage));
