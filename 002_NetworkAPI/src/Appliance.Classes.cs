@@ -241,9 +241,8 @@ namespace NetworkAPI
             public NetworkAPICapabilities(Appliance appliance)
             {
                 this.applianceConnected = appliance.IsConnected;
-                // A reply other than OK leaves supported false. IsSupported then answers
-                // Unsupported for every capability, so the list filled by GetAPILevelCapabilities
-                // is never looked at by IsSupported.
+                // A reply other than OK leaves supported false. IsSupported then answers from the
+                // list filled by GetAPILevelCapabilities.
                 if ((appliance.GetCapabilities(out capabilities)) == Appliance.CommandStatus.OK)
                 {
                     this.supported = true;
@@ -392,7 +391,7 @@ namespace NetworkAPI
                 // answers UnableToConnect for every capability until a new instance is made.
                 if (!applianceConnected)
                     return Appliance.CommandStatus.UnableToConnect;
-                else if (Supported && capabilities.Exists(delegate(String s)
+                else if (capabilities != null && capabilities.Exists(delegate(String s)
                 {
                     // Matching uses the enum member's name, ignoring case. Renaming a Capability
                     // member changes which reported string it matches.
@@ -706,12 +705,12 @@ namespace NetworkAPI
                 if (response.Contains("Display"))
                 {
                     // RemoveEmptyEntries drops only empty pieces. Any text before the first
-                    // "Display" is still a piece, and each piece must carry a two-part "x,y"
-                    // Position or the whole call returns InternalError.
+                    // "Display" is a header piece and is skipped. Each display piece must carry a
+                    // two-part "x,y" Position or the whole call returns InternalError.
                     string[] displays = response.Split(new string[] { "Display" }, StringSplitOptions.RemoveEmptyEntries);
                     List<Point> points = new List<Point>();
 
-                    foreach (string display in displays)
+                    foreach (string display in displays.Skip(response.StartsWith("Display") ? 0 : 1))
                     {
                         string output = Appliance.GetField(display, "Position");
                         string[] position = output.Split(new char[] { ',' });
