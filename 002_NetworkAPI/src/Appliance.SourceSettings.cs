@@ -101,9 +101,9 @@ namespace NetworkAPI
         this.RenderingMode = settings.RenderingMode;
         this.DetectionFilter = settings.DetectionFilter;
         this.PhaseAdjustment = settings.PhaseAdjustment;
-        // This assigns the same InactiveStreamAction object, so a change made through either
-        // settings object is seen by both.
-        this.InactiveStream = settings.InactiveStream;
+        // This makes a separate InactiveStreamAction object, so a change made through one
+        // settings object is not seen by the other.
+        this.InactiveStream = settings.InactiveStream == null ? null : new InactiveStreamAction(settings.InactiveStream);
         this.CaptureOffsets = new Point(settings.CaptureOffsets.X, settings.CaptureOffsets.Y);
         this.URL = settings.URL;
         this.Passphrase = settings.Passphrase;
