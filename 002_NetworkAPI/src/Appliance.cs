@@ -586,6 +586,14 @@ namespace NetworkAPI
                         do
                         {
                             result.Append(connectionClient.Receive());
+                            if (result.ToString().Trim().EndsWith(":") || result.ToString().Trim().EndsWith(">"))
+                                break;
+                            Thread.Sleep(100);
+                            connectionTimeRemaining -= 100;
+                            if (connectionTimeRemaining <= 0)
+                            {
+                                return CommandStatus.UnableToConnect;
+                            }
                         } while (
                             !result.ToString().Trim().EndsWith(":") && !result.ToString().Trim().EndsWith(">"));
                     }
@@ -847,7 +855,7 @@ namespace NetworkAPI
 				// Width and height run from the leftmost and topmost corner to the rightmost and
 				// bottommost one; displays at (-1920,0) and (0,0), each 1920x1080, give min X
 				// -1920 and max X 1920, so 3840x1080.
-				totalSize = new Size(Math.Abs(minX) + maxX, Math.Abs(minY) + maxY);
+				totalSize = new Size(maxX - minX, maxY - minY);
 			}
 			else
 			{
