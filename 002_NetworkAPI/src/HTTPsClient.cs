@@ -102,7 +102,14 @@ namespace NetworkAPI
             // Send does not wait. The reply is stored in results for Receive to collect.
             Task.Run(async () =>
             {
-                this.results = await httpsClientConnection.GetCmdResponse(data).ConfigureAwait(false);
+                try
+                {
+                    this.results = await httpsClientConnection.GetCmdResponse(data).ConfigureAwait(false);
+                }
+                catch (Exception)
+                {
+                    this.results = string.Empty;
+                }
                 return this.results;
             });
         }
