@@ -94,6 +94,10 @@ namespace NetworkAPI
                     // Replace strips every ">" in the data, not only the trailing prompt.
                     Console = e.Data.Replace(">", string.Empty);
                 }
+                else
+                {
+                    Console = e.Data;
+                }
                 
                 Console = Environment.NewLine;
             }
