@@ -15,8 +15,8 @@ namespace NetworkAPI
 
             public Recording(Appliance appliance, String name)
             {
-                // Name has a private setter and nothing in this class changes it after
-                // construction.
+                // Name has a private setter and after construction only a successful Rename
+                // changes it.
                 this.Name = name;
                 this.appliance = appliance;
             }
@@ -32,9 +32,11 @@ namespace NetworkAPI
                 if (status != Appliance.CommandStatus.OK)
                     return status;
 
-                // Name is not updated here, so after a successful rename this object still refers
-                // to the old name.
-                return appliance.RenameRecording(Name, newName);
+                // Name is updated after a successful rename so this object refers to the new name.
+                Appliance.CommandStatus result = appliance.RenameRecording(Name, newName);
+                if (result == Appliance.CommandStatus.OK)
+                    Name = newName;
+                return result;
             }
 
             /// <summary>
