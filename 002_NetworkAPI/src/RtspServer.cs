@@ -20,8 +20,8 @@ namespace NetworkAPI
             }
 
             /// <summary>
-            /// The setter is private and Rename never updates it, so after a successful rename this
-            /// object still addresses the old name.
+            /// The setter is private and Rename updates it, so after a successful rename this
+            /// object addresses the new name.
             /// </summary>
             public String Name { get; private set; }
 
@@ -37,7 +37,12 @@ namespace NetworkAPI
                 if (status != Appliance.CommandStatus.OK)
                     return status;
 
-                return appliance.RenameRtspServer(Name, newName);
+                status = appliance.RenameRtspServer(Name, newName);
+
+                if (status == Appliance.CommandStatus.OK)
+                    Name = newName;
+
+                return status;
             }
 
             /// <summary>
