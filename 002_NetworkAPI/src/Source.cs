@@ -142,8 +142,9 @@ namespace NetworkAPI
                     {
                         commandStr.Append(" /V:" + settings.AudioVolume);
                     }
-                    // If the appliance does not support this property, leave it out of the command. 
-                    if (settings.State != SourceSettings.StreamState.Playing && settings.State != SourceSettings.StreamState.Stopped && supportedapis.IsSupported(Capability.Source_VLC_State) == 0)
+                    // Leave the state out of the command when it is Undefined or the appliance does
+                    // not support this property.
+                    if (settings.State != SourceSettings.StreamState.Undefined && supportedapis.IsSupported(Capability.Source_VLC_State) == 0)
                         commandStr.Append(" /M:" + settings.State.ToString());
                 }
 
