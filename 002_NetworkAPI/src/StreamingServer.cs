@@ -41,9 +41,14 @@ namespace NetworkAPI
                 if (status != Appliance.CommandStatus.OK)
                     return status;
 
-                // Name is not updated after the rename, so this object keeps addressing the old
-                // pipe name even on success.
-                return appliance.RenameStreamingServer(Name, newName);
+                // Name is updated only after a successful rename, so this object addresses the
+                // renamed pipe from then on.
+                status = appliance.RenameStreamingServer(Name, newName);
+
+                if (status == Appliance.CommandStatus.OK)
+                    Name = newName;
+
+                return status;
             }
 
             /// <summary>
