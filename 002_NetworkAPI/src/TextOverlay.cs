@@ -86,7 +86,8 @@ namespace NetworkAPI
 
             #region SortOnPosition
             /// <summary>
-            /// This orders by the Alignment enum's underlying value only.
+            /// This orders by the Alignment enum's underlying value first, then by the other
+            /// properties that Equals compares, so equal lists always sort the same.
             /// </summary>
             private class SortOnPosition : IComparer<Appliance.TextOverlay>
             {
@@ -96,7 +97,20 @@ namespace NetworkAPI
                         return 1;
                     if (first.Alignment < second.Alignment)
                         return -1;
-                    return 0;
+                    int c = string.CompareOrdinal(first.Message, second.Message);
+                    if (c == 0) c = Convert.ToInt32(first.TextColor, 16).CompareTo(Convert.ToInt32(second.TextColor, 16));
+                    if (c == 0) c = first.BackgroundMode.CompareTo(second.BackgroundMode);
+                    if (c == 0) c = Convert.ToInt32(first.BackgroundColor, 16).CompareTo(Convert.ToInt32(second.BackgroundColor, 16));
+                    if (c == 0) c = string.CompareOrdinal(first.Font, second.Font);
+                    if (c == 0) c = first.FontSize.CompareTo(second.FontSize);
+                    if (c == 0) c = first.Proportional.CompareTo(second.Proportional);
+                    if (c == 0) c = first.ScrollSpeed.CompareTo(second.ScrollSpeed);
+                    if (c == 0) c = first.BlinkOn.CompareTo(second.BlinkOn);
+                    if (c == 0) c = first.BlinkOff.CompareTo(second.BlinkOff);
+                    if (c == 0) c = first.BlendingType.CompareTo(second.BlendingType);
+                    if (c == 0) c = first.Alpha.CompareTo(second.Alpha);
+                    if (c == 0) c = Convert.ToInt32(first.DestinationColorKey, 16).CompareTo(Convert.ToInt32(second.DestinationColorKey, 16));
+                    return c;
                 }
             }
             #endregion
