@@ -515,8 +515,11 @@ namespace Layout_Sample
                 winForm.ShowDialog();
                 // Position and source are set in one call and z-order in a second call on the same
                 // index.
-                usedLayout.SetWindow((int)row.Cells[0].Value, winForm.Position, winForm.Source);
-                usedLayout.SetWindow((int)row.Cells[0].Value, winForm.ZOrder);
+                if (!winForm.Canceled)
+                {
+                    usedLayout.SetWindow((int)row.Cells[0].Value, winForm.Position, winForm.Source);
+                    usedLayout.SetWindow((int)row.Cells[0].Value, winForm.ZOrder);
+                }
             }
 
             SetUICurrentLayout(usedLayout.Name);
