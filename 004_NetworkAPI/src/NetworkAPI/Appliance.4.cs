@@ -478,9 +478,9 @@ namespace NetworkAPI
                     // it is non-empty.
                     if (!string.IsNullOrEmpty(settings.CurrentPassphrase))
                     {
-                        optionalSb.Append(" /CurrentPassphrase:" + settings.CurrentPassphrase);
+                        optionalSb.Append(" /CurrentPassphrase:\"" + settings.CurrentPassphrase + "\"");
                     }
-                    optionalSb.Append(" /NewPassphrase:" + settings.NewPassphrase);
+                    optionalSb.Append(" /NewPassphrase:\"" + settings.NewPassphrase + "\"");
                 }
             }
 
