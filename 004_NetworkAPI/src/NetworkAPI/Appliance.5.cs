@@ -851,7 +851,7 @@ namespace NetworkAPI
             {
                 result = SendCommand("Dir \"" + path + "\"");
             }
-            if (result.Equals("NoStarted", StringComparison.CurrentCultureIgnoreCase))
+            if (result.Equals("NotStarted", StringComparison.CurrentCultureIgnoreCase))
             {
                 return CommandStatus.NotStarted;
             }
