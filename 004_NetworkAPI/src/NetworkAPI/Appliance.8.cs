@@ -512,11 +512,11 @@ namespace NetworkAPI
                     return CommandStatus.UnableToConnect;
                 }
 
-                // OK needs two things: the global capability query succeeded at construction, and
-                // the appliance listed this capability's enum name, matched without regard to
+                // OK needs the appliance to have listed this capability's enum name, from either
+                // the global or the API level capability query, matched without regard to
                 // case. Renaming a Capability member therefore changes which appliance string it
                 // matches.
-                if (Supported && capabilities.Exists(s => s.Equals(targetCapability.ToString(), System.StringComparison.InvariantCultureIgnoreCase)))
+                if (capabilities != null && capabilities.Exists(s => s.Equals(targetCapability.ToString(), System.StringComparison.InvariantCultureIgnoreCase)))
                 {
                     return CommandStatus.OK;
                 }
