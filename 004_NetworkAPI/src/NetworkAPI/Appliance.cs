@@ -705,12 +705,17 @@ namespace NetworkAPI
                         // already ends in ">" skips this step.
                         connectionClient.Send(password + "\r\n");
                         response = new StringBuilder();
+                        timeout = ConnectionTimeout;
                         do
                         {
-                            // This wait has no timeout and no sleep, so an appliance that never
-                            // shows a prompt after the password keeps the call blocked inside the
-                            // connection lock.
+                            // This wait is bounded by the connection timeout, so an appliance that
+                            // never shows a prompt after the password ends the attempt.
                             response.Append(connectionClient.Receive());
+                            System.Threading.Thread.Sleep(100);
+                            timeout -= 100;
+
+                            if (timeout <= 0)
+                                return CommandStatus.UnableToConnect;
                         } while (!response.ToString().Trim().EndsWith(":")
                               && !response.ToString().Trim().EndsWith(">"));
                     }
@@ -1016,6 +1021,7 @@ namespace NetworkAPI
                 foreach (string display in displayArray)
                 {
                     string posStr = GetField(display, "Position");
+                    if (posStr == string.Empty) continue;
                     string[] pos = posStr.Split(new char[] { ',' }, StringSplitOptions.None);
                     // Each Display section must have a Position of the form x,y; any other shape
                     // fails the whole call with InternalError.
@@ -1048,6 +1054,7 @@ namespace NetworkAPI
                 }
 
                 //figure out max point and min point
+                if (pointList.Count == 0) return CommandStatus.InternalError;
                 int maxXPos = pointList[0].X;
                 int minXPos = pointList[0].X;
                 int maxYPos = pointList[0].Y;
