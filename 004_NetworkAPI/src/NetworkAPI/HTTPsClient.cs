@@ -159,7 +159,17 @@ namespace NetworkAPI
 
             // The reply arrives on a background task; Receive waits for results to become non-null
             // to pick it up.
-            Task.Run(async () => { this.results = await this.httpsClientConnection.GetCmdResponse(data).ConfigureAwait(false); });
+            Task.Run(async () =>
+            {
+                try
+                {
+                    this.results = await this.httpsClientConnection.GetCmdResponse(data).ConfigureAwait(false);
+                }
+                catch (Exception)
+                {
+                    this.results = string.Empty;
+                }
+            });
         }
 
         /// <summary>
