@@ -236,7 +236,7 @@ namespace NetworkAPI
         /// </summary>
         public void Disconnect()
         {
-            if (this.IsConnected)
+            if (this.tcpSocket != null)
             {
                 if (this.networkStream != null)
                 {
@@ -255,9 +255,9 @@ namespace NetworkAPI
         /// <param name="data">The data to send to the server</param>
         public void Send(string data)
         {
-            // A disconnected tcpSocket is null, so Send throws if it is called after Disconnect or
-            // before any Connect.
-            if (!this.tcpSocket.Connected)
+            // A disconnected tcpSocket is null, so Send returns without sending if it is called
+            // after Disconnect or before any Connect.
+            if (this.tcpSocket == null || !this.tcpSocket.Connected)
             {
                 return;
             }
@@ -279,8 +279,8 @@ namespace NetworkAPI
         /// <returns>The data sent by the server</returns>
         public string Receive()
         {
-            // As with Send, a null socket after Disconnect makes this line throw.
-            if (!this.tcpSocket.Connected)
+            // As with Send, a null socket after Disconnect makes this return null.
+            if (this.tcpSocket == null || !this.tcpSocket.Connected)
             {
                 return null;
             }
@@ -365,15 +365,15 @@ namespace NetworkAPI
 
                     int input = this.networkStream.ReadByte();
 
-                    // IAC starts a three-byte command (IAC, verb, option), which is stripped from
-                    // the text.
+                    // IAC starts a command (IAC, verb, and an option for WILL, WONT, DO and DONT),
+                    // which is stripped from the text.
                     if (ControlCodes.IAC == (ControlCodes)input)
                     {
                         int verb = this.networkStream.ReadByte();
-                        int option = this.networkStream.ReadByte();
+                        int option = (verb >= (int)ControlCodes.WILL && verb <= (int)ControlCodes.DONT) ? this.networkStream.ReadByte() : 0;
 
                         // A stream that ends in the middle of a command drops that command.
-                        if (option == -1)
+                        if (verb == -1 || option == -1)
                         {
                             continue;
                         }
