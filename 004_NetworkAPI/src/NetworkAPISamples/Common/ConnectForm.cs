@@ -117,10 +117,17 @@ namespace NetworkAPISamples.Common
 
             appliance.Address = ipaddressText.Text;
             // An empty port, as for RS232, leaves the previous Port value untouched; any
-            // non-numeric text makes Convert.ToInt32 throw here, before any connection is tried.
+            // non-numeric text stops here with a message, before any connection is tried.
             if (!string.IsNullOrEmpty(portText.Text))
             {
-                appliance.Port = Convert.ToInt32(portText.Text);
+                int port;
+                if (!int.TryParse(portText.Text, out port))
+                {
+                    Cursor.Current = Cursors.Default;
+                    MessageBox.Show("Invalid port");
+                    return;
+                }
+                appliance.Port = port;
             }
 
             // Connnect
