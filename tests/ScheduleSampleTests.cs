@@ -172,6 +172,21 @@ public class ScheduleSampleTests : IDisposable
     }
 
     [Fact]
+    public void AddItem_OfAWindowScheduleWithNoPropertyChosenSetsTheFirstSource()
+    {
+        using (var standIn = new StandIn())
+        {
+            Save(new Schedule("Win", Schedule.Type.Interval, Schedule.Level.Window, "Main", "Window 0", null));
+            using (var form = Connect(standIn, "Main"))
+            {
+                AddItem(form, Every(1, 0, "SetWindow"));
+                AssertItems(form, standIn, "Index: 0\r\nInterval: 3600\r\nCommand: SetWindow \"Main\" 0 /S:\"Input1\"",
+                    "SetWindow \"Main\" 0 /S:\"Input1\"");
+            }
+        }
+    }
+
+    [Fact]
     public void DeleteItem_RemovesTheSelectedRowsItemAndTheLaterOnesMoveDown()
     {
         using (var standIn = new StandIn())

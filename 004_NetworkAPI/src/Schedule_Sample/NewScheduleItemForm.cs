@@ -211,6 +211,7 @@ namespace Schedule_Sample
                     {
                         parameterList1.Items.Add(setWindowCommand);
                     }
+                    parameterList1.SelectedIndex = 0;
 
                     parameterList1.Enabled = true;
                     parameterLabel1.Enabled = true;
