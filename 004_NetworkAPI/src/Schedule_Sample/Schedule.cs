@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using NetworkAPI;
 
 
@@ -149,10 +150,10 @@ namespace Schedule_Sample
             {
                 switch (ScheduleType)
                 {
-                    // In custom formats '/' and ':' are the current culture's separators, so this
-                    // text follows the machine's culture.
+                    // In custom formats '/' and ':' are culture separators, so the invariant
+                    // culture keeps this text the same on every machine.
                     case Type.Date:
-                        Appliance.AppendScheduleItem(item.Time.ToString("dd/MM/yyyy,HH:mm ") + item.Command);
+                        Appliance.AppendScheduleItem(item.Time.ToString("dd/MM/yyyy,HH:mm ", CultureInfo.InvariantCulture) + item.Command);
                         break;
                     case Type.Interval:
                         // Fields are unpadded: one hour thirty minutes gives "Interval,1:30:0 ".
