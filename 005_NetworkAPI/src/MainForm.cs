@@ -338,7 +338,7 @@ namespace NetworkAPI
 
             // The loop walks indices downward so deleting a window does not shift the indices
             // still to be visited.
-            for (int i = count; i >= 0; i--)
+            for (int i = count - 1; i >= 0; i--)
             {
                 layout.GetWindow(i, out window);
                 if (window.Source == (String)sourceBox.SelectedItem)
