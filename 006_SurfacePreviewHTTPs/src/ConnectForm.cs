@@ -109,10 +109,17 @@ namespace Surface_Preview_HTTPs
 
 			appliance.Address = ipaddressText.Text;
 			// The port is only overwritten when the box has text; RS232 empties it, so the
-			// appliance keeps its earlier Port. Non-numeric text makes Convert.ToInt32 throw.
+			// appliance keeps its earlier Port. Text that is not a valid number keeps the dialog open.
 			if (!string.IsNullOrEmpty(portText.Text))
 			{
-				appliance.Port = Convert.ToInt32(portText.Text);
+				int port;
+				if (!int.TryParse(portText.Text, out port))
+				{
+					Cursor.Current = Cursors.Default;
+					portText.Focus();
+					return;
+				}
+				appliance.Port = port;
 			}
 
 			// The three radio buttons share one group box, so at most one Connect runs.
