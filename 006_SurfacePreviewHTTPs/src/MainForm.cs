@@ -272,28 +272,35 @@ namespace Surface_Preview_HTTPs
                 Thread.Sleep(delay);
           
                 streaming = true;
-              
-                var imageResponse = await httpsClient.GetImageCmdResponse(imagePreview);
-                var imageData = imageResponse;
-                
-                bmp = CreatePreviewBitmap(imageData.Item2, imagePreview.PreviewWidth, imagePreview.PreviewHeight);
-
-                // Controls belong to the UI thread, so the image is posted there without waiting
-                // for it to be shown.
-                BeginInvoke((Action)(() =>
+                try
                 {
-                    try
+                    var imageResponse = await httpsClient.GetImageCmdResponse(imagePreview);
+                    var imageData = imageResponse;
+                
+                    bmp = CreatePreviewBitmap(imageData.Item2, imagePreview.PreviewWidth, imagePreview.PreviewHeight);
+
+                    // Controls belong to the UI thread, so the image is posted there without
+                    // waiting for it to be shown.
+                    BeginInvoke((Action)(() =>
                     {
-                        if (bmp != null)
+                        try
                         {
-                            previewBox.Image = bmp;
+                            if (bmp != null)
+                            {
+                                previewBox.Image = bmp;
+                            }
                         }
-                    }
-                    catch
-                    {
-                        // ignored
-                    }
-                }));
+                        catch
+                        {
+                            // ignored
+                        }
+                    }));
+                }
+                catch
+                {
+                    // The request failed or the form has closed, so the loop ends.
+                    break;
+                }
             }
 
             streaming = false;
@@ -409,14 +416,14 @@ namespace Surface_Preview_HTTPs
                             
                             var s = winInfo.Source.ToString();
                             
-                            // A source matches only when its name equals one whole space-separated
-                            // token, compared case-sensitively.
+                            // A source matches only when its name equals the text before the first
+                            // '(' of a space-separated token, compared case-sensitively.
                             var splittedString = s.Split(' ');
                             
                             // Streaming Window Source. "Name(Protocol)(Location), Name(Protocol)(Location)..."
                             foreach (var sourceinWinnow in splittedString)
                             {
-                               if(sourceEntry.Key.Equals(sourceinWinnow))
+                               if(sourceEntry.Key.Equals(sourceinWinnow.Split('(')[0]))
                                     sourceBox.Items.Add(sourceEntry.Key);
                             }
                         }
