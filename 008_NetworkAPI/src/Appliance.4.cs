@@ -419,9 +419,10 @@ namespace NetworkAPI
                         case "AudioStreamFormat":
                             settings.AudioEncoderSettings.StreamFormat = AudioEncoderSettings.ConvertLabelStringToStreamFormat(xmlFields[i, 1]);
                             break;
-                        // This switch matches the label "AudioAudioProfile", while the
-                        // all-recordings parser matches "AudioProfile".
+                        // This switch matches the labels "AudioAudioProfile" and "AudioProfile",
+                        // while the all-recordings parser matches only "AudioProfile".
                         case "AudioAudioProfile":
+                        case "AudioProfile":
                             settings.AudioEncoderSettings.Profile = AudioEncoderSettings.ConvertLabelStringToProfile(xmlFields[i, 1]);
                             break;
                         case "AudioQualityLevel":
@@ -726,7 +727,7 @@ namespace NetworkAPI
             if (CommandStatus.OK != retVal)
                 return retVal;
             //otherwise we're good to go..
-            string command = "SetBackgroundAudio  A:\"" + audioTrackName + "\"";
+            string command = "SetBackgroundAudio  /A:\"" + audioTrackName + "\"";
             retVal = ErrorFromResult(SendCommand(command));
             return retVal;
         }
