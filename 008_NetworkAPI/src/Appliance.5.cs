@@ -555,8 +555,8 @@ namespace NetworkAPI
                 result = SendCommand("Dir" + " " + "\"" + path + "\"");
             }
 
-            // The comparison ignores case and applies only when the whole reply is "NoStarted".
-            if (result.Equals("NoStarted", StringComparison.CurrentCultureIgnoreCase))
+            // The comparison ignores case and applies only when the whole reply is "NotStarted".
+            if (result.Equals("NotStarted", StringComparison.CurrentCultureIgnoreCase))
             {
                 return CommandStatus.NotStarted;
             }
