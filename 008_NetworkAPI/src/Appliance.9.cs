@@ -370,6 +370,9 @@ namespace NetworkAPI
                 if (appliance.capabilities.IsSupported_WindowProcamps == CommandStatus.OK)
                 {
                     string result = appliance.SendCommand("Window \"" + this.Name + "\" " + index.ToString());
+                    if (GetField(result, "Brightness") == string.Empty)
+                        return ErrorFromResult(result);
+
                     brightness = Convert.ToInt32(GetField(result, "Brightness"));
                     hue = Convert.ToInt32(GetField(result, "Hue"));
                     saturation = Convert.ToInt32(GetField(result, "Saturation"));
