@@ -43,7 +43,10 @@ namespace NetworkAPI
                 if (paramStatus != CommandStatus.OK)
                     return paramStatus;
 
-                return this.appliance.RenameAudioEncoder(this.Name, newName);
+                CommandStatus status = this.appliance.RenameAudioEncoder(this.Name, newName);
+                if (status == CommandStatus.OK)
+                    this.Name = newName;
+                return status;
             }
         }
     }
