@@ -28,7 +28,10 @@ namespace NetworkAPI
                 if (paramStatus != CommandStatus.OK)
                     return paramStatus;
 
-                return this.appliance.RenameStreamingServer(this.Name, newName);
+                CommandStatus status = this.appliance.RenameStreamingServer(this.Name, newName);
+                if (status == CommandStatus.OK)
+                    this.Name = newName;
+                return status;
             }
 
             /// <summary>
