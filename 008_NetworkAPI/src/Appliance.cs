@@ -563,6 +563,14 @@ namespace NetworkAPI
                             do
                             {
                                 result.Append(this.connectionClient.Receive());
+                                Thread.Sleep(100);
+                                connectionTime -= 100;
+                                if (connectionTime <= 0)
+                                {
+                                    // timeout or link closed after the password was sent
+                                    this.Disconnect();
+                                    return CommandStatus.UnableToConnect;
+                                }
                             } while (!result.ToString().Trim().EndsWith(":") && 
                                      !result.ToString().Trim().EndsWith(">"));
                         }
@@ -580,6 +588,7 @@ namespace NetworkAPI
                         else
                         {
                             // invalid password
+                            this.Disconnect();
                             return CommandStatus.InvalidPassword;
                         }
                     }
