@@ -97,10 +97,11 @@ namespace IPX_Utility
             NetworkAPI.Appliance.IPXInfo[] ipxBoardArr;
             // Gives the boards a moment to apply the new settings before they are read back.
             System.Threading.Thread.Sleep(1000);
-            appliance.GetIPXBoards(out ipxBoardArr);
+            if (appliance.GetIPXBoards(out ipxBoardArr) != NetworkAPI.Appliance.CommandStatus.OK || ipxBoardArr == null)
+                return status;
             // Read-back boards are matched to the list by index, so both must list the boards in
             // the same order.
-            for(int i = 0; i < ipxBoardArr.Length; i++)
+            for(int i = 0; i < ipxBoardArr.Length && i < boards.Count; i++)
             {
                 // IsChanged is cleared only when the read-back matches. A flag still set means the
                 // setting did not take effect.
