@@ -212,7 +212,7 @@ namespace NetworkAPI
 
                 // Colors are compared by their numeric values
                 if  (
-                        (Message.Equals(textOverlay.Message))
+                        (string.Equals(Message, textOverlay.Message))
                         &&  (Alignment.Equals(textOverlay.Alignment))
                         &&  (Convert.ToInt32(this.TextColor, 16) == Convert.ToInt32(textOverlay.TextColor, 16))
                         &&  (BackgroundMode.Equals(textOverlay.BackgroundMode))
@@ -245,7 +245,7 @@ namespace NetworkAPI
                 int overlayBackgroundColorInt = Convert.ToInt32(BackgroundColor, 16);
                 int overlayDestinationColorKeyInt = Convert.ToInt32(DestinationColorKey, 16); 
 
-                return Message.GetHashCode()
+                return (Message == null ? 0 : Message.GetHashCode())
                         ^ Alignment.GetHashCode()
                         ^ (overlayTextColorInt.GetHashCode())
                         ^ BackgroundMode.GetHashCode()
@@ -272,7 +272,7 @@ namespace NetworkAPI
 
                 // Embedded quotes are doubled so the device reads the message as a single quoted
                 // argument.
-                string overlayMessage = Message.Replace("\"", "\"\"");
+                string overlayMessage = (Message ?? string.Empty).Replace("\"", "\"\"");
                 stringBuilder.Append(" \"" + overlayMessage + "\"");
                 stringBuilder.Append(" /A:" + Alignment.ToString());
                 stringBuilder.Append(" /C:" + TextColor);
