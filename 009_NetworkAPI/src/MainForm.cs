@@ -396,7 +396,7 @@ namespace NetworkAPI
 
             // Walk indices from high to low so that deleting a window does not shift the indices
             // still to be visited.
-            for (int index = count; index >= 0; index--)
+            for (int index = count - 1; index >= 0; index--)
             {
                 layout.GetWindow(index, out window);
 
