@@ -132,10 +132,6 @@ namespace NetworkAPI
 			this.stopBox.Enabled = false;
 			Cursor.Current = Cursors.WaitCursor;
 
-            appliance.Address = this.ipaddrText.Text.Trim();
-            appliance.Port = 23;
-            appliance.Connect();
-
 			appliance.Address = this.ipaddrText.Text.Trim();
 			if (telnetButton.Checked)
 			{
@@ -504,7 +500,7 @@ namespace NetworkAPI
 					{
 						appliance.CreateSource(s, Appliance.SourceSettings.SourceType.VLC);
 						Appliance.SourceSettings newsettings = new Appliance.SourceSettings();
-						newsettings.Path = @"file:///" + newPrompt.Path + s; 
+						newsettings.Path = @"file:///" + CommandPath + s; 
 						newsettings.Type = Appliance.SourceSettings.SourceType.VLC;
 
 						Appliance.Source newsource = new Appliance.Source(appliance, s);
