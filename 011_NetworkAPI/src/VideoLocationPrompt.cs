@@ -46,8 +46,8 @@ namespace NetworkAPI
 
  
             // A missing trailing backslash is added, so "C:\Video" becomes "C:\Video\", and an
-            // empty box yields "\". If the box was never clicked, the grey example "C:\Video\" is
-            // returned unchanged as a confirmed path.
+            // empty box yields "\". If the box was never clicked or typed in, the grey example
+            // "C:\Video\" is returned unchanged as a confirmed path.
             if (!pathBox.Text.EndsWith("\\"))
             {
                 pathBox.Text += "\\";
@@ -85,6 +85,11 @@ namespace NetworkAPI
                 // Enter runs the OK handler itself, so it confirms, appends the backslash and
                 // closes the dialog.
                 this.OkButton_Click(sender, e);
+            }
+            else
+            {
+                // clears the grey example text before the first typed key reaches the box
+                PathBox_Click(sender, e);
             }
         }
     }
