@@ -68,8 +68,8 @@ namespace NetworkAPI
         /// <param name="e">Information about the event.</param>
         private void PathBox_Click(object sender, EventArgs e)
         {
-            // Only the first mouse click clears the grey default text. Tabbing into the box or
-            // pressing Enter right away keeps the default as the path.
+            // The first mouse click or typed key clears the grey default text. Tabbing into the
+            // box or pressing Enter right away keeps the default as the path.
             if (!hasBeenClicked)
             {
                 pathBox.Text = string.Empty;
@@ -91,6 +91,10 @@ namespace NetworkAPI
                 // SuppressKeyPress keeps Enter from reaching the TextBox before the dialog closes.
                 e.Handled = e.SuppressKeyPress = true;
                 OkButton_Click(sender, e);
+            }
+            else
+            {
+                PathBox_Click(sender, e);
             }
         }
 
