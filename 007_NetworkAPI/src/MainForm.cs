@@ -78,13 +78,6 @@ namespace NetworkAPI
             System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
 
             appliance.Address = ipaddrText.Text.Trim();
-            appliance.Port = 23;
-
-            // Connect to Mura Using Telnet
-            appliance.Connect();
-
-            // OR Connect to Mura Using the Selected Connection Type
-            appliance.Address = ipaddrText.Text.Trim();
             if (telnetButton.Checked)
             {
                 appliance.Port = 23;

@@ -93,12 +93,6 @@ namespace NetworkAPI
 
             //Set appliance address from input text area
             appliance.Address = ipaddrText.Text.Trim();
-            appliance.Port = 23;
-
-            //Attempt to connect
-            appliance.Connect();
-
-            appliance.Address = ipaddrText.Text.Trim();
 
             if (telnetButton.Checked)
             {
