@@ -346,7 +346,7 @@ namespace NetworkAPI
             var w = new Appliance.StreamingWindow();
             // Walks from the highest index down, so deleting a window does not shift the indices
             // still to be visited.
-            for (var j = numberOfWindows; j >= 0; j--)
+            for (var j = numberOfWindows - 1; j >= 0; j--)
             {
                 layout.GetWindow(j, out w);
                 if (w.Source == (string)sourceBox.SelectedItem)

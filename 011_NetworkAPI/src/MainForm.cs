@@ -433,7 +433,7 @@ namespace NetworkAPI
 			Appliance.StreamingWindow test = new Appliance.StreamingWindow();
 			// Walks the indices downwards so that deleting a window never shifts a window not yet
 			// visited. Every window showing the selected source goes; the source itself stays.
-			for (int i = intTemp; i >= 0; i--)
+			for (int i = intTemp - 1; i >= 0; i--)
 			{
 				layout.GetWindow(i, out test);
 				if (test.Source == (string)sourceBox.SelectedItem)
