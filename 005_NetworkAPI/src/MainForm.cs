@@ -59,6 +59,10 @@ namespace NetworkAPI
                 {
                     this.Console = e.Data.Replace(">", String.Empty);
                 }
+                else
+                {
+                    this.Console = e.Data;
+                }
                 this.Console = Environment.NewLine;
             }
         }

@@ -43,15 +43,19 @@ namespace NetworkAPI
 
         private void Console_Write(object sender, DataTransmissionEventArgs e)
         {
-            // Empty data writes nothing. Otherwise a ">" prompt and a newline are written, and
-            // only data ending in ">" has its text shown with every ">" removed. For example,
-            // "OK>" shows ">OK".
+            // Empty data writes nothing. Otherwise a ">" prompt, the data and a newline are
+            // written, and data ending in ">" has every ">" removed. For example, "OK>" shows
+            // ">OK".
             if (e.Data != String.Empty)
             {
                 this.Console = ">";
                 if (e.Data.EndsWith(">"))
                 {
                     this.Console = e.Data.Replace(">", String.Empty);
+                }
+                else
+                {
+                    this.Console = e.Data;
                 }
                 this.Console = Environment.NewLine;
             }

@@ -54,11 +54,15 @@ namespace NetworkAPI
             {
                 Console = ">";
 
-                // Only data ending with a ">" prompt is echoed, with every ">" removed from it.
-                // Other non-empty data leaves just the ">" prefix and a line break.
+                // Data ending with a ">" prompt is echoed with every ">" removed from it; other
+                // data is echoed as it is.
                 if (e.Data.EndsWith(">"))
                 {
                     Console = e.Data.Replace(">", String.Empty);
+                }
+                else
+                {
+                    Console = e.Data;
                 }
 
                 Console = "\r\n";

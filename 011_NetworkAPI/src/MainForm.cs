@@ -88,12 +88,15 @@ namespace NetworkAPI
 			if (e.Data != String.Empty)
 			{
 				Console = ">";
-				// Reply text is printed only when it ends with the prompt, with every ">"
-				// stripped. For example "OK>" prints ">OK" and a new line, while "OK" prints only
-				// ">" and a new line.
+				// Reply text that ends with the prompt is printed with every ">" stripped, other
+				// text as it is. For example "OK>" prints ">OK" and a new line, and "OK" the same.
 				if (e.Data.EndsWith(">"))
 				{
 					Console = e.Data.Replace(">", String.Empty);
+				}
+				else
+				{
+					Console = e.Data;
 				}
 				Console = Environment.NewLine;
 			}
