@@ -838,7 +838,7 @@ namespace NetworkAPI
 
             // The date is sent month first with dots. The hour has no leading zero, so nine in the
             // morning becomes "9:05:00".
-            string setDateTimeCommand = "SetDateTime /Date:" + dateTime.ToString("MM.dd.yyyy") + " /Time:" + dateTime.ToString("H:mm:ss");
+            string setDateTimeCommand = "SetDateTime /Date:" + dateTime.ToString("MM.dd.yyyy", CultureInfo.InvariantCulture) + " /Time:" + dateTime.ToString("H:mm:ss", CultureInfo.InvariantCulture);
             return ErrorFromResult(SendCommand(setDateTimeCommand));
         }
 

@@ -138,8 +138,8 @@ namespace NetworkAPI
             // Dates are sent month first with dots, the opposite order to the day-first text
             // GetSystemTime reads. The hour has no leading zero, so nine o'clock is sent as
             // "9:mm:ss" and 21 o'clock as "21:mm:ss".
-            string text = "SetDateTime /Date:" + dateTime.ToString("MM.dd.yyyy")
-                        + " /Time:" + dateTime.ToString("H:mm:ss");
+            string text = "SetDateTime /Date:" + dateTime.ToString("MM.dd.yyyy", CultureInfo.InvariantCulture)
+                        + " /Time:" + dateTime.ToString("H:mm:ss", CultureInfo.InvariantCulture);
             string result = SendCommand(text);
             return ErrorFromResult(result);
 		}
