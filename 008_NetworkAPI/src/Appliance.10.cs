@@ -782,8 +782,8 @@ namespace NetworkAPI
                 applianceConnected = appliance.IsConnected;
 
                 // Only a successful GetCapabilities sets supported. When the fallback below runs,
-                // supported stays false, and IsSupported then never returns OK for any capability,
-                // whatever list the fallback fills in.
+                // supported stays false, but IsSupported still answers from the list the fallback
+                // fills in.
                 if (CommandStatus.OK == appliance.GetCapabilities(out capabilities))
                 {
                     supported = true;
@@ -934,7 +934,7 @@ namespace NetworkAPI
             /// <returns>enum data indicating whether the Network API support the target capability.</returns>
             public CommandStatus IsSupported(Capability targetCapability)
             {
-                // This is checked before Supported, so a disconnected instance reports
+                // This is checked before the list, so a disconnected instance reports
                 // UnableToConnect for every capability and a connected one never does. The
                 // aggregate checks below rely on this: re-testing any single capability is enough
                 // to tell a lost connection from a missing capability.
@@ -946,7 +946,7 @@ namespace NetworkAPI
                 // The stored capability strings are compared with the Capability member name,
                 // ignoring case and culture. Renaming a Capability member changes which device
                 // string it matches. Duplicates in the list make no difference.
-                if (Supported &&
+                if (capabilities != null &&
                     (capabilities.Exists(s => s.Equals(targetCapability.ToString(), StringComparison.InvariantCultureIgnoreCase))))
                 {
                     return CommandStatus.OK;
