@@ -764,10 +764,10 @@ namespace NetworkAPI
                         MinX = Math.Min(MinX, point1.X);
                         MinY = Math.Min(MinY, point1.Y);
                     }
-                    // Adding the absolute minimum to the maximum gives the span when MinX and MinY
-                    // are zero or below. For example, displays at (-1920,0) and (0,0), each
-                    // 1920x1080, give min (-1920,0) and max (1920,1080), so the size is 3840x1080.
-                    totalSize = new Size(Math.Abs(MinX) + MaxX, Math.Abs(MinY) + MaxY);
+                    // The size is the maximum minus the minimum. For example, displays at (-1920,0)
+                    // and (0,0), each 1920x1080, give min (-1920,0) and max (1920,1080), so the
+                    // size is 3840x1080.
+                    totalSize = new Size(MaxX - MinX, MaxY - MinY);
                 }
                 else
                 {

@@ -804,11 +804,11 @@ namespace NetworkAPI
 
 			if (result.Contains("Display"))
 			{
-				// Each chunk after splitting on "Display" must hold a two-part "Position: x,y" or
-				// the whole call returns InternalError.
+				// Text before the first "Display" is a header chunk and is skipped. Each display chunk
+				// must hold a two-part "Position: x,y" or the whole call returns InternalError.
 				string[] displayOut = result.Split(new string[] { "Display" }, StringSplitOptions.RemoveEmptyEntries);
 				List<Point> pointList = new List<Point>();
-				foreach (string displayOutput in displayOut)
+				foreach (string displayOutput in System.Linq.Enumerable.Skip(displayOut, result.StartsWith("Display") ? 0 : 1))
 				{
 					string posstr = GetField(displayOutput, "Position");
 					string[] posArray = posstr.Split(new[] { ',' }, StringSplitOptions.None);

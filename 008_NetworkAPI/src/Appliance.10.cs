@@ -471,12 +471,12 @@ namespace NetworkAPI
                 if (outputInfo.Contains("Display"))
                 {
                     // Each chunk after a "Display" marker describes one display. The text before
-                    // the first marker also becomes a chunk when it is not empty. Every chunk must
-                    // carry a two-part Position, otherwise the whole call returns InternalError.
+                    // the first marker is skipped. Every display chunk must carry a two-part
+                    // Position, otherwise the whole call returns InternalError.
                     string[] outputInfoPerDisplay = outputInfo.Split(new string[] { "Display" }, StringSplitOptions.RemoveEmptyEntries);
 
                     List<Point> boundary = new List<Point>();
-                    foreach (string displayInfo in outputInfoPerDisplay)
+                    foreach (string displayInfo in System.Linq.Enumerable.Skip(outputInfoPerDisplay, outputInfo.StartsWith("Display") ? 0 : 1))
                     {
                         string[] posFields = GetField(displayInfo, "Position").Split(',');
                         if (posFields.Length == 2)
@@ -522,10 +522,9 @@ namespace NetworkAPI
                     }
 
                     // Worked example: two 1920x1080 displays at 0,0 and 1920,0 give X from 0 to
-                    // 3840 and Y from 0 to 1080, so the result is 3840x1080. With a display at
-                    // -100,0 the width becomes 100 plus the largest right edge, which is max minus
-                    // min whenever the minimum is zero or negative.
-                    totalSize = new Size(Math.Abs(minimumX) + maximumX, Math.Abs(minimumY) + maximumY);
+                    // 3840 and Y from 0 to 1080, so the result is 3840x1080. The size is always
+                    // max minus min, so a display at -100,0 adds 100 to the largest right edge.
+                    totalSize = new Size(maximumX - minimumX, maximumY - minimumY);
                 }
                 else
                 {

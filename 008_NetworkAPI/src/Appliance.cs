@@ -923,12 +923,12 @@ namespace NetworkAPI
             if (result.Contains("Display"))
                 {
                 // Every chunk after splitting on "Display" must carry a two-part "Position: x,y".
-                // That includes any text before the first "Display". A chunk without one makes the
+                // Any text before the first "Display" is skipped. A chunk without one makes the
                 // whole call return InternalError.
                 string[] sizeArray = result.Split(new string[] { "Display" }, StringSplitOptions.RemoveEmptyEntries);
                 List<Point> oDisplayPointList = new List<Point>();
                                                                     
-                foreach (string Display in sizeArray)
+                foreach (string Display in sizeArray.Skip(result.StartsWith("Display") ? 0 : 1))
                     {
                         string[] sizePosArray = GetField(Display, "Position").Split(new char[] { ',' });
                         if (sizePosArray.Length == 2)
@@ -983,11 +983,11 @@ namespace NetworkAPI
                     nYMin = Math.Min(nYMin, oPoint.Y);
                 }
                                 
-                // Width is |min X| plus max X, and height likewise. For example, a display at 0,0
+                // Width is max X minus min X, and height likewise. For example, a display at 0,0
                 // and another at -1920,0, each with TotalSize 1920x1080, give points (0,0),
-                // (1920,1080), (-1920,0) and (0,1080). That yields 1920 + 1920 = 3840 wide and 0 +
-                // 1080 = 1080 high.
-                totalSize = new Size((Math.Abs(nXMin) + nXMax), (Math.Abs(nYMin) + nYMax));
+                // (1920,1080), (-1920,0) and (0,1080). That yields 1920 - (-1920) = 3840 wide and
+                // 1080 - 0 = 1080 high.
+                totalSize = new Size(nXMax - nXMin, nYMax - nYMin);
                 }                                                                                   
                 else
                 {

@@ -923,13 +923,14 @@ namespace NetworkAPI
                     // including starting coords to take into consideration negative coords
                     pointList = new List<Point>();
                     //loop through all of the top level strings
-                    foreach (string TopLevel in splitNewDims)
+                    foreach (string TopLevel in splitNewDims.Skip(data.StartsWith("Display") ? 0 : 1))
                     {
                         //get the position of this display first
                         TotSize = GetField(TopLevel, "Position");
                         splitDims = TotSize.Split(',');
-                        // Each piece must give a Position of exactly two comma-separated numbers,
-                        // otherwise the whole query returns InternalError.
+                        // Text before the first "Display" is a header piece and is skipped. Each
+                        // display piece must give a Position of exactly two comma-separated
+                        // numbers, otherwise the whole query returns InternalError.
                         if (splitDims.Length == 2)
                         {
                             try
@@ -959,15 +960,14 @@ namespace NetworkAPI
                     // now loop through all of the pairs of coords in the list find the
                     // max and min to find the absolute total size of the output
                     minX = pointList[0].X;
-                    // pointList is empty only when the reply splits into no pieces, and then this
+                    // pointList is empty only when the reply has no display pieces, and then this
                     // index throws ArgumentOutOfRangeException.
                     minY = pointList[0].Y;
                     maxX = pointList[0].X;
                     maxY = pointList[0].Y;
                     // Example: displays at (-1920,0) and (0,0), each 1920x1080, give min (-1920,0)
-                    // and max (1920,1080). The size is then 1920+1920 by 0+1080 = 3840x1080.
-                    // Abs(minX) + maxX equals the span maxX - minX whenever minX is zero or
-                    // negative.
+                    // and max (1920,1080). The size is then maxX - minX by maxY - minY, so
+                    // 1920-(-1920) by 1080-0 = 3840x1080.
                     foreach (Point pt in pointList)
                     {
                         maxX = Math.Max(maxX, pt.X);
@@ -976,7 +976,7 @@ namespace NetworkAPI
                         minY = Math.Min(minY, pt.Y);
                     }
                     // finally calculate and return the actual output size
-                    totalSize = new Size(Math.Abs(minX) + maxX, Math.Abs(minY) + maxY);
+                    totalSize = new Size(maxX - minX, maxY - minY);
                 }
                 else
                 {

@@ -1068,8 +1068,8 @@ namespace NetworkAPI
                 }
 
                 //calculate the size
-                int width = (Math.Abs(minXPos) + maxXPos);
-                int height = (Math.Abs(minYPos) + maxYPos);
+                int width = (maxXPos - minXPos);
+                int height = (maxYPos - minYPos);
                 totalSize = new Size(width, height);
             }
             else
