@@ -535,6 +535,7 @@ namespace NetworkAPI
                             if (connectionTime <= 0)
                             {
                                 // timeout or unable to connect
+                                this.Disconnect();
                                 return CommandStatus.UnableToConnect;
                             }
                         } while (!result.ToString().Trim().EndsWith(":") && 
