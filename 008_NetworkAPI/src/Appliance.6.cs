@@ -800,8 +800,8 @@ namespace NetworkAPI
                 this.RenderingMode = settings.RenderingMode;
                 this.DetectionFilter = settings.DetectionFilter;
                 this.PhaseAdjustment = settings.PhaseAdjustment;
-                // InactiveStream is assigned as is, not rebuilt like CaptureOffsets.
-                this.InactiveStream = settings.InactiveStream;
+                // InactiveStream is copied into a new object, so the two settings do not share it.
+                this.InactiveStream = settings.InactiveStream == null ? null : new InactiveStreamAction(settings.InactiveStream);
                 // Point is a value type, so building a new Point here gives the same result as
                 // assigning it.
                 this.CaptureOffsets = new Point(settings.CaptureOffsets.X, settings.CaptureOffsets.Y);
