@@ -130,8 +130,14 @@ namespace NetworkAPI
             // collect it and to clear the slot for the next command.
             Task.Run(async () =>
             {
-                var response = await httpsClientConnection.GetCmdResponse(data, timeout).ConfigureAwait(false);
-                results = response;
+                try
+                {
+                    results = await httpsClientConnection.GetCmdResponse(data, timeout).ConfigureAwait(false);
+                }
+                catch (Exception)
+                {
+                    results = string.Empty;
+                }
             });
         }
 
