@@ -20,8 +20,8 @@ namespace NetworkAPI
             }
 
             /// <summary>
-            /// The setter is private and Rename never updates it, so after a successful rename this
-            /// object still addresses the old name.
+            /// The setter is private and Rename updates it, so after a successful rename this
+            /// object addresses the new name.
             /// </summary>
             public String Name { get; private set; }
 
@@ -71,7 +71,12 @@ namespace NetworkAPI
                 if (status != Appliance.CommandStatus.OK)
                     return status;
 
-                return appliance.RenameEncoder(Name, newName);
+                status = appliance.RenameEncoder(Name, newName);
+
+                if (status == Appliance.CommandStatus.OK)
+                    Name = newName;
+
+                return status;
             }
         }
     }

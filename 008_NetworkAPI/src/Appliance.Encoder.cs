@@ -59,7 +59,10 @@ namespace NetworkAPI
                 if (paramStatus != CommandStatus.OK)
                     return paramStatus;
 
-                return this.appliance.RenameEncoder(this.Name, newName);
+                CommandStatus status = this.appliance.RenameEncoder(this.Name, newName);
+                if (status == CommandStatus.OK)
+                    this.Name = newName;
+                return status;
             }
         }
     }

@@ -29,7 +29,10 @@ namespace NetworkAPI
                 if (paramStatus != CommandStatus.OK)
                     return paramStatus;
 
-                return this.appliance.RenameRecording(this.Name, newName);
+                CommandStatus status = this.appliance.RenameRecording(this.Name, newName);
+                if (status == CommandStatus.OK)
+                    this.Name = newName;
+                return status;
             }
 
             /// <summary>

@@ -28,7 +28,10 @@ namespace NetworkAPI
                 if (paramStatus != CommandStatus.OK)
                     return paramStatus;
 
-                return this.appliance.RenameRtspServer(this.Name, newName);
+                CommandStatus status = this.appliance.RenameRtspServer(this.Name, newName);
+                if (status == CommandStatus.OK)
+                    this.Name = newName;
+                return status;
             }
 
             /// <summary>
