@@ -16,8 +16,8 @@ namespace NetworkAPI
     public class TelnetClient : IConnectionInterface
     {
         /// <summary>
-        /// Telnet command bytes; IAC (255) introduces a command and is followed by a verb and an
-        /// option byte.
+        /// Telnet command bytes; IAC (255) introduces a command and is followed by a verb and, for
+        /// WILL, WONT, DO and DONT, an option byte.
         /// </summary>
         private enum ControlCodes
         {
@@ -130,7 +130,7 @@ namespace NetworkAPI
 
         public void Disconnect()
         {
-            if (IsConnected)
+            if (tcpSocket != null)
             {
                 if (networkStream != null)
                 {
@@ -143,11 +143,11 @@ namespace NetworkAPI
         }
 
         /// <summary>
-        /// Throws if called before Connect, since tcpSocket is dereferenced directly.
+        /// Returns without sending if called before Connect or after Disconnect.
         /// </summary>
         public void Send(string data)
         {
-            if (!tcpSocket.Connected)
+            if (tcpSocket == null || !tcpSocket.Connected)
             {
                 return;
             }
@@ -163,7 +163,7 @@ namespace NetworkAPI
         {
             // Returns only bytes already available and does not wait for more, so a reply may
             // arrive across several calls.
-            if (!tcpSocket.Connected)
+            if (tcpSocket == null || !tcpSocket.Connected)
             {
                 return null;
             }
@@ -229,11 +229,11 @@ namespace NetworkAPI
                     int data = networkStream.ReadByte();
                     if (ControlCodes.IAC == (ControlCodes)data)
                     {
-                        // Reads the verb and option byte that follow IAC; both reads block until
-                        // the bytes arrive.
+                        // Reads the verb that follows IAC and, for WILL to DONT, the option byte;
+                        // both reads block until the bytes arrive.
                         var b = networkStream.ReadByte();
-                        var receivedCommand = networkStream.ReadByte();
-                        if (receivedCommand != -1)
+                        var receivedCommand = (b >= (int)ControlCodes.WILL && b <= (int)ControlCodes.DONT) ? networkStream.ReadByte() : 0;
+                        if (b != -1 && receivedCommand != -1)
                         {
                             switch ((ControlCodes)b)
                             {
