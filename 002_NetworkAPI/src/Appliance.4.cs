@@ -451,9 +451,9 @@ namespace NetworkAPI
 					// empty.
 					if (!string.IsNullOrEmpty(settings.CurrentPassphrase))
 					{
-						streamingServerFieldsCommad.Append(" /CurrentPassphrase:" + settings.CurrentPassphrase);
+						streamingServerFieldsCommad.Append(" /CurrentPassphrase:\"" + settings.CurrentPassphrase + "\"");
 					}
-					streamingServerFieldsCommad.Append(" /NewPassphrase:" + settings.NewPassphrase);
+					streamingServerFieldsCommad.Append(" /NewPassphrase:\"" + settings.NewPassphrase + "\"");
 				}
 				
 			}

@@ -911,11 +911,11 @@ namespace NetworkAPI
           // being set. It is never sent by itself.
           if (!string.IsNullOrEmpty(settings.CurrentPassphrase))
           {
-            optionalParams.Append(" /CurrentPassphrase:" + settings.CurrentPassphrase);
+            optionalParams.Append(" /CurrentPassphrase:\"" + settings.CurrentPassphrase + "\"");
           }
-          // The passphrase values are appended unquoted, so one containing spaces would be split
-          // by the appliance's argument parsing.
-          optionalParams.Append(" /NewPassphrase:" + settings.NewPassphrase);
+          // The passphrase values are appended in quotes, so one containing spaces reaches the
+          // appliance as a single argument.
+          optionalParams.Append(" /NewPassphrase:\"" + settings.NewPassphrase + "\"");
         }
       }
 
