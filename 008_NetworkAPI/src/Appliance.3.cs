@@ -192,6 +192,7 @@ namespace NetworkAPI
                   settings.AudioEncoderSettings.StreamFormat = AudioEncoderSettings.ConvertLabelStringToStreamFormat(fields[i, 1]);
                   break;
                 case "AudioAudioProfile":
+                case "AudioProfile":
                   settings.AudioEncoderSettings.Profile = AudioEncoderSettings.ConvertLabelStringToProfile(fields[i, 1]);
                   break;
                 case "AudioQualityLevel":
