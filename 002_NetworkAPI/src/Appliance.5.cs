@@ -412,7 +412,7 @@ namespace NetworkAPI
                 return status;
             }
             // The track name is quoted so names containing spaces stay one argument.
-            string command = "SetBackgroundAudio  A:\"" + audioTrackName + "\"";
+            string command = "SetBackgroundAudio  /A:\"" + audioTrackName + "\"";
             string setAudio = SendCommand(command);
             status = ErrorFromResult(setAudio);
             return status;

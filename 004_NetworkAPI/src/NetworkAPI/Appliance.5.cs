@@ -351,7 +351,7 @@ namespace NetworkAPI
                 return status;
             }
 
-            string command = "SetBackgroundAudio " + " A:" + ("\"" + audioTrackName + "\"");
+            string command = "SetBackgroundAudio " + " /A:" + ("\"" + audioTrackName + "\"");
             string replyleString = SendCommand(command);
             status = ErrorFromResult(replyleString);
             return status;
