@@ -333,9 +333,12 @@ namespace NetworkAPI
 
                 if (supportedapis.IsSupported_WindowProcamps == CommandStatus.OK)
                 {
-                    // The fields are converted without a try, so a non-numeric value throws to the
+                    // A reply with no Brightness field (an error reply) returns its status. The
+                    // fields are converted without a try, so a non-numeric value throws to the
                     // caller instead of producing a status.
                     string commandResult = appliance.SendCommand("Window \"" + Name + "\" " + index);
+                    if (Appliance.GetField(commandResult, "Brightness") == string.Empty)
+                        return Appliance.ErrorFromResult(commandResult);
 
                     // Convert window's brightness value
                     brightness = Convert.ToInt32(Appliance.GetField(commandResult, "Brightness"));
