@@ -210,7 +210,7 @@ namespace NetworkAPI
 
 
 				if(
-					this.Message.Equals(other.Message) &&
+					string.Equals(this.Message, other.Message) &&
 					this.Alignment.Equals(other.Alignment) &&
 					Convert.ToInt32(this.TextColor, 16).Equals(Convert.ToInt32(other.TextColor, 16)) &&
 					this.BackgroundMode.Equals(other.BackgroundMode) &&
@@ -240,7 +240,7 @@ namespace NetworkAPI
             /// </summary>
             public override int GetHashCode()
             {
-                return this.Message.GetHashCode() ^ Alignment.GetHashCode() ^ Convert.ToInt32(TextColor, 16).GetHashCode() ^ this.BackgroundMode.GetHashCode() ^
+                return (this.Message == null ? 0 : this.Message.GetHashCode()) ^ Alignment.GetHashCode() ^ Convert.ToInt32(TextColor, 16).GetHashCode() ^ this.BackgroundMode.GetHashCode() ^
                     Convert.ToInt32(this.BackgroundColor, 16).GetHashCode() ^ Font.GetHashCode() ^
                     FontSize.GetHashCode() ^
                     Proportional.GetHashCode() ^ ScrollSpeed.GetHashCode() ^ BlinkOn.GetHashCode() ^ BlinkOff.GetHashCode() ^
@@ -256,7 +256,7 @@ namespace NetworkAPI
 			{
 				StringBuilder sb = new StringBuilder();
 
-				String aux = this.Message.Replace("\"", "\"\"");
+				String aux = (this.Message ?? string.Empty).Replace("\"", "\"\"");
 				sb.Append(" \"" + aux + "\"");
 				sb.Append(" /A:" + Alignment.ToString());
                 sb.Append(" /C:" + TextColor);

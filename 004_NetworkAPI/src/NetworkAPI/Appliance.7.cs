@@ -17,8 +17,8 @@ namespace NetworkAPI
             /// </summary>
             public TextOverlay()
             {
-                // Initialize does not set Message, so this constructor leaves it null. Set it
-                // before calling ToString, Equals or GetHashCode, which call methods on it.
+                // Initialize does not set Message, so this constructor leaves it null. ToString
+                // sends a null Message as empty text, and Equals and GetHashCode accept it.
                 Initialize();
             }
 
@@ -328,7 +328,7 @@ namespace NetworkAPI
                 // must be hex digits with an optional 0x prefix, or Convert.ToInt32 throws
                 // FormatException. Values above 0x7FFFFFFF, such as 0xFF000000, parse to negative
                 // numbers rather than failing. Message and Font are compared case-sensitively.
-                if (this.Message.Equals(overlay.Message) &&
+                if (string.Equals(this.Message, overlay.Message) &&
                         this.Alignment.Equals(overlay.Alignment) &&
                         Convert.ToInt32(this.TextColor, 16) == Convert.ToInt32(overlay.TextColor, 16) &&
                         this.BackgroundMode.Equals(overlay.BackgroundMode) &&
@@ -352,7 +352,7 @@ namespace NetworkAPI
             {
                 // Uses the same numeric color conversion as Equals, so overlays that Equals treats
                 // as equal also hash alike. Keep the two in step.
-                return this.Message.GetHashCode() ^
+                return (this.Message == null ? 0 : this.Message.GetHashCode()) ^
                         this.Alignment.GetHashCode() ^
                         Convert.ToInt32(this.TextColor, 16).GetHashCode() ^
                         this.BackgroundMode.GetHashCode() ^
@@ -378,7 +378,7 @@ namespace NetworkAPI
                 StringBuilder sb = new StringBuilder();
 
                 // Embedded quotes are doubled, so He said "hi" is sent as "He said ""hi""".
-                string message = this.Message.Replace("\"", "\"\"");
+                string message = (this.Message ?? string.Empty).Replace("\"", "\"\"");
                 // The output starts with a space so it can be appended straight after a window
                 // index.
                 sb.Append(" \"" + message + "\"");
