@@ -10,8 +10,8 @@ namespace NetworkAPI
         public class TextOverlay
         {
             /// <summary>
-            /// Orders overlays by alignment only. Overlays with equal alignment compare equal, so
-            /// their relative order after sorting is not defined.
+            /// Orders overlays by alignment first, then by the other properties that Equals
+            /// compares, so equal lists always sort the same.
             /// </summary>
             private class SortOnPosition : IComparer<TextOverlay>
             {
@@ -27,7 +27,20 @@ namespace NetworkAPI
                     {
                         return -1;
                     }
-                    return 0;
+                    int c = string.CompareOrdinal(first.Message, second.Message);
+                    if (c == 0) c = Convert.ToInt32(first.TextColor, 16).CompareTo(Convert.ToInt32(second.TextColor, 16));
+                    if (c == 0) c = first.BackgroundMode.CompareTo(second.BackgroundMode);
+                    if (c == 0) c = Convert.ToInt32(first.BackgroundColor, 16).CompareTo(Convert.ToInt32(second.BackgroundColor, 16));
+                    if (c == 0) c = string.CompareOrdinal(first.Font, second.Font);
+                    if (c == 0) c = first.FontSize.CompareTo(second.FontSize);
+                    if (c == 0) c = first.Proportional.CompareTo(second.Proportional);
+                    if (c == 0) c = first.ScrollSpeed.CompareTo(second.ScrollSpeed);
+                    if (c == 0) c = first.BlinkOn.CompareTo(second.BlinkOn);
+                    if (c == 0) c = first.BlinkOff.CompareTo(second.BlinkOff);
+                    if (c == 0) c = first.BlendingType.CompareTo(second.BlendingType);
+                    if (c == 0) c = first.Alpha.CompareTo(second.Alpha);
+                    if (c == 0) c = Convert.ToInt32(first.DestinationColorKey, 16).CompareTo(Convert.ToInt32(second.DestinationColorKey, 16));
+                    return c;
                 }
                 #endregion
             }
@@ -87,8 +100,8 @@ namespace NetworkAPI
             public string DestinationColorKey { get; set; }
             /// <summary>
             /// Lists of different lengths are unequal at once. Both lists are sorted in place, so
-            /// the caller's lists change order. Because equal alignments can land in any order, two
-            /// lists holding the same overlays at one alignment can still compare unequal.
+            /// the caller's lists change order. Ties on alignment are ordered by the other
+            /// properties, so two lists holding the same overlays always compare equal.
             /// </summary>
             public static bool CompareList(List<TextOverlay> firstList, List<TextOverlay> secondList)
             {

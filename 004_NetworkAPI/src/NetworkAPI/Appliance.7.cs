@@ -199,8 +199,8 @@ namespace NetworkAPI
                     return false;
                 }
                 // Both lists are sorted in place, so the caller's lists come back reordered by
-                // Alignment. List.Sort is not stable, so two overlays with the same Alignment may
-                // end in either order, and the positional match below depends on that order.
+                // Alignment, then by the other properties Equals compares. Ties are only overlays
+                // that Equals treats as equal, so the positional match below is reliable.
                 TextOverlay.SortList(ref firstList);
                 TextOverlay.SortList(ref secondList);
                 for (int i = 0; i < firstList.Count; i++)
@@ -220,7 +220,8 @@ namespace NetworkAPI
             /// <param name="list">The list of TextOverlays</param>
             public static void SortList(ref List<TextOverlay> list)
             {
-                // Orders by the numeric value of the Alignment enum only.
+                // Orders by the numeric value of the Alignment enum, then by the other properties
+                // that Equals compares.
                 TextOverlay.SortOnPosition sortOnPosition = new SortOnPosition();
                 list.Sort(sortOnPosition);
             }
@@ -471,7 +472,20 @@ namespace NetworkAPI
                     }
                     else
                     {
-                        return 0;
+                        int c = string.CompareOrdinal(first.Message, second.Message);
+                        if (c == 0) c = Convert.ToInt32(first.TextColor, 16).CompareTo(Convert.ToInt32(second.TextColor, 16));
+                        if (c == 0) c = first.BackgroundMode.CompareTo(second.BackgroundMode);
+                        if (c == 0) c = Convert.ToInt32(first.BackgroundColor, 16).CompareTo(Convert.ToInt32(second.BackgroundColor, 16));
+                        if (c == 0) c = string.CompareOrdinal(first.Font, second.Font);
+                        if (c == 0) c = first.FontSize.CompareTo(second.FontSize);
+                        if (c == 0) c = first.Proportional.CompareTo(second.Proportional);
+                        if (c == 0) c = first.ScrollSpeed.CompareTo(second.ScrollSpeed);
+                        if (c == 0) c = first.BlinkOn.CompareTo(second.BlinkOn);
+                        if (c == 0) c = first.BlinkOff.CompareTo(second.BlinkOff);
+                        if (c == 0) c = first.BlendingType.CompareTo(second.BlendingType);
+                        if (c == 0) c = first.Alpha.CompareTo(second.Alpha);
+                        if (c == 0) c = Convert.ToInt32(first.DestinationColorKey, 16).CompareTo(Convert.ToInt32(second.DestinationColorKey, 16));
+                        return c;
                     }
                 }
             }
