@@ -1,7 +1,6 @@
 extern alias Layout;
 using System;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Layout::Layout_Sample;
 using Xunit;
@@ -55,13 +54,6 @@ public class LayoutSampleTests
     }
 
     private static void Number(Form dialog, string name, int value) => Ui.Get<NumericUpDown>(dialog, name).Value = value;
-
-    /// <summary>Closes a message box and returns its text (Mono's MessageBoxForm keeps it in a field).</summary>
-    private static string Answer(Form box)
-    {
-        box.Close();
-        return (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
-    }
 
     private static void SelectRow(MainForm form, int index)
     {
@@ -124,7 +116,7 @@ public class LayoutSampleTests
         {
             Create(form, "Main");
             string shown = null;
-            Ui.WhenOpen("MessageBoxForm", box => shown = Answer(box));
+            Ui.WhenOpen("MessageBoxForm", box => shown = Ui.Answer(box));
             Create(form, name);
             Assert.Equal(message, shown);
             Assert.Equal("\"Main\"", standIn.Query("Layout"));
@@ -160,7 +152,7 @@ public class LayoutSampleTests
             Create(form, "Main");
             Create(form, "Second");
             string shown = null;
-            Ui.WhenOpen("MessageBoxForm", box => shown = Answer(box));
+            Ui.WhenOpen("MessageBoxForm", box => shown = Ui.Answer(box));
             Choose(form, button, "Main", newName);
             Assert.Equal(status, shown);
             Assert.Equal("\"Main\"\r\n\"Second\"", standIn.Query("Layout"));
@@ -237,7 +229,7 @@ public class LayoutSampleTests
             string shown = null;
             Dialog<LayoutBackgroundForm>(form, "layoutBackgroundButton", dialog =>
             {
-                Ui.WhenOpen("MessageBoxForm", box => shown = Answer(box));
+                Ui.WhenOpen("MessageBoxForm", box => shown = Ui.Answer(box));
                 Ui.Type(dialog, "colorText", "red");
                 Ui.Click(dialog, "setColorButton");
                 Ui.Click(dialog, "closeButton");

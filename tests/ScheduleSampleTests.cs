@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Serialization;
@@ -133,7 +132,7 @@ public class ScheduleSampleTests : IDisposable
             string message = null;
             Ui.WhenOpen("NewScheduleForm", dialog =>
             {
-                Ui.WhenOpen("MessageBoxForm", box => message = Answer(box));
+                Ui.WhenOpen("MessageBoxForm", box => message = Ui.Answer(box));
                 Ui.Click(dialog, "okButton");
                 Ui.Type(dialog, "scheduleName", "Cams");
                 Ui.Check(dialog, "windowCheckBox");
@@ -304,12 +303,5 @@ public class ScheduleSampleTests : IDisposable
         Ui.Click(form, "addScheduleButton");
         AddItem(form, Every(1, 30, "Reboot"));
         return form;
-    }
-
-    /// <summary>Closes a message box and returns its text (Mono's MessageBoxForm keeps it in a field).</summary>
-    private static string Answer(Form box)
-    {
-        box.Close();
-        return (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
     }
 }

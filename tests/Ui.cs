@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 
 /// <summary>Drives a program's form as a user would: fills its fields and clicks its buttons.</summary>
@@ -66,6 +67,13 @@ public static class Ui
             Click(form, "addsourceButton");
         }
         return form;
+    }
+
+    /// <summary>Closes a message box and returns its text (Mono's MessageBoxForm keeps it in a field).</summary>
+    public static string Answer(Form box)
+    {
+        box.Close();
+        return (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
     }
 
     /// <summary>
