@@ -93,6 +93,27 @@ public class EncodeSampleTests
     }
 
     [Fact]
+    public void Connect_APortThatIsNoNumberIsRefusedWithAMessage()
+    {
+        string message = null;
+        using (var form = new FormMain())
+        {
+            form.Show();
+            Ui.WhenOpen<ConnectForm>(connect =>
+            {
+                Ui.Type(connect, "ipaddressText", "127.0.0.1");
+                Ui.Type(connect, "portText", "23x");
+                Ui.WhenOpen("MessageBoxForm", box => message = Ui.Answer(box));
+                Ui.Click(connect, "okbutton");
+                Ui.Click(connect, "cancelButton");
+            });
+            Ui.Click(form, "connectButton");
+            Assert.Equal("Invalid port", message);
+            Assert.True(Ui.Get<Button>(form, "connectButton").Enabled);
+        }
+    }
+
+    [Fact]
     public void DesktopEncode_CreatesAnEncoderOverTheDesktopAndItsRtspServer()
     {
         using (var standIn = new StandIn())
