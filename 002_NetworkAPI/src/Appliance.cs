@@ -586,6 +586,14 @@ namespace NetworkAPI
                         do
                         {
                             result.Append(connectionClient.Receive());
+                            if (result.ToString().Trim().EndsWith(":") || result.ToString().Trim().EndsWith(">"))
+                                break;
+                            Thread.Sleep(100);
+                            connectionTimeRemaining -= 100;
+                            if (connectionTimeRemaining <= 0)
+                            {
+                                return CommandStatus.UnableToConnect;
+                            }
                         } while (
                             !result.ToString().Trim().EndsWith(":") && !result.ToString().Trim().EndsWith(">"));
                     }
@@ -796,11 +804,11 @@ namespace NetworkAPI
 
 			if (result.Contains("Display"))
 			{
-				// Each chunk after splitting on "Display" must hold a two-part "Position: x,y" or
-				// the whole call returns InternalError.
+				// Text before the first "Display" is a header chunk and is skipped. Each display chunk
+				// must hold a two-part "Position: x,y" or the whole call returns InternalError.
 				string[] displayOut = result.Split(new string[] { "Display" }, StringSplitOptions.RemoveEmptyEntries);
 				List<Point> pointList = new List<Point>();
-				foreach (string displayOutput in displayOut)
+				foreach (string displayOutput in System.Linq.Enumerable.Skip(displayOut, result.StartsWith("Display") ? 0 : 1))
 				{
 					string posstr = GetField(displayOutput, "Position");
 					string[] posArray = posstr.Split(new[] { ',' }, StringSplitOptions.None);
@@ -847,7 +855,7 @@ namespace NetworkAPI
 				// Width and height run from the leftmost and topmost corner to the rightmost and
 				// bottommost one; displays at (-1920,0) and (0,0), each 1920x1080, give min X
 				// -1920 and max X 1920, so 3840x1080.
-				totalSize = new Size(Math.Abs(minX) + maxX, Math.Abs(minY) + maxY);
+				totalSize = new Size(maxX - minX, maxY - minY);
 			}
 			else
 			{

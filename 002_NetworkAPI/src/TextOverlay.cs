@@ -86,7 +86,8 @@ namespace NetworkAPI
 
             #region SortOnPosition
             /// <summary>
-            /// This orders by the Alignment enum's underlying value only.
+            /// This orders by the Alignment enum's underlying value first, then by the other
+            /// properties that Equals compares, so equal lists always sort the same.
             /// </summary>
             private class SortOnPosition : IComparer<Appliance.TextOverlay>
             {
@@ -96,7 +97,20 @@ namespace NetworkAPI
                         return 1;
                     if (first.Alignment < second.Alignment)
                         return -1;
-                    return 0;
+                    int c = string.CompareOrdinal(first.Message, second.Message);
+                    if (c == 0) c = Convert.ToInt32(first.TextColor, 16).CompareTo(Convert.ToInt32(second.TextColor, 16));
+                    if (c == 0) c = first.BackgroundMode.CompareTo(second.BackgroundMode);
+                    if (c == 0) c = Convert.ToInt32(first.BackgroundColor, 16).CompareTo(Convert.ToInt32(second.BackgroundColor, 16));
+                    if (c == 0) c = string.CompareOrdinal(first.Font, second.Font);
+                    if (c == 0) c = first.FontSize.CompareTo(second.FontSize);
+                    if (c == 0) c = first.Proportional.CompareTo(second.Proportional);
+                    if (c == 0) c = first.ScrollSpeed.CompareTo(second.ScrollSpeed);
+                    if (c == 0) c = first.BlinkOn.CompareTo(second.BlinkOn);
+                    if (c == 0) c = first.BlinkOff.CompareTo(second.BlinkOff);
+                    if (c == 0) c = first.BlendingType.CompareTo(second.BlendingType);
+                    if (c == 0) c = first.Alpha.CompareTo(second.Alpha);
+                    if (c == 0) c = Convert.ToInt32(first.DestinationColorKey, 16).CompareTo(Convert.ToInt32(second.DestinationColorKey, 16));
+                    return c;
                 }
             }
             #endregion
@@ -196,7 +210,7 @@ namespace NetworkAPI
 
 
 				if(
-					this.Message.Equals(other.Message) &&
+					string.Equals(this.Message, other.Message) &&
 					this.Alignment.Equals(other.Alignment) &&
 					Convert.ToInt32(this.TextColor, 16).Equals(Convert.ToInt32(other.TextColor, 16)) &&
 					this.BackgroundMode.Equals(other.BackgroundMode) &&
@@ -226,7 +240,7 @@ namespace NetworkAPI
             /// </summary>
             public override int GetHashCode()
             {
-                return this.Message.GetHashCode() ^ Alignment.GetHashCode() ^ Convert.ToInt32(TextColor, 16).GetHashCode() ^ this.BackgroundMode.GetHashCode() ^
+                return (this.Message == null ? 0 : this.Message.GetHashCode()) ^ Alignment.GetHashCode() ^ Convert.ToInt32(TextColor, 16).GetHashCode() ^ this.BackgroundMode.GetHashCode() ^
                     Convert.ToInt32(this.BackgroundColor, 16).GetHashCode() ^ Font.GetHashCode() ^
                     FontSize.GetHashCode() ^
                     Proportional.GetHashCode() ^ ScrollSpeed.GetHashCode() ^ BlinkOn.GetHashCode() ^ BlinkOff.GetHashCode() ^
@@ -242,7 +256,7 @@ namespace NetworkAPI
 			{
 				StringBuilder sb = new StringBuilder();
 
-				String aux = this.Message.Replace("\"", "\"\"");
+				String aux = (this.Message ?? string.Empty).Replace("\"", "\"\"");
 				sb.Append(" \"" + aux + "\"");
 				sb.Append(" /A:" + Alignment.ToString());
                 sb.Append(" /C:" + TextColor);

@@ -43,15 +43,19 @@ namespace NetworkAPI
 
         private void Console_Write(object sender, DataTransmissionEventArgs e)
         {
-            // Empty data writes nothing. Otherwise a ">" prompt and a newline are written, and
-            // only data ending in ">" has its text shown with every ">" removed. For example,
-            // "OK>" shows ">OK".
+            // Empty data writes nothing. Otherwise a ">" prompt, the data and a newline are
+            // written, and data ending in ">" has every ">" removed. For example, "OK>" shows
+            // ">OK".
             if (e.Data != String.Empty)
             {
                 this.Console = ">";
                 if (e.Data.EndsWith(">"))
                 {
                     this.Console = e.Data.Replace(">", String.Empty);
+                }
+                else
+                {
+                    this.Console = e.Data;
                 }
                 this.Console = Environment.NewLine;
             }
@@ -77,13 +81,6 @@ namespace NetworkAPI
 
             System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
 
-            appliance.Address = ipaddrText.Text.Trim();
-            appliance.Port = 23;
-
-            // Connect to Mura Using Telnet
-            appliance.Connect();
-
-            // OR Connect to Mura Using the Selected Connection Type
             appliance.Address = ipaddrText.Text.Trim();
             if (telnetButton.Checked)
             {
@@ -353,7 +350,7 @@ namespace NetworkAPI
             var w = new Appliance.StreamingWindow();
             // Walks from the highest index down, so deleting a window does not shift the indices
             // still to be visited.
-            for (var j = numberOfWindows; j >= 0; j--)
+            for (var j = numberOfWindows - 1; j >= 0; j--)
             {
                 layout.GetWindow(j, out w);
                 if (w.Source == (string)sourceBox.SelectedItem)

@@ -471,12 +471,12 @@ namespace NetworkAPI
                 if (outputInfo.Contains("Display"))
                 {
                     // Each chunk after a "Display" marker describes one display. The text before
-                    // the first marker also becomes a chunk when it is not empty. Every chunk must
-                    // carry a two-part Position, otherwise the whole call returns InternalError.
+                    // the first marker is skipped. Every display chunk must carry a two-part
+                    // Position, otherwise the whole call returns InternalError.
                     string[] outputInfoPerDisplay = outputInfo.Split(new string[] { "Display" }, StringSplitOptions.RemoveEmptyEntries);
 
                     List<Point> boundary = new List<Point>();
-                    foreach (string displayInfo in outputInfoPerDisplay)
+                    foreach (string displayInfo in System.Linq.Enumerable.Skip(outputInfoPerDisplay, outputInfo.StartsWith("Display") ? 0 : 1))
                     {
                         string[] posFields = GetField(displayInfo, "Position").Split(',');
                         if (posFields.Length == 2)
@@ -522,10 +522,9 @@ namespace NetworkAPI
                     }
 
                     // Worked example: two 1920x1080 displays at 0,0 and 1920,0 give X from 0 to
-                    // 3840 and Y from 0 to 1080, so the result is 3840x1080. With a display at
-                    // -100,0 the width becomes 100 plus the largest right edge, which is max minus
-                    // min whenever the minimum is zero or negative.
-                    totalSize = new Size(Math.Abs(minimumX) + maximumX, Math.Abs(minimumY) + maximumY);
+                    // 3840 and Y from 0 to 1080, so the result is 3840x1080. The size is always
+                    // max minus min, so a display at -100,0 adds 100 to the largest right edge.
+                    totalSize = new Size(maximumX - minimumX, maximumY - minimumY);
                 }
                 else
                 {
@@ -782,8 +781,8 @@ namespace NetworkAPI
                 applianceConnected = appliance.IsConnected;
 
                 // Only a successful GetCapabilities sets supported. When the fallback below runs,
-                // supported stays false, and IsSupported then never returns OK for any capability,
-                // whatever list the fallback fills in.
+                // supported stays false, but IsSupported still answers from the list the fallback
+                // fills in.
                 if (CommandStatus.OK == appliance.GetCapabilities(out capabilities))
                 {
                     supported = true;
@@ -934,7 +933,7 @@ namespace NetworkAPI
             /// <returns>enum data indicating whether the Network API support the target capability.</returns>
             public CommandStatus IsSupported(Capability targetCapability)
             {
-                // This is checked before Supported, so a disconnected instance reports
+                // This is checked before the list, so a disconnected instance reports
                 // UnableToConnect for every capability and a connected one never does. The
                 // aggregate checks below rely on this: re-testing any single capability is enough
                 // to tell a lost connection from a missing capability.
@@ -946,7 +945,7 @@ namespace NetworkAPI
                 // The stored capability strings are compared with the Capability member name,
                 // ignoring case and culture. Renaming a Capability member changes which device
                 // string it matches. Duplicates in the list make no difference.
-                if (Supported &&
+                if (capabilities != null &&
                     (capabilities.Exists(s => s.Equals(targetCapability.ToString(), StringComparison.InvariantCultureIgnoreCase))))
                 {
                     return CommandStatus.OK;

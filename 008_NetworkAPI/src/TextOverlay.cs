@@ -10,8 +10,8 @@ namespace NetworkAPI
         public class TextOverlay
         {
             /// <summary>
-            /// Orders overlays by alignment only. Overlays with equal alignment compare equal, so
-            /// their relative order after sorting is not defined.
+            /// Orders overlays by alignment first, then by the other properties that Equals
+            /// compares, so equal lists always sort the same.
             /// </summary>
             private class SortOnPosition : IComparer<TextOverlay>
             {
@@ -27,7 +27,20 @@ namespace NetworkAPI
                     {
                         return -1;
                     }
-                    return 0;
+                    int c = string.CompareOrdinal(first.Message, second.Message);
+                    if (c == 0) c = Convert.ToInt32(first.TextColor, 16).CompareTo(Convert.ToInt32(second.TextColor, 16));
+                    if (c == 0) c = first.BackgroundMode.CompareTo(second.BackgroundMode);
+                    if (c == 0) c = Convert.ToInt32(first.BackgroundColor, 16).CompareTo(Convert.ToInt32(second.BackgroundColor, 16));
+                    if (c == 0) c = string.CompareOrdinal(first.Font, second.Font);
+                    if (c == 0) c = first.FontSize.CompareTo(second.FontSize);
+                    if (c == 0) c = first.Proportional.CompareTo(second.Proportional);
+                    if (c == 0) c = first.ScrollSpeed.CompareTo(second.ScrollSpeed);
+                    if (c == 0) c = first.BlinkOn.CompareTo(second.BlinkOn);
+                    if (c == 0) c = first.BlinkOff.CompareTo(second.BlinkOff);
+                    if (c == 0) c = first.BlendingType.CompareTo(second.BlendingType);
+                    if (c == 0) c = first.Alpha.CompareTo(second.Alpha);
+                    if (c == 0) c = Convert.ToInt32(first.DestinationColorKey, 16).CompareTo(Convert.ToInt32(second.DestinationColorKey, 16));
+                    return c;
                 }
                 #endregion
             }
@@ -87,8 +100,8 @@ namespace NetworkAPI
             public string DestinationColorKey { get; set; }
             /// <summary>
             /// Lists of different lengths are unequal at once. Both lists are sorted in place, so
-            /// the caller's lists change order. Because equal alignments can land in any order, two
-            /// lists holding the same overlays at one alignment can still compare unequal.
+            /// the caller's lists change order. Ties on alignment are ordered by the other
+            /// properties, so two lists holding the same overlays always compare equal.
             /// </summary>
             public static bool CompareList(List<TextOverlay> firstList, List<TextOverlay> secondList)
             {
@@ -212,7 +225,7 @@ namespace NetworkAPI
 
                 // Colors are compared by their numeric values
                 if  (
-                        (Message.Equals(textOverlay.Message))
+                        (string.Equals(Message, textOverlay.Message))
                         &&  (Alignment.Equals(textOverlay.Alignment))
                         &&  (Convert.ToInt32(this.TextColor, 16) == Convert.ToInt32(textOverlay.TextColor, 16))
                         &&  (BackgroundMode.Equals(textOverlay.BackgroundMode))
@@ -245,7 +258,7 @@ namespace NetworkAPI
                 int overlayBackgroundColorInt = Convert.ToInt32(BackgroundColor, 16);
                 int overlayDestinationColorKeyInt = Convert.ToInt32(DestinationColorKey, 16); 
 
-                return Message.GetHashCode()
+                return (Message == null ? 0 : Message.GetHashCode())
                         ^ Alignment.GetHashCode()
                         ^ (overlayTextColorInt.GetHashCode())
                         ^ BackgroundMode.GetHashCode()
@@ -272,7 +285,7 @@ namespace NetworkAPI
 
                 // Embedded quotes are doubled so the device reads the message as a single quoted
                 // argument.
-                string overlayMessage = Message.Replace("\"", "\"\"");
+                string overlayMessage = (Message ?? string.Empty).Replace("\"", "\"\"");
                 stringBuilder.Append(" \"" + overlayMessage + "\"");
                 stringBuilder.Append(" /A:" + Alignment.ToString());
                 stringBuilder.Append(" /C:" + TextColor);

@@ -54,11 +54,15 @@ namespace NetworkAPI
             {
                 Console = ">";
 
-                // Only data ending with a ">" prompt is echoed, with every ">" removed from it.
-                // Other non-empty data leaves just the ">" prefix and a line break.
+                // Data ending with a ">" prompt is echoed with every ">" removed from it; other
+                // data is echoed as it is.
                 if (e.Data.EndsWith(">"))
                 {
                     Console = e.Data.Replace(">", String.Empty);
+                }
+                else
+                {
+                    Console = e.Data;
                 }
 
                 Console = "\r\n";
@@ -92,12 +96,6 @@ namespace NetworkAPI
             Cursor.Current = Cursors.WaitCursor;
 
             //Set appliance address from input text area
-            appliance.Address = ipaddrText.Text.Trim();
-            appliance.Port = 23;
-
-            //Attempt to connect
-            appliance.Connect();
-
             appliance.Address = ipaddrText.Text.Trim();
 
             if (telnetButton.Checked)
@@ -396,7 +394,7 @@ namespace NetworkAPI
 
             // Walk indices from high to low so that deleting a window does not shift the indices
             // still to be visited.
-            for (int index = count; index >= 0; index--)
+            for (int index = count - 1; index >= 0; index--)
             {
                 layout.GetWindow(index, out window);
 

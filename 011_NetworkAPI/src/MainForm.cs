@@ -88,12 +88,15 @@ namespace NetworkAPI
 			if (e.Data != String.Empty)
 			{
 				Console = ">";
-				// Reply text is printed only when it ends with the prompt, with every ">"
-				// stripped. For example "OK>" prints ">OK" and a new line, while "OK" prints only
-				// ">" and a new line.
+				// Reply text that ends with the prompt is printed with every ">" stripped, other
+				// text as it is. For example "OK>" prints ">OK" and a new line, and "OK" the same.
 				if (e.Data.EndsWith(">"))
 				{
 					Console = e.Data.Replace(">", String.Empty);
+				}
+				else
+				{
+					Console = e.Data;
 				}
 				Console = Environment.NewLine;
 			}
@@ -131,10 +134,6 @@ namespace NetworkAPI
 			this.displayBox.Enabled = false;
 			this.stopBox.Enabled = false;
 			Cursor.Current = Cursors.WaitCursor;
-
-            appliance.Address = this.ipaddrText.Text.Trim();
-            appliance.Port = 23;
-            appliance.Connect();
 
 			appliance.Address = this.ipaddrText.Text.Trim();
 			if (telnetButton.Checked)
@@ -437,7 +436,7 @@ namespace NetworkAPI
 			Appliance.StreamingWindow test = new Appliance.StreamingWindow();
 			// Walks the indices downwards so that deleting a window never shifts a window not yet
 			// visited. Every window showing the selected source goes; the source itself stays.
-			for (int i = intTemp; i >= 0; i--)
+			for (int i = intTemp - 1; i >= 0; i--)
 			{
 				layout.GetWindow(i, out test);
 				if (test.Source == (string)sourceBox.SelectedItem)
@@ -504,7 +503,7 @@ namespace NetworkAPI
 					{
 						appliance.CreateSource(s, Appliance.SourceSettings.SourceType.VLC);
 						Appliance.SourceSettings newsettings = new Appliance.SourceSettings();
-						newsettings.Path = @"file:///" + newPrompt.Path + s; 
+						newsettings.Path = @"file:///" + CommandPath + s; 
 						newsettings.Type = Appliance.SourceSettings.SourceType.VLC;
 
 						Appliance.Source newsource = new Appliance.Source(appliance, s);

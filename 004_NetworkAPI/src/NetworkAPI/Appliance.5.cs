@@ -351,7 +351,7 @@ namespace NetworkAPI
                 return status;
             }
 
-            string command = "SetBackgroundAudio " + " A:" + ("\"" + audioTrackName + "\"");
+            string command = "SetBackgroundAudio " + " /A:" + ("\"" + audioTrackName + "\"");
             string replyleString = SendCommand(command);
             status = ErrorFromResult(replyleString);
             return status;
@@ -851,7 +851,7 @@ namespace NetworkAPI
             {
                 result = SendCommand("Dir \"" + path + "\"");
             }
-            if (result.Equals("NoStarted", StringComparison.CurrentCultureIgnoreCase))
+            if (result.Equals("NotStarted", StringComparison.CurrentCultureIgnoreCase))
             {
                 return CommandStatus.NotStarted;
             }

@@ -17,8 +17,8 @@ namespace NetworkAPI
             /// </summary>
             public TextOverlay()
             {
-                // Initialize does not set Message, so this constructor leaves it null. Set it
-                // before calling ToString, Equals or GetHashCode, which call methods on it.
+                // Initialize does not set Message, so this constructor leaves it null. ToString
+                // sends a null Message as empty text, and Equals and GetHashCode accept it.
                 Initialize();
             }
 
@@ -199,8 +199,8 @@ namespace NetworkAPI
                     return false;
                 }
                 // Both lists are sorted in place, so the caller's lists come back reordered by
-                // Alignment. List.Sort is not stable, so two overlays with the same Alignment may
-                // end in either order, and the positional match below depends on that order.
+                // Alignment, then by the other properties Equals compares. Ties are only overlays
+                // that Equals treats as equal, so the positional match below is reliable.
                 TextOverlay.SortList(ref firstList);
                 TextOverlay.SortList(ref secondList);
                 for (int i = 0; i < firstList.Count; i++)
@@ -220,7 +220,8 @@ namespace NetworkAPI
             /// <param name="list">The list of TextOverlays</param>
             public static void SortList(ref List<TextOverlay> list)
             {
-                // Orders by the numeric value of the Alignment enum only.
+                // Orders by the numeric value of the Alignment enum, then by the other properties
+                // that Equals compares.
                 TextOverlay.SortOnPosition sortOnPosition = new SortOnPosition();
                 list.Sort(sortOnPosition);
             }
@@ -328,7 +329,7 @@ namespace NetworkAPI
                 // must be hex digits with an optional 0x prefix, or Convert.ToInt32 throws
                 // FormatException. Values above 0x7FFFFFFF, such as 0xFF000000, parse to negative
                 // numbers rather than failing. Message and Font are compared case-sensitively.
-                if (this.Message.Equals(overlay.Message) &&
+                if (string.Equals(this.Message, overlay.Message) &&
                         this.Alignment.Equals(overlay.Alignment) &&
                         Convert.ToInt32(this.TextColor, 16) == Convert.ToInt32(overlay.TextColor, 16) &&
                         this.BackgroundMode.Equals(overlay.BackgroundMode) &&
@@ -352,7 +353,7 @@ namespace NetworkAPI
             {
                 // Uses the same numeric color conversion as Equals, so overlays that Equals treats
                 // as equal also hash alike. Keep the two in step.
-                return this.Message.GetHashCode() ^
+                return (this.Message == null ? 0 : this.Message.GetHashCode()) ^
                         this.Alignment.GetHashCode() ^
                         Convert.ToInt32(this.TextColor, 16).GetHashCode() ^
                         this.BackgroundMode.GetHashCode() ^
@@ -378,7 +379,7 @@ namespace NetworkAPI
                 StringBuilder sb = new StringBuilder();
 
                 // Embedded quotes are doubled, so He said "hi" is sent as "He said ""hi""".
-                string message = this.Message.Replace("\"", "\"\"");
+                string message = (this.Message ?? string.Empty).Replace("\"", "\"\"");
                 // The output starts with a space so it can be appended straight after a window
                 // index.
                 sb.Append(" \"" + message + "\"");
@@ -471,7 +472,20 @@ namespace NetworkAPI
                     }
                     else
                     {
-                        return 0;
+                        int c = string.CompareOrdinal(first.Message, second.Message);
+                        if (c == 0) c = Convert.ToInt32(first.TextColor, 16).CompareTo(Convert.ToInt32(second.TextColor, 16));
+                        if (c == 0) c = first.BackgroundMode.CompareTo(second.BackgroundMode);
+                        if (c == 0) c = Convert.ToInt32(first.BackgroundColor, 16).CompareTo(Convert.ToInt32(second.BackgroundColor, 16));
+                        if (c == 0) c = string.CompareOrdinal(first.Font, second.Font);
+                        if (c == 0) c = first.FontSize.CompareTo(second.FontSize);
+                        if (c == 0) c = first.Proportional.CompareTo(second.Proportional);
+                        if (c == 0) c = first.ScrollSpeed.CompareTo(second.ScrollSpeed);
+                        if (c == 0) c = first.BlinkOn.CompareTo(second.BlinkOn);
+                        if (c == 0) c = first.BlinkOff.CompareTo(second.BlinkOff);
+                        if (c == 0) c = first.BlendingType.CompareTo(second.BlendingType);
+                        if (c == 0) c = first.Alpha.CompareTo(second.Alpha);
+                        if (c == 0) c = Convert.ToInt32(first.DestinationColorKey, 16).CompareTo(Convert.ToInt32(second.DestinationColorKey, 16));
+                        return c;
                     }
                 }
             }
