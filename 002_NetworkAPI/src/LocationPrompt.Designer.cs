@@ -44,7 +44,7 @@ namespace NetworkAPI
             this.pathBox.TabIndex = 1;
             this.pathBox.Text = "http://www.vendor.example";
             this.pathBox.Click += new System.EventHandler(this.PathBox_Click);
-            this.pathBox.KeyDown += new System.Windows.Forms.KeyEventHandler(this.PathBox_KeyPress);
+            this.pathBox.KeyDown += new System.Windows.Forms.KeyEventHandler(this.PathBox_KeyDown);
             // 
             // pathBoxLabel
             // 

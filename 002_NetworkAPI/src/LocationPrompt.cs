@@ -83,7 +83,7 @@ namespace NetworkAPI
         /// </summary>
         /// <param name="sender">Object triggering the event.</param>
         /// <param name="e">Information about the event.</param>
-        private void PathBox_KeyPress(object sender, KeyEventArgs e)
+        private void PathBox_KeyDown(object sender, KeyEventArgs e)
         {
             // If the ENTER key is pressed, set the HTML path instead of manually clicking on the Ok button.
             if (e.KeyCode == Keys.Return)

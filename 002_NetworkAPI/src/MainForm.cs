@@ -109,7 +109,7 @@ namespace NetworkAPI
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void IpAddrtext_KeyPress(object sender, KeyEventArgs e)
+        private void IpaddrText_KeyDown(object sender, KeyEventArgs e)
         {
             // Connects to controller when press enter is pressed.
             if (e.KeyCode == Keys.Return)

@@ -84,7 +84,7 @@ namespace Layout_Sample
             get { return newName; }
         }
 
-        private void NewLayoutTest_KeyPress(System.Object sender,
+        private void NewLayoutText_KeyDown(System.Object sender,
               System.Windows.Forms.KeyEventArgs e)
         {
             if (e.KeyCode == Keys.Return)
@@ -166,7 +166,7 @@ namespace Layout_Sample
             this.newLayoutText.Name = "newLayoutText";
             this.newLayoutText.Size = new System.Drawing.Size(121, 20);
             this.newLayoutText.TabIndex = 3;
-            this.newLayoutText.KeyDown += new System.Windows.Forms.KeyEventHandler(this.NewLayoutTest_KeyPress);
+            this.newLayoutText.KeyDown += new System.Windows.Forms.KeyEventHandler(this.NewLayoutText_KeyDown);
             // 
             // okbutton
             // 

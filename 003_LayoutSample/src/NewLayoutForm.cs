@@ -95,7 +95,7 @@ namespace Layout_Sample
         /// <param name="e">
         /// The event arguments.
         /// </param>
-        private void NewLayoutText_KeyPress(System.Object sender, System.Windows.Forms.KeyEventArgs e)
+        private void NewLayoutText_KeyDown(System.Object sender, System.Windows.Forms.KeyEventArgs e)
         {
             // Press ENTER to select the OK button
             if(e.KeyCode == Keys.Return)
@@ -197,7 +197,7 @@ namespace Layout_Sample
             this.newLayoutText.Name = "newLayoutText";
             this.newLayoutText.Size = new System.Drawing.Size(123, 20);
             this.newLayoutText.TabIndex = 1;
-            this.newLayoutText.KeyDown += new System.Windows.Forms.KeyEventHandler(this.NewLayoutText_KeyPress);
+            this.newLayoutText.KeyDown += new System.Windows.Forms.KeyEventHandler(this.NewLayoutText_KeyDown);
             // 
             // okbutton
             // 

@@ -110,7 +110,7 @@ namespace NetworkAPI
             this.ipaddrText.Size = new System.Drawing.Size(100, 20);
             this.ipaddrText.TabIndex = 0;
             this.ipaddrText.Text = "255.255.255.255";
-            this.ipaddrText.KeyDown += new System.Windows.Forms.KeyEventHandler(this.IpAddrtext_KeyPress);
+            this.ipaddrText.KeyDown += new System.Windows.Forms.KeyEventHandler(this.IpaddrText_KeyDown);
             // 
             // manageBox
             // 

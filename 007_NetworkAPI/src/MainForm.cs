@@ -61,7 +61,7 @@ namespace NetworkAPI
             }
         }
 
-        private void IpAddrtext_KeyPress(object sender, System.Windows.Forms.KeyEventArgs e)
+        private void IpaddrText_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
         {
             if (e.KeyCode == Keys.Enter)
             {

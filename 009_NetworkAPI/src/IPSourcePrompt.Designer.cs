@@ -29,7 +29,7 @@ namespace NetworkAPI
         private void InitializeComponent()
         {
             this.urlBox = new System.Windows.Forms.TextBox();
-            this.pathBoxLabel = new System.Windows.Forms.Label();
+            this.urlLabel = new System.Windows.Forms.Label();
             this.buttonOk = new System.Windows.Forms.Button();
             this.closeButton = new System.Windows.Forms.Button();
             this.autoRecoveryGroupBox = new System.Windows.Forms.GroupBox();
@@ -49,17 +49,17 @@ namespace NetworkAPI
             this.urlBox.Size = new System.Drawing.Size(220, 20);
             this.urlBox.TabIndex = 1;
             this.urlBox.Text = "rtsp://255.255.255.255:5853";
-            this.urlBox.Click += new System.EventHandler(this.PathBox_Click);
-            this.urlBox.KeyDown += new System.Windows.Forms.KeyEventHandler(this.PathBox_KeyPress);
+            this.urlBox.Click += new System.EventHandler(this.UrlBox_Click);
+            this.urlBox.KeyDown += new System.Windows.Forms.KeyEventHandler(this.UrlBox_KeyDown);
             // 
-            // pathBoxLabel
+            // urlLabel
             // 
-            this.pathBoxLabel.AutoSize = true;
-            this.pathBoxLabel.Location = new System.Drawing.Point(12, 18);
-            this.pathBoxLabel.Name = "pathBoxLabel";
-            this.pathBoxLabel.Size = new System.Drawing.Size(29, 13);
-            this.pathBoxLabel.TabIndex = 2;
-            this.pathBoxLabel.Text = "URL";
+            this.urlLabel.AutoSize = true;
+            this.urlLabel.Location = new System.Drawing.Point(12, 18);
+            this.urlLabel.Name = "urlLabel";
+            this.urlLabel.Size = new System.Drawing.Size(29, 13);
+            this.urlLabel.TabIndex = 2;
+            this.urlLabel.Text = "URL";
             // 
             // buttonOk
             // 
@@ -153,7 +153,7 @@ namespace NetworkAPI
             this.Controls.Add(this.autoRecoveryGroupBox);
             this.Controls.Add(this.closeButton);
             this.Controls.Add(this.buttonOk);
-            this.Controls.Add(this.pathBoxLabel);
+            this.Controls.Add(this.urlLabel);
             this.Controls.Add(this.urlBox);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.Name = "IPSourcePrompt";
@@ -168,7 +168,7 @@ namespace NetworkAPI
         #endregion
 
         private System.Windows.Forms.TextBox urlBox;
-        private System.Windows.Forms.Label pathBoxLabel;
+        private System.Windows.Forms.Label urlLabel;
         private System.Windows.Forms.Button buttonOk;
         private System.Windows.Forms.Button closeButton;
         private System.Windows.Forms.GroupBox autoRecoveryGroupBox;

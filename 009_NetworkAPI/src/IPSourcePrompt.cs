@@ -98,7 +98,7 @@ namespace NetworkAPI
         /// The first click clears the grey placeholder URL and switches to black text; later clicks
         /// keep what was typed.
         /// </summary>
-        private void PathBox_Click(object sender, EventArgs e)
+        private void UrlBox_Click(object sender, EventArgs e)
         {
             if (!hasBeenClicked)
             {
@@ -108,7 +108,7 @@ namespace NetworkAPI
             }
         }
 
-        private void PathBox_KeyPress(object sender, KeyEventArgs e)
+        private void UrlBox_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == System.Windows.Forms.Keys.Return)
             {

@@ -69,7 +69,7 @@ namespace NetworkAPI
             }
         }
 
-        private void IpAddrtext_KeyPress(object sender, KeyEventArgs e)
+        private void IpaddrText_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.Return)
             {

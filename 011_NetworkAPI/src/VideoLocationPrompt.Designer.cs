@@ -45,7 +45,7 @@ namespace NetworkAPI
             this.pathBox.TabIndex = 1;
             this.pathBox.Text = "C:\\Video\\";
             this.pathBox.Click += new System.EventHandler(this.PathBox_Click);
-            this.pathBox.KeyDown += new System.Windows.Forms.KeyEventHandler(this.PathBox_KeyPress);
+            this.pathBox.KeyDown += new System.Windows.Forms.KeyEventHandler(this.PathBox_KeyDown);
             // 
             // pathBoxLabel
             // 

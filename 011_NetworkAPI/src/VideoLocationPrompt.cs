@@ -77,7 +77,7 @@ namespace NetworkAPI
             }
         }
 
-        private void PathBox_KeyPress(object sender, KeyEventArgs e)
+        private void PathBox_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.Return)
             {

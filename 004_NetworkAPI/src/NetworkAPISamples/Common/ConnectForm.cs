@@ -99,7 +99,7 @@ namespace NetworkAPISamples.Common
         /// Wired to KeyDown, so Enter in the address box acts as Ok; Okbutton_Click never reads its
         /// arguments, which makes passing nulls harmless.
         /// </summary>
-        private void IpaddressText_KeyPress(object sender, KeyEventArgs e)
+        private void IpaddressText_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.Enter)
             {
@@ -376,7 +376,7 @@ namespace NetworkAPISamples.Common
             this.ipaddressText.Size = new System.Drawing.Size(100, 20);
             this.ipaddressText.TabIndex = 0;
             this.ipaddressText.Text = "255.255.255.255";
-            this.ipaddressText.KeyDown += new System.Windows.Forms.KeyEventHandler(this.IpaddressText_KeyPress);
+            this.ipaddressText.KeyDown += new System.Windows.Forms.KeyEventHandler(this.IpaddressText_KeyDown);
             // 
             // portText
             // 
