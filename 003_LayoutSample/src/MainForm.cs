@@ -229,20 +229,20 @@ namespace Layout_Sample
         /// </param>
         private void CreateLayoutButton_Click(object sender, System.EventArgs e)
         {
-            NewLayoutForm basic = new NewLayoutForm(this.appliance);
+            NewLayoutForm newLayoutForm = new NewLayoutForm(this.appliance);
             // NewLayoutForm creates the layout itself and reports any error there. Afterwards this
             // handler only reads the result.
-            basic.ShowDialog();
+            newLayoutForm.ShowDialog();
             Cursor.Current = Cursors.WaitCursor;
             // The name alone is not enough. NewLayoutForm stores the typed name even when creation
             // fails, so the status must be OK as well.
-            Appliance.CommandStatus status = basic.GetLayoutStatus();
+            Appliance.CommandStatus status = newLayoutForm.GetLayoutStatus();
 
             //Check validity of new layout name entered
-            if (!string.IsNullOrEmpty(basic.NewLayoutName) && status == Appliance.CommandStatus.OK)
+            if (!string.IsNullOrEmpty(newLayoutForm.NewLayoutName) && status == Appliance.CommandStatus.OK)
             {
                 //Apply New Layout and update current layout UI
-                SetUICurrentLayout(basic.NewLayoutName);
+                SetUICurrentLayout(newLayoutForm.NewLayoutName);
                 
             }
             Cursor.Current = Cursors.Default;
@@ -272,10 +272,10 @@ namespace Layout_Sample
                 Appliance.Layout renameLayout;
                 appliance.GetLayout(layoutDropdown.SelectedLayout, out renameLayout);
 
-                Appliance.CommandStatus changeName = renameLayout.Rename(layoutDropdown.NewName);
-                if(changeName != Appliance.CommandStatus.OK)
+                Appliance.CommandStatus renameStatus = renameLayout.Rename(layoutDropdown.NewName);
+                if(renameStatus != Appliance.CommandStatus.OK)
                 {
-                    MessageBox.Show(changeName.ToString(), "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(renameStatus.ToString(), "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
                 else if(layoutDropdown.SelectedLayout == this.usedLayout.Name)
                 {
@@ -503,11 +503,11 @@ namespace Layout_Sample
                 // This needs exactly the four comma-separated integers written by AddWindow_Click
                 // or SetUICurrentLayout. Any other text makes Convert.ToInt32 throw, or leaves the
                 // array too short.
-                string[] winSize = winLoc.Split(',');
-                Rectangle existWinLoc = new Rectangle( Convert.ToInt32(winSize[0]),
-                                                       Convert.ToInt32(winSize[1]),
-                                                       Convert.ToInt32(winSize[2]),
-                                                       Convert.ToInt32(winSize[3]));
+                string[] locationParts = winLoc.Split(',');
+                Rectangle existWinLoc = new Rectangle( Convert.ToInt32(locationParts[0]),
+                                                       Convert.ToInt32(locationParts[1]),
+                                                       Convert.ToInt32(locationParts[2]),
+                                                       Convert.ToInt32(locationParts[3]));
                 WindowsForm winForm;
                 // Cell 1 is the source and cell 3 is the z-order, stored as an int. The casts
                 // depend on the row layout used when rows are added.

@@ -293,23 +293,23 @@ namespace NetworkAPI
             Appliance.SourceSettings settings = new Appliance.SourceSettings();
             // This polls every 50 ms, at most 20 times (about one second). An inactive source ends
             // the wait at once and gets the fallback size.
-            int count = 1000;
-            while ((settings.Width == 0) & count > 0)
+            int timeout = 1000;
+            while ((settings.Width == 0) & timeout > 0)
             {
                 appliance.GetSettings((String)sourceBox.SelectedItem, out settings);
                 System.Threading.Thread.Sleep(50);
-                count = count - 50;
+                timeout = timeout - 50;
 
                 if (settings.Active == false)
                 {
-                    count = 0;
+                    timeout = 0;
                     break;
                 }
             }
 
             // if unable to get timing after source added
             // use 1920x1080 as a safe size
-            if (count <= 0)
+            if (timeout <= 0)
             {
                 settings.Width = 1920;
                 settings.Height = 1080;

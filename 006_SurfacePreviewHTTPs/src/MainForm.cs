@@ -206,9 +206,7 @@ namespace Surface_Preview_HTTPs
            
             // The method was entered from the UI thread, so execution resumes there after the
             // await and may set previewBox directly.
-            var imageResponse = await httpsClient.GetImageCmdResponse(imagePreview);
-         
-            var imageData = imageResponse;
+            var imageData = await httpsClient.GetImageCmdResponse(imagePreview);
             var bmp = CreatePreviewBitmap(imageData.Item2, imagePreview.PreviewWidth, imagePreview.PreviewHeight);
 
             if (bmp != null)
@@ -274,8 +272,7 @@ namespace Surface_Preview_HTTPs
                 streaming = true;
                 try
                 {
-                    var imageResponse = await httpsClient.GetImageCmdResponse(imagePreview);
-                    var imageData = imageResponse;
+                    var imageData = await httpsClient.GetImageCmdResponse(imagePreview);
                 
                     bmp = CreatePreviewBitmap(imageData.Item2, imagePreview.PreviewWidth, imagePreview.PreviewHeight);
 
@@ -335,7 +332,7 @@ namespace Surface_Preview_HTTPs
         }
 
         /// <summary>
-        /// Event Handler for mouse down events on Source Box.
+        /// Event Handler for click events on Source Box.
         /// 
         /// Shows wait cursor on form while refreshing the source list.
         /// </summary>
@@ -414,16 +411,16 @@ namespace Surface_Preview_HTTPs
                             Appliance.StreamingWindow winInfo;
                             layout.GetWindow(winIndex, out winInfo);
                             
-                            var s = winInfo.Source.ToString();
+                            var windowSources = winInfo.Source;
                             
                             // A source matches only when its name equals the text before the first
                             // '(' of a space-separated token, compared case-sensitively.
-                            var splittedString = s.Split(' ');
+                            var sourceTokens = windowSources.Split(' ');
                             
                             // Streaming Window Source. "Name(Protocol)(Location), Name(Protocol)(Location)..."
-                            foreach (var sourceinWinnow in splittedString)
+                            foreach (var sourceToken in sourceTokens)
                             {
-                               if(sourceEntry.Key.Equals(sourceinWinnow.Split('(')[0]))
+                               if(sourceEntry.Key.Equals(sourceToken.Split('(')[0]))
                                     sourceBox.Items.Add(sourceEntry.Key);
                             }
                         }

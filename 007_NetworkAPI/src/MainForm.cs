@@ -156,13 +156,13 @@ namespace NetworkAPI
             }
 
             //Display Output Signal
-            Appliance.CommandStatus s = appliance.Start(nobackground, false, nowindowsframe, false);
+            Appliance.CommandStatus startStatus = appliance.Start(nobackground, false, nowindowsframe, false);
 
-            if (s == Appliance.CommandStatus.OK)
+            if (startStatus == Appliance.CommandStatus.OK)
             {
                 stopBox.Enabled = true;
             }
-            else if (s == Appliance.CommandStatus.AlreadyStarted)
+            else if (startStatus == Appliance.CommandStatus.AlreadyStarted)
             {
                 // The code reconnects after Stop(true), using the same connection type, and then
                 // starts again.
@@ -281,9 +281,9 @@ namespace NetworkAPI
             var found = false;
             // An existing source with this name is reused. Only sources created here are recorded,
             // so cleanup deletes only those.
-            foreach (var t in sources)
+            foreach (var source in sources)
             {
-                if (t == (string)sourceBox.SelectedItem)
+                if (source == (string)sourceBox.SelectedItem)
                 {
                     found = true;
                 }
@@ -305,9 +305,9 @@ namespace NetworkAPI
             }
 
             //Add Source to Layout
-            var r = new Rectangle(0, 0, 1, 1);
-            int w;
-            layout.AddWindow(r, (string)sourceBox.SelectedItem, out w);
+            var position = new Rectangle(0, 0, 1, 1);
+            int windowIndex;
+            layout.AddWindow(position, (string)sourceBox.SelectedItem, out windowIndex);
 
             //Get Source Settings to Derive Size, waiting up to one second
             sourceSettings = new Appliance.SourceSettings();
@@ -327,11 +327,11 @@ namespace NetworkAPI
             }
 
             //Center Windows on the layout
-            r.X = (size.Width / 2) - (sourceSettings.Width / 2);
-            r.Y = (size.Height / 2) - (sourceSettings.Height / 2);
-            r.Width = sourceSettings.Width;
-            r.Height = sourceSettings.Height;
-            layout.SetWindow(w, r);
+            position.X = (size.Width / 2) - (sourceSettings.Width / 2);
+            position.Y = (size.Height / 2) - (sourceSettings.Height / 2);
+            position.Width = sourceSettings.Width;
+            position.Height = sourceSettings.Height;
+            layout.SetWindow(windowIndex, position);
             System.Windows.Forms.Cursor.Current = Cursors.Default;
         }
 
@@ -347,13 +347,13 @@ namespace NetworkAPI
             //Delete Selected Source from Layout
             int numberOfWindows;
             layout.GetNumberOfWindows(out numberOfWindows);
-            var w = new Appliance.StreamingWindow();
+            var window = new Appliance.StreamingWindow();
             // Walks from the highest index down, so deleting a window does not shift the indices
             // still to be visited.
             for (var j = numberOfWindows - 1; j >= 0; j--)
             {
-                layout.GetWindow(j, out w);
-                if (w.Source == (string)sourceBox.SelectedItem)
+                layout.GetWindow(j, out window);
+                if (window.Source == (string)sourceBox.SelectedItem)
                 {
                     layout.DeleteWindow(j);
                 }
@@ -363,9 +363,9 @@ namespace NetworkAPI
 
         private void SourceCleanUp()
         {
-            foreach (var t in this.createdSources)
+            foreach (var source in this.createdSources)
             {
-                appliance.DeleteSource(t);
+                appliance.DeleteSource(source);
             }
         }
 
@@ -415,23 +415,23 @@ namespace NetworkAPI
                     return;
                 }
 
-                foreach (var t in contents)
+                foreach (var file in contents)
                 {
                     // Only names ending in ".bmp" or ".png" (case-sensitive) become sources;
                     // everything else is skipped.
-                    if (!t.EndsWith(".bmp") && !t.EndsWith(".png"))
+                    if (!file.EndsWith(".bmp") && !file.EndsWith(".png"))
                     {
                         continue;
                     }
-                    var sourceSettings = new Appliance.SourceSettings { Path = path + t, Type = Appliance.SourceSettings.SourceType.Image };
-                    var imageSource = new Appliance.Source(appliance, t);
+                    var sourceSettings = new Appliance.SourceSettings { Path = path + file, Type = Appliance.SourceSettings.SourceType.Image };
+                    var imageSource = new Appliance.Source(appliance, file);
 
-                    appliance.CreateSource(t, sourceSettings.Type);
+                    appliance.CreateSource(file, sourceSettings.Type);
 
                     imageSource.SetSource(sourceSettings);
 
-                    createdSources.Add(t);
-                    sourceBox.Items.Add(t);
+                    createdSources.Add(file);
+                    sourceBox.Items.Add(file);
                     sourceBox.SelectedIndex = 0;
                 }
             }

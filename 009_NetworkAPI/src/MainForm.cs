@@ -229,7 +229,7 @@ namespace NetworkAPI
             string[] layouts;
             appliance.GetLayouts(out layouts);
 
-            int offset = 0;
+            int layoutNumber = 0;
 
             //Name the layout
             if (layouts == null)
@@ -240,21 +240,21 @@ namespace NetworkAPI
             {
                 bool again;
                 // Pick the smallest "testN" not already on the controller. If "test1" and "test2"
-                // exist, the loop ends with offset 3 and the layout is named "test3".
+                // exist, the loop ends with layoutNumber 3 and the layout is named "test3".
                 do
                 {
-                    offset++;
+                    layoutNumber++;
                     again = false;
                     foreach (string l in layouts)
                     {
-                        if (l == "test" + offset)
+                        if (l == "test" + layoutNumber)
                         {
                             again = true;
                         }
                     }
                 } while (again);
 
-                layout = new Appliance.Layout(appliance, "test" + offset);
+                layout = new Appliance.Layout(appliance, "test" + layoutNumber);
             }
 
             appliance.CreateLayout(layout.Name);
@@ -271,13 +271,13 @@ namespace NetworkAPI
             Appliance.SourceSettings settings;
             // Only sources whose settings report the IPSource type are listed. Other inputs on the
             // controller are ignored.
-            foreach (string nodename in sources)
+            foreach (string sourceName in sources)
             {
-                appliance.GetSettings(nodename, out settings);
+                appliance.GetSettings(sourceName, out settings);
 
                 if (settings.Type == Appliance.SourceSettings.SourceType.IPSource)
                 {
-                    sourceBox.Items.Add(nodename);
+                    sourceBox.Items.Add(sourceName);
                 }
             }
 
@@ -341,24 +341,24 @@ namespace NetworkAPI
             int index;
             layout.AddWindow(rec, (string)sourceBox.SelectedItem, out index);
 
-            int offset = 1000;
+            int timeout = 1000;
 
             Appliance.SourceSettings settings = new Appliance.SourceSettings();
 
             // Poll for up to 1000 ms in 50 ms steps (20 reads) until the controller reports a
             // non-zero width for the new window's source. A freshly added stream may not report
             // its resolution straight away.
-            while (settings.Width == 0 && offset > 0)
+            while (settings.Width == 0 && timeout > 0)
             {
                 appliance.GetSettings((string)sourceBox.SelectedItem, out settings);
 
                 Thread.Sleep(50);
-                offset -= 50;
+                timeout -= 50;
             }
 
             // If the budget ran out with no size reported, assume 1920x1080 so the window still
             // gets a usable rectangle.
-            if (offset <= 0)
+            if (timeout <= 0)
             {
                 settings.Width = 1920;
                 settings.Height = 1080;
@@ -444,10 +444,10 @@ namespace NetworkAPI
 
         private void CreateButton_Click(object sender, EventArgs e)
         {
-            IPSourcePrompt ipsp = new IPSourcePrompt();
-            ipsp.ShowDialog();
+            IPSourcePrompt prompt = new IPSourcePrompt();
+            prompt.ShowDialog();
 
-            if (ipsp.Confirm)
+            if (prompt.Confirm)
             {
                 // The name is derived from the current item count, so with two listed items the
                 // new source is "IpSource2".
@@ -459,13 +459,13 @@ namespace NetworkAPI
 
                 source.GetSettings(out settings);
 
-                settings.URL = ipsp.Url;
+                settings.URL = prompt.Url;
 
-                if (ipsp.AutoRecoveryState)
+                if (prompt.AutoRecoveryState)
                 {
                     settings.AutoRecovery = true;
-                    settings.RecoveryAttempts = ipsp.Attempts;
-                    settings.AttemptDelay = ipsp.Delay;
+                    settings.RecoveryAttempts = prompt.Attempts;
+                    settings.AttemptDelay = prompt.Delay;
                 }
                 else
                 {

@@ -258,12 +258,12 @@ namespace NetworkAPI
 				if (flag) 
 					sourceBox.SelectedIndex = 0;
 
-				Dictionary<string, string> templist;
-				appliance.GetInstalledApps(out templist);
+				Dictionary<string, string> installedApps;
+				appliance.GetInstalledApps(out installedApps);
 
 				flag = false;
 				// The check for the "VLC" entry runs only when the video folder could be listed.
-				foreach (KeyValuePair<string, string> k in templist)
+				foreach (KeyValuePair<string, string> k in installedApps)
 				{
 					if (k.Key == "VLC")
 						flag = true;
@@ -280,7 +280,7 @@ namespace NetworkAPI
             string[] layouts;
             appliance.GetLayouts(out layouts);
 
-            int newInt = 0;
+            int layoutNumber = 0;
             if (layouts == null)
             {
                 this.layout = new Appliance.Layout(appliance, "test1");
@@ -292,11 +292,11 @@ namespace NetworkAPI
                 // example {"test1", "test2"} gives "test3".
                 do
                 {
-                    newInt += 1;
+                    layoutNumber += 1;
                     flag = false;
                     foreach (string s in layouts)
                     {
-                        if (s == "test" + newInt)
+                        if (s == "test" + layoutNumber)
                         {
                             flag = true;
                         }
@@ -304,7 +304,7 @@ namespace NetworkAPI
 
                 } while (flag);
 
-                this.layout = new Appliance.Layout(appliance, "test" + newInt);
+                this.layout = new Appliance.Layout(appliance, "test" + layoutNumber);
             }
 
             // The layout has to be created before it can be applied.
@@ -392,16 +392,16 @@ namespace NetworkAPI
 			int index;
 			layout.AddWindow(newrect, (string)sourceBox.SelectedItem, out index);
 
-			int t = 1000;
+			int timeout = 1000;
 			// Polls every 50 ms within a 1000 ms budget, at most 20 reads, until the source
 			// reports a non-zero width.
-			while (settings.Width == 0 & t > 0)
+			while (settings.Width == 0 & timeout > 0)
 			{
 				appliance.GetSettings((string)sourceBox.SelectedItem, out settings);
 				System.Threading.Thread.Sleep(50);
-				t -= 50;
+				timeout -= 50;
 			}
-			if (t <= 0)
+			if (timeout <= 0)
 			{
 				// Guess window size because width and height properties of source is not changing, possibly cloning device?
 				// Assume 1080p for now if default of 1x1 window. 
@@ -431,15 +431,15 @@ namespace NetworkAPI
 				return;
 			}
 
-			int intTemp;
-			layout.GetNumberOfWindows(out intTemp);
-			Appliance.StreamingWindow test = new Appliance.StreamingWindow();
+			int windowCount;
+			layout.GetNumberOfWindows(out windowCount);
+			Appliance.StreamingWindow window = new Appliance.StreamingWindow();
 			// Walks the indices downwards so that deleting a window never shifts a window not yet
 			// visited. Every window showing the selected source goes; the source itself stays.
-			for (int i = intTemp - 1; i >= 0; i--)
+			for (int i = windowCount - 1; i >= 0; i--)
 			{
-				layout.GetWindow(i, out test);
-				if (test.Source == (string)sourceBox.SelectedItem)
+				layout.GetWindow(i, out window);
+				if (window.Source == (string)sourceBox.SelectedItem)
 				{
 					layout.DeleteWindow(i);
 				}
@@ -483,11 +483,11 @@ namespace NetworkAPI
 				// Drops the last path segment to get the folder. For example "C:\Media\clip.avi"
 				// gives "C:\Media\", and "C:\Media\" gives the same. With no backslash at all
 				// CommandPath stays null.
-				string[] Path = newPrompt.Path.Split(new char[] { '\\' });
+				string[] pathParts = newPrompt.Path.Split(new char[] { '\\' });
 				string CommandPath = null;
-                for (int i = 0; i < Path.Length - 1; i++)
+                for (int i = 0; i < pathParts.Length - 1; i++)
                 {
-                    CommandPath += Path[i] + '\\';
+                    CommandPath += pathParts[i] + '\\';
                 }
 			
 				string[] dirfiles;

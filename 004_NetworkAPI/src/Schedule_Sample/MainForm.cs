@@ -60,7 +60,7 @@ namespace Schedule_Sample
                         NetworkAPI.Appliance.Layout layout;
                         Schedule sched = (Schedule)scheduleList.Items[item];
                         appliance.GetLayout(sched.ScheduleLayout, out layout);
-                        if (layout == null && sched.ScheduleLevel.ToString() != "Controller")
+                        if (layout == null && sched.ScheduleLevel != Schedule.Level.Controller)
                         {
                             scheduleList.Items.Remove(sched);
                         }
@@ -102,29 +102,29 @@ namespace Schedule_Sample
         private void AddScheduleButton_Click(object sender, EventArgs e)
         {
             Cursor.Current = Cursors.WaitCursor;
-            NewScheduleForm newSchedule = new NewScheduleForm(appliance);
-            newSchedule.ShowDialog();
-            bool noReoccurence = false;
-            if (newSchedule.Schedule != null)
+            NewScheduleForm newScheduleForm = new NewScheduleForm(appliance);
+            newScheduleForm.ShowDialog();
+            bool nameTaken = false;
+            if (newScheduleForm.Schedule != null)
             {
-                Schedule s = newSchedule.Schedule;
+                Schedule schedule = newScheduleForm.Schedule;
                 for (int item = 0; item < scheduleList.Items.Count; item++)
                 {
-                    if (scheduleList.Items[item].ToString() == s.ScheduleName)
+                    if (scheduleList.Items[item].ToString() == schedule.ScheduleName)
                     {
-                        noReoccurence = true;
+                        nameTaken = true;
                         NetworkAPI.Appliance.Layout layout;
-                        appliance.GetLayout(s.ScheduleLayout, out layout);
-                        if (layout == null && s.ScheduleLevel.ToString() != "Controller")
+                        appliance.GetLayout(schedule.ScheduleLayout, out layout);
+                        if (layout == null && schedule.ScheduleLevel != Schedule.Level.Controller)
                         {
                             addItem.Enabled = false;
                         }
 
                     }
                 }
-                if (!noReoccurence)
+                if (!nameTaken)
                 {
-                    scheduleList.Items.Add(s);
+                    scheduleList.Items.Add(schedule);
                     scheduleList.SelectedIndex = scheduleList.Items.Count - 1;
                     scheduleList.Enabled = true;
                     removeScheduleButton.Enabled = true;
@@ -132,7 +132,7 @@ namespace Schedule_Sample
                 }
             // Retry reopens the dialog by clicking Add again, which nests a full second run of
             // this handler.
-            if (noReoccurence)
+            if (nameTaken)
                 {
                 const string message = "There's already a schedule with that name. Select Retry to enter a different name or Cancel to cancel the creation of a new schedule.";
                 const string caption = "Error";
@@ -195,8 +195,8 @@ namespace Schedule_Sample
         private void AddItem_Click(object sender, EventArgs e)
         {
             Cursor.Current = Cursors.WaitCursor;
-            NewScheduleItemForm newItem = new NewScheduleItemForm((Schedule)scheduleList.SelectedItem, appliance);
-            newItem.ShowDialog();
+            NewScheduleItemForm newItemForm = new NewScheduleItemForm((Schedule)scheduleList.SelectedItem, appliance);
+            newItemForm.ShowDialog();
             Cursor.Current = Cursors.WaitCursor;
             Schedule Current = (Schedule)scheduleList.SelectedItem;
             // Reapplying pushes the schedule, including any item added in the dialog, to the
@@ -245,7 +245,7 @@ namespace Schedule_Sample
             appliance.GetLayout(cur.ScheduleLayout, out layout);
             // Items can't be added to a layout or window schedule whose layout no longer exists on
             // the controller.
-            if (layout == null && cur.ScheduleLevel.ToString() != "Controller")
+            if (layout == null && cur.ScheduleLevel != Schedule.Level.Controller)
             {
                 addItem.Enabled = false;
             }
@@ -338,22 +338,22 @@ namespace Schedule_Sample
                 }
                 time = time.Replace("\r", string.Empty);
                 innerItem = outputList[2];
-                string[] num;
+                string[] parts;
                 // Everything before the first ':' is the label and is dropped. Any remaining ':'
                 // pieces are rejoined, so "Command: a:b" shows as "a:b". With more than three
                 // colons the whole line is kept.
-                num = innerItem.Split(':');
-                if (num.Length == 2)
+                parts = innerItem.Split(':');
+                if (parts.Length == 2)
                 {
-                    innerItem = num[1];
+                    innerItem = parts[1];
                 }
-                else if (num.Length == 3)
+                else if (parts.Length == 3)
                 {
-                    innerItem = num[1].Trim() + ":" + num[2].Trim();
+                    innerItem = parts[1].Trim() + ":" + parts[2].Trim();
                 }
-                else if (num.Length == 4)
+                else if (parts.Length == 4)
                 {
-                    innerItem = num[1].Trim() + ":" + num[2].Trim() + ":" + num[3].Trim();
+                    innerItem = parts[1].Trim() + ":" + parts[2].Trim() + ":" + parts[3].Trim();
                 }
                 // The index cell holds only the second-to-last character of the item's first line.
                 // The value is the last space-separated word of its line.
@@ -373,18 +373,18 @@ namespace Schedule_Sample
 
         private void SaveSchedules()
         {
-            List<Schedule> retrievedList = new List<Schedule>();
+            List<Schedule> schedules = new List<Schedule>();
             
             // The list type must match the one in LoadSchedules for the file to read back. The
             // relative path resolves against the working directory, and the file is overwritten.
-            XmlSerializer serializer = new XmlSerializer(retrievedList.GetType());
+            XmlSerializer serializer = new XmlSerializer(schedules.GetType());
             StreamWriter sw = new StreamWriter("SavedSchedules.xml");
             for(int i = 0; i < scheduleList.Items.Count; i++)
             {
                 
-                retrievedList.Add((Schedule)scheduleList.Items[i]);
+                schedules.Add((Schedule)scheduleList.Items[i]);
             }
-            serializer.Serialize(sw, retrievedList);
+            serializer.Serialize(sw, schedules);
             sw.Close();
         }
 

@@ -69,16 +69,16 @@ namespace Schedule_Sample
                 this.controllerCheckBox.Checked = false;
                 this.windowCheckBox.Checked = false;
 
-                string[] tempLayouts;
-                appliance.GetLayouts(out tempLayouts);
+                string[] layouts;
+                appliance.GetLayouts(out layouts);
                 layoutList.Items.Clear();
-                foreach (string tempLayout in tempLayouts)
+                foreach (string layoutName in layouts)
                 {
-                    layoutList.Items.Add(tempLayout);
+                    layoutList.Items.Add(layoutName);
                 }
                 // A layout is preselected only when the first name is non-empty. Otherwise
                 // SelectedItem stays null after Items.Clear.
-                if (tempLayouts.Length > 0 && !string.IsNullOrEmpty(tempLayouts[0]))
+                if (layouts.Length > 0 && !string.IsNullOrEmpty(layouts[0]))
                 {
                     layoutList.SelectedIndex = 0;
                 }
@@ -100,32 +100,32 @@ namespace Schedule_Sample
                 this.controllerCheckBox.Checked = false;
                 this.layoutCheckBox.Checked = false;
 
-                string[] tempLayouts;
-                appliance.GetLayouts(out tempLayouts);
+                string[] layouts;
+                appliance.GetLayouts(out layouts);
                 layoutList.Items.Clear();
-                foreach (string tempLayout in tempLayouts)
+                foreach (string layoutName in layouts)
                 {
-                    layoutList.Items.Add(tempLayout);
+                    layoutList.Items.Add(layoutName);
                 }
-                if (tempLayouts.Length > 0 && !string.IsNullOrEmpty(tempLayouts[0]))
+                if (layouts.Length > 0 && !string.IsNullOrEmpty(layouts[0]))
                 {
                     // This also raises LayoutList_SelectedIndexChanged. Because this box is
                     // already checked, that handler fills the window list before the code below
                     // rebuilds it the same way.
                     layoutList.SelectedIndex = 0;
                 }
-                Appliance.Layout tempWinLayout;
-                appliance.GetLayout((string)layoutList.SelectedItem, out tempWinLayout);
-                int tempNumOfWindows;
-                tempWinLayout.GetNumberOfWindows(out tempNumOfWindows);
+                Appliance.Layout layout;
+                appliance.GetLayout((string)layoutList.SelectedItem, out layout);
+                int windowCount;
+                layout.GetNumberOfWindows(out windowCount);
                 windowList.Items.Clear();
                 // Entries are zero-based display strings; three windows give "Window 0", "Window
                 // 1", "Window 2". This string becomes the schedule's window.
-                for (int i = 0; i < tempNumOfWindows; i++)
+                for (int i = 0; i < windowCount; i++)
                 {
                     windowList.Items.Add("Window " + Convert.ToString(i));
                 }
-                if (tempNumOfWindows != 0)
+                if (windowCount != 0)
                 {
                     windowList.SelectedIndex = 0;
                 }
@@ -204,16 +204,16 @@ namespace Schedule_Sample
             // Windows depend on the chosen layout, so the list is refilled only at window level.
             if (windowCheckBox.Checked)
             {
-                Appliance.Layout tempWinLayout;
-                appliance.GetLayout((string)layoutList.SelectedItem, out tempWinLayout);
-                int tempNumOfWindows;
-                tempWinLayout.GetNumberOfWindows(out tempNumOfWindows);
+                Appliance.Layout layout;
+                appliance.GetLayout((string)layoutList.SelectedItem, out layout);
+                int windowCount;
+                layout.GetNumberOfWindows(out windowCount);
                 windowList.Items.Clear();
-                for (int i = 0; i < tempNumOfWindows; i++)
+                for (int i = 0; i < windowCount; i++)
                 {
                     windowList.Items.Add("Window " + Convert.ToString(i));
                 }
-                if (tempNumOfWindows != 0)
+                if (windowCount != 0)
                 {
                     windowList.SelectedIndex = 0;
                 }

@@ -278,14 +278,12 @@ namespace NetworkAPISamples.Common
             // responsive meanwhile.
             Task.Run(() =>
             {
-                Action closeMenu = null;
-
                 appliance.Connect(string.Empty, connectionType);
 
                 // The close is marshalled through BeginInvoke because the dialog belongs to the UI
                 // thread; after a cancel the button handler has already closed it.
                 if (!canceled)
-                    BeginInvoke(closeMenu ?? (closeMenu = () => { connectDialog.Close(); }));
+                    BeginInvoke((Action)(() => connectDialog.Close()));
             });
 
             connectDialog.ShowDialog(this);
