@@ -551,17 +551,17 @@ namespace NetworkAPI
                         else // Display
                         {
                             string[] seperators = { "Display" };
-                            string[] displayNumbers = outputInfo.Split(seperators, StringSplitOptions.None);
+                            string[] displayBlocks = outputInfo.Split(seperators, StringSplitOptions.None);
 
                             string outputTotalSize = string.Empty;
                             string outputPositionSize = string.Empty;
 
                             int minX = 0, minY = 0, maxX = 0, maxY = 0;
 
-                            foreach (string square in displayNumbers)
+                            foreach (string displayInfo in displayBlocks)
                             {
-                                outputTotalSize = GetField(square, "TotalSize");
-                                outputPositionSize = GetField(square, "Position");
+                                outputTotalSize = GetField(displayInfo, "TotalSize");
+                                outputPositionSize = GetField(displayInfo, "Position");
 
                                 if (outputTotalSize != string.Empty && outputPositionSize != string.Empty)
                                 {
@@ -674,14 +674,14 @@ namespace NetworkAPI
                 // The 444 preset stays in place on every failure path, so check the status before
                 // using the value.
                 colorDecimation = 444;
-                string decimation = appliance.SendCommand("Output");
-                CommandStatus result = ErrorFromResult(decimation);
+                string output = appliance.SendCommand("Output");
+                CommandStatus result = ErrorFromResult(output);
                 if (CommandStatus.UnknownError != result)
                 {
                     return result;
                 }
 
-                string decimationField = GetField(decimation, "ColorDecimation");
+                string decimationField = GetField(output, "ColorDecimation");
 
                 try
                 {
@@ -705,21 +705,21 @@ namespace NetworkAPI
             public CommandStatus Get10BitMode(out bool bitMode)
             {
                 bitMode = false;
-                string decimation = appliance.SendCommand("Output");
-                CommandStatus result = ErrorFromResult(decimation);
+                string output = appliance.SendCommand("Output");
+                CommandStatus result = ErrorFromResult(output);
                 if (CommandStatus.UnknownError != result)
                 {
                     return result;
                 }
 
-                string decimationField = GetField(decimation, "10BitMode");
+                string tenBitModeField = GetField(output, "10BitMode");
 
                 try
                 {
                     // Only the exact, case-sensitive text "ON" means 10-bit mode. "On", "on" or
                     // any other value reads as false. The catch turns a null field into
                     // InternalError instead of an exception.
-                    if (decimationField.Equals("ON"))
+                    if (tenBitModeField.Equals("ON"))
                     {
                         bitMode = true;
                     }

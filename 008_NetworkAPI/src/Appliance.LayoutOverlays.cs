@@ -43,10 +43,10 @@ namespace NetworkAPI
                 {
                     cmd.Append(" " + location.X.ToString() + "," + location.Y.ToString() + " \"" + image + "\"");
 
-                    NetworkAPICapabilities c = appliance.capabilities;
-                    if ((CommandStatus.OK == c.IsSupported(Capability.LayoutImage_BlendingType))
-                        && (CommandStatus.OK == c.IsSupported(Capability.LayoutImage_BlendingType_Alpha))
-                        && (CommandStatus.OK == c.IsSupported(Capability.LayoutImage_BlendingType_SrcColorKey)))
+                    NetworkAPICapabilities capabilities = appliance.capabilities;
+                    if ((CommandStatus.OK == capabilities.IsSupported(Capability.LayoutImage_BlendingType))
+                        && (CommandStatus.OK == capabilities.IsSupported(Capability.LayoutImage_BlendingType_Alpha))
+                        && (CommandStatus.OK == capabilities.IsSupported(Capability.LayoutImage_BlendingType_SrcColorKey)))
                     {
                         cmd.Append(" /BT:" + blendingType.ToString());
                         cmd.Append(" /BA:" + alpha.ToString());
@@ -241,7 +241,7 @@ namespace NetworkAPI
                     cmd.Append(location.X.ToString() + "," + location.Y.ToString() + " \"" + image + "\"");
                 }
 
-                NetworkAPICapabilities c = appliance.capabilities;
+                NetworkAPICapabilities capabilities = appliance.capabilities;
 
                 if (BlendingType.DstColorKey != blendingType)
                 {
@@ -272,8 +272,8 @@ namespace NetworkAPI
                 }
                 else
                 {
-                    if ((CommandStatus.OK == c.IsSupported(Capability.Window_ImageOverlay_BlendingType_DstColorKey))
-                        && (CommandStatus.OK == c.IsSupported(Capability.Window_ImageOverlay_DstColorKey)))
+                    if ((CommandStatus.OK == capabilities.IsSupported(Capability.Window_ImageOverlay_BlendingType_DstColorKey))
+                        && (CommandStatus.OK == capabilities.IsSupported(Capability.Window_ImageOverlay_DstColorKey)))
                     {
                         cmd.Append(" /BT:" + blendingType.ToString());
                         cmd.Append(" /DCK:" + destinationColorKey);

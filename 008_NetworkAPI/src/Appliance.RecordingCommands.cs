@@ -863,18 +863,18 @@ namespace NetworkAPI
             int windowCount = 0;
             // The headers must run from 0 upward with no gap. Parsing stops at the first number
             // missing, so windows after a gap are dropped.
-            string noText = "Window 0\r\n";
-            while (result.Contains(noText))
+            string windowHeader = "Window 0\r\n";
+            while (result.Contains(windowHeader))
             {
                 // Start where the Window number text is
-                int index = result.IndexOf(noText) + noText.Length;
+                int index = result.IndexOf(windowHeader) + windowHeader.Length;
 
                 // Determine window definition text so we can parse it
-                noText = "Window " + (windowCount + 1).ToString() + "\r\n";
+                windowHeader = "Window " + (windowCount + 1).ToString() + "\r\n";
                 string windowDefinition;
-                if (result.Contains(noText))
+                if (result.Contains(windowHeader))
                 {
-                    int endIndex = result.IndexOf(noText);
+                    int endIndex = result.IndexOf(windowHeader);
                     // For example, if "Window 0\r\n" ends at 20 and "Window 1" starts at 85, then
                     // 65 characters are taken as window 0's definition.
                     windowDefinition = result.Substring(index, endIndex - index);

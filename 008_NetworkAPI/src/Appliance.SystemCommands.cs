@@ -558,9 +558,9 @@ namespace NetworkAPI
             monitorPositions = new List<Rectangle>();
             Size resolution;
             Size outputLayout;
-            int modeValue;
+            int refreshRate;
 
-            CommandStatus status = GetMode(out resolution, out modeValue);
+            CommandStatus status = GetMode(out resolution, out refreshRate);
             if (status != CommandStatus.OK)
                 return status;
 

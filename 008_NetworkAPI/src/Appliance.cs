@@ -926,10 +926,10 @@ namespace NetworkAPI
                 // Every chunk after splitting on "Display" must carry a two-part "Position: x,y".
                 // Any text before the first "Display" is skipped. A chunk without one makes the
                 // whole call return InternalError.
-                string[] sizeArray = result.Split(new string[] { "Display" }, StringSplitOptions.RemoveEmptyEntries);
+                string[] displayBlocks = result.Split(new string[] { "Display" }, StringSplitOptions.RemoveEmptyEntries);
                 List<Point> oDisplayPointList = new List<Point>();
                                                                     
-                foreach (string Display in sizeArray.Skip(result.StartsWith("Display") ? 0 : 1))
+                foreach (string Display in displayBlocks.Skip(result.StartsWith("Display") ? 0 : 1))
                     {
                         string[] sizePosArray = GetField(Display, "Position").Split(new char[] { ',' });
                         if (sizePosArray.Length == 2)
@@ -948,8 +948,7 @@ namespace NetworkAPI
                                 string[] sizeTotalSize = GetField(Display, "TotalSize").Split(new char[] {'x'});
                                 int nPointX = Convert.ToInt32(sizeTotalSize[0]) + oPointTmp.X;
                                 int nPointY = Convert.ToInt32(sizeTotalSize[1]) + oPointTmp.Y;
-                                Point oNewPoint = new Point(oPointTmp.X, oPointTmp.Y);
-                                oDisplayPointList.Add(oNewPoint);
+                                oDisplayPointList.Add(oPointTmp);
                                         
                                 Point oNewPoint2 = new Point(nPointX, nPointY);
                                 oDisplayPointList.Add(oNewPoint2);
@@ -1003,11 +1002,11 @@ namespace NetworkAPI
                             // Convert the string to the dimension, like
                             // - 720x480 @30
                             // - 1920*1080@60
-                            string[] temp = layoutSize.Split(new char[] { 'x' });
+                            string[] sizeFields = layoutSize.Split(new char[] { 'x' });
 
                             try
                             {
-                                totalSize = new Size(Convert.ToInt32(temp[0]), Convert.ToInt32(temp[1]));
+                                totalSize = new Size(Convert.ToInt32(sizeFields[0]), Convert.ToInt32(sizeFields[1]));
                             }
                             catch
                             {
@@ -1023,7 +1022,7 @@ namespace NetworkAPI
                             // Check if the result contains multiple displays or not
                             // The new parameter separates the single display output by "Display", like
                             //      "Display 1,1 Position 0,0 Window Mode 1920x1080@60-DMT-CEA 16:9 TotalSize 3840x2160 OutputLayout 2x2";
-                            string[] sizeArray = result.Split(new string[] { "Display" }, StringSplitOptions.None);
+                            string[] displayBlocks = result.Split(new string[] { "Display" }, StringSplitOptions.None);
 
                             // initialize required variables
                             string sizeTotalSize = String.Empty;
@@ -1033,7 +1032,7 @@ namespace NetworkAPI
                             int number_to_max_x = 0;
                             int number_to_min_y = 0;
                             int number_to_max_y = 0;
-                            foreach (string display in sizeArray)
+                            foreach (string display in displayBlocks)
                             {
                                 sizeTotalSize = GetField(display, "TotalSize");
                                 sizePosition = GetField(display, "Position");

@@ -167,9 +167,9 @@ namespace NetworkAPI
             {
                 return null;
             }
-            var dataStream = new List<byte>();
-            ParseTelnetBytes(dataStream);                        
-            var receiveData = Encoding.UTF8.GetString(dataStream.ToArray());
+            var receivedBytes = new List<byte>();
+            ParseTelnetBytes(receivedBytes);                        
+            var receiveData = Encoding.UTF8.GetString(receivedBytes.ToArray());
             if (ReceiveEvent != null)
             {
                 ReceiveEvent(this, new DataTransmissionEventArgs(receiveData));
@@ -231,11 +231,11 @@ namespace NetworkAPI
                     {
                         // Reads the verb that follows IAC and, for WILL to DONT, the option byte;
                         // both reads block until the bytes arrive.
-                        var b = networkStream.ReadByte();
-                        var receivedCommand = (b >= (int)ControlCodes.WILL && b <= (int)ControlCodes.DONT) ? networkStream.ReadByte() : 0;
-                        if (b != -1 && receivedCommand != -1)
+                        var verb = networkStream.ReadByte();
+                        var option = (verb >= (int)ControlCodes.WILL && verb <= (int)ControlCodes.DONT) ? networkStream.ReadByte() : 0;
+                        if (verb != -1 && option != -1)
                         {
-                            switch ((ControlCodes)b)
+                            switch ((ControlCodes)verb)
                             {
                                 // Server offers an option: reply DONT so no option is enabled.
                                 case ControlCodes.WILL:
@@ -243,7 +243,7 @@ namespace NetworkAPI
                                 {
                                     networkStream.WriteByte((byte)ControlCodes.IAC);
                                     networkStream.WriteByte((byte)ControlCodes.DONT);
-                                    networkStream.WriteByte((byte)receivedCommand);
+                                    networkStream.WriteByte((byte)option);
                                 }
                                 break;
                                 // Server requests an option: reply WONT so this side enables
@@ -253,7 +253,7 @@ namespace NetworkAPI
                                 {
                                     networkStream.WriteByte((byte)ControlCodes.IAC);
                                     networkStream.WriteByte((byte)ControlCodes.WONT);
-                                    networkStream.WriteByte((byte)receivedCommand);
+                                    networkStream.WriteByte((byte)option);
                                 }
                                 break;
                             }
