@@ -33,6 +33,18 @@ public class ApplianceTests
     }
 
     [Fact]
+    public void ACommandOnAClosedLinkThrowsInsteadOfAnsweringEmpty()
+    {
+        using (var standIn = new StandIn())
+        {
+            var appliance = new Appliance(standIn.Address, standIn.TelnetPort);
+            appliance.Connect(string.Empty, ConnectionType.Telnet);
+            appliance.Disconnect();
+            Assert.Throws<ConnectionLostException>(() => appliance.GetSources(out string[] sources));
+        }
+    }
+
+    [Fact]
     public void ListsAndWindowBlocksAreParsedFromTheReplies()
     {
         using (var standIn = new StandIn())

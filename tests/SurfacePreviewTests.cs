@@ -87,6 +87,16 @@ public class SurfacePreviewTests
     }
 
     [Fact]
+    public void Closing_BeforeConnectingEndsWithoutAnError()
+    {
+        using (var form = new MainForm())
+        {
+            form.Show();
+            form.Close();
+        }
+    }
+
+    [Fact]
     public void RefreshSources_ListsActiveInputsPlayingVideosConnectedStreamsAndPagesShown()
     {
         using (var standIn = new StandIn(23, 46272))

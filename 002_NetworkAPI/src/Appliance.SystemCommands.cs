@@ -12,8 +12,8 @@ namespace NetworkAPI
     public partial class Appliance
     {
         /// <summary>
-        /// Thrown by CheckConnection when the client is missing or disconnected. Inside SendCommand
-        /// it is caught and turned into an empty reply.
+        /// Thrown by CheckConnection when the client is missing or disconnected. SendCommand passes
+        /// it on to its caller.
         /// </summary>
         public class ConnectionLostException : Exception
         {
@@ -122,8 +122,7 @@ namespace NetworkAPI
                 string timeValue = GetField(status, "SystemTime");
 
                 // The reply must be day first, then month, then year, with a 24-hour time and no
-                // seconds. Anything else, or an empty reply from a failed send, returns false with
-                // dateTime left as the default value.
+                // seconds. Anything else returns false with dateTime left as the default value.
                 if (DateTime.TryParseExact(timeValue, "dd/MM/yyyy HH:mm", CultureInfo.InvariantCulture, DateTimeStyles.None, out dateTime))
                 {
                     retVal = true;
@@ -213,8 +212,8 @@ namespace NetworkAPI
             {
                 // Send command to appliance and return parsed result
                 string result = SendCommand("GetDateTime");
-                // The field name here contains a space, unlike "SystemTime". The catch only guards
-                // the parsing, because SendCommand doesn't throw out of its own catch.
+                // The field name here contains a space, unlike "SystemTime". The catch also turns a
+                // failed send into InternalError.
                 timeZoneString = GetField(result, "Time Zone");
             }
             catch
@@ -811,8 +810,7 @@ namespace NetworkAPI
                 lock (lockObject)
                 {
                     // CheckConnection throws ConnectionLostException when there is no live client.
-                    // The catch below turns that, and any send or receive failure, into an empty
-                    // reply.
+                    // That, and any send or receive failure, reaches the caller.
                     CheckConnection();
                     String messageTerminated = command + "\r\n";
                     connectionClient.Send(messageTerminated);
@@ -839,14 +837,10 @@ namespace NetworkAPI
                     resultString = messageBuffer.ToString().TrimStart(new char[0]).TrimEnd(new char[0]);
                 }
             }
-            catch
-            {
-                resultString = String.Empty;
-            }
             finally
             {
                 // This runs in finally, so listeners get the after-send signal even when the
-                // command failed and the reply is empty.
+                // command failed.
                 commandSent2(this, new EventArgs());
             }
             return resultString;

@@ -154,7 +154,9 @@ namespace Surface_Preview_HTTPs
             // stop streaming
             //
             stopStream = true;
-            appliance.Stop(true);
+            // A command on no link throws, so Stop is sent only while connected.
+            if (appliance.IsConnected)
+                appliance.Stop(true);
         }
 
         /// <summary>

@@ -508,10 +508,6 @@ namespace NetworkAPI
                     return response.ToString().Trim();
                 }
             }
-            catch
-            {
-                return string.Empty;
-            }
             finally
             {
                 SendingCommandEnd(this, new EventArgs());

@@ -19,7 +19,7 @@ namespace NetworkAPI
         public class ConnectionLostException : Exception
         {
             /// <summary>
-            /// Thrown by CheckConnection. SendCommand catches it and returns an empty reply.
+            /// Thrown by CheckConnection. SendCommand passes it on to its caller.
             /// </summary>
             public ConnectionLostException()
             { }
@@ -682,13 +682,6 @@ namespace NetworkAPI
     		        // surrounding whitespace.
     		        result = buffer.ToString().TrimStart().TrimEnd();
     		    }
-    		}
-    		catch
-    		{
-                // Any failure gives an empty string, including the ConnectionLostException from
-                // CheckConnection. Callers therefore see a lost link and an empty reply the same
-                // way.
-                result = string.Empty;
     		}
 			finally 
 			{
