@@ -45,6 +45,21 @@ public class ApplianceTests
     }
 
     [Fact]
+    public void ACopiedLayoutLeavesTheObjectOnTheOriginal()
+    {
+        using (var standIn = new StandIn())
+        {
+            var appliance = new Appliance(standIn.Address, standIn.TelnetPort);
+            appliance.Connect(string.Empty, ConnectionType.Telnet);
+            appliance.Start();
+            appliance.CreateLayout("L");
+            appliance.GetLayout("L", out Layout layout);
+            Assert.Equal(CommandStatus.OK, layout.Copy("L copy"));
+            Assert.Equal("L", layout.Name);
+        }
+    }
+
+    [Fact]
     public void ListsAndWindowBlocksAreParsedFromTheReplies()
     {
         using (var standIn = new StandIn())

@@ -48,12 +48,8 @@ namespace NetworkAPI
             /// <returns>An appliance status indicating error</returns>
             public Appliance.CommandStatus Copy(string newName)
             {
-                // On success this object's Name becomes the copy's name, so later calls through it
-                // act on the new layout, not on the one copied.
+                // This object stays on the layout copied; the copy is reached by its new name.
                 Appliance.CommandStatus status = Appliance.ErrorFromResult(appliance.SendCommand("CopyLayout \"" + this.Name + "\" \"" + newName + "\""));
-
-                if (status == CommandStatus.OK)
-                    this.Name = newName;
 
                 return status;
             }

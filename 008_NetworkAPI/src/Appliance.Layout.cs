@@ -145,8 +145,6 @@ namespace NetworkAPI
             public CommandStatus Copy(string newName)
             {
                 CommandStatus status = ErrorFromResult(appliance.SendCommand("CopyLayout \"" + this.Name + "\" \"" + newName + "\""));
-                if (status == CommandStatus.OK)
-                    this.Name = newName;
 
                 return status;
             }
