@@ -1135,7 +1135,7 @@ namespace NetworkAPI
         {
             // The client name, value name and value are each quoted, so spaces are kept inside
             // each one.
-            string cmd = "SetControllerClientData \"" + clientName + "\" \"" + valueName + "\" \"" + value + "\"";
+            string cmd = "SetControllerClientData \"" + clientName + "\" \"" + valueName + "\" \"" + (value ?? string.Empty).Replace("\"", "\"\"") + "\"";
 
             return ErrorFromResult(SendCommand(cmd));
         }

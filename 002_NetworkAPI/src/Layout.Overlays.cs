@@ -525,7 +525,7 @@ namespace NetworkAPI
 			}
 
 			/// <summary>
-			/// All four arguments are wrapped in quotes verbatim. Quotes inside them are not
+			/// All four arguments are wrapped in quotes. Only quotes inside the value are
 			/// doubled.
 			/// </summary>
 			public CommandStatus SetWindowClientData(int index, string clientName, string valueName, string value)
@@ -535,7 +535,7 @@ namespace NetworkAPI
 										"\"" + this.Name + "\" " + index.ToString() + " " +
 										"\"" + clientName + "\" " +
 										"\"" + valueName + "\" " +
-										"\"" + value +"\"";
+										"\"" + (value ?? string.Empty).Replace("\"", "\"\"") +"\"";
 
 				return ErrorFromResult(this.appliance.SendCommand(cmd));
 			}

@@ -94,7 +94,7 @@ namespace NetworkAPI
             {
                 // The value is always sent in quotes, so an empty string goes out as an empty
                 // quoted argument.
-                string command = "SetLayoutClientData \"" + Name + "\" \"" + clientName + "\" \"" + valueName + "\" \"" + value + "\"";
+                string command = "SetLayoutClientData \"" + Name + "\" \"" + clientName + "\" \"" + valueName + "\" \"" + (value ?? string.Empty).Replace("\"", "\"\"") + "\"";
 
                 string result = appliance.SendCommand(command);
 

@@ -270,7 +270,7 @@ namespace NetworkAPI
             {
                 // The value is always sent in quotes, so an empty value goes out as an empty
                 // quoted argument.
-                string command = "SetSourceClientData \"" + Name + "\" \"" + clientName + "\" \"" + valueName + "\" \"" + value + "\"";
+                string command = "SetSourceClientData \"" + Name + "\" \"" + clientName + "\" \"" + valueName + "\" \"" + (value ?? string.Empty).Replace("\"", "\"\"") + "\"";
 
                 string result = appliance.SendCommand(command);
 

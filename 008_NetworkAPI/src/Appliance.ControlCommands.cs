@@ -697,7 +697,7 @@ namespace NetworkAPI
         /// <returns></returns>
         public CommandStatus SetControllerClientData(string clientName, string valueName, string value)
         {
-            string command = "SetControllerClientData \"" + clientName + "\" \"" + valueName + "\" \"" + value + "\"";
+            string command = "SetControllerClientData \"" + clientName + "\" \"" + valueName + "\" \"" + (value ?? string.Empty).Replace("\"", "\"\"") + "\"";
             return ErrorFromResult(SendCommand(command));
         }
 

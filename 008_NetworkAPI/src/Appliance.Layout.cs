@@ -183,7 +183,7 @@ namespace NetworkAPI
             /// <note>This method does not serialize the value. Serialization and deserialization of the value is the job of the client.</note>
             public CommandStatus SetLayoutClientData(string clientName, string valueName, string value)
             {
-                string command = "SetLayoutClientData \"" + this.Name + "\" \"" + clientName + "\" \"" + valueName + "\" \"" + value + "\"";
+                string command = "SetLayoutClientData \"" + this.Name + "\" \"" + clientName + "\" \"" + valueName + "\" \"" + (value ?? string.Empty).Replace("\"", "\"\"") + "\"";
 
                 return ErrorFromResult(appliance.SendCommand(command));
             }

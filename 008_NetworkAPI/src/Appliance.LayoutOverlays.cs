@@ -471,7 +471,7 @@ namespace NetworkAPI
             /// </summary>
             public CommandStatus SetWindowClientData(int index, string clientName, string valueName, string value, bool noDatabaseSave = false)
             {
-                string cmd = "SetWindowClientData \"" + Name + "\" " + index.ToString() + " \"" + clientName + "\" \"" + valueName + "\" \"" + value + "\"" + (noDatabaseSave ? " NoDatabaseSave" : "");
+                string cmd = "SetWindowClientData \"" + Name + "\" " + index.ToString() + " \"" + clientName + "\" \"" + valueName + "\" \"" + (value ?? string.Empty).Replace("\"", "\"\"") + "\"" + (noDatabaseSave ? " NoDatabaseSave" : "");
                 return ErrorFromResult(appliance.SendCommand(cmd));
             }
 

@@ -925,7 +925,7 @@ namespace NetworkAPI
         }
         public CommandStatus SetControllerClientData(string clientName, string valueName, string value)
         {
-            string command = "SetControllerClientData " + ("\"" + clientName + "\"") + " " + ("\"" + valueName + "\"") + " " + ("\"" + value + "\"");
+            string command = "SetControllerClientData " + ("\"" + clientName + "\"") + " " + ("\"" + valueName + "\"") + " " + ("\"" + (value ?? string.Empty).Replace("\"", "\"\"") + "\"");
             
 
             return ErrorFromResult(SendCommand(command));

@@ -698,7 +698,7 @@ namespace NetworkAPI
             {
                 // clientName, valueName and value are each sent in quotes, so they may contain
                 // spaces, e.g. SetWindowClientData "Main" 0 "My Tool" "LogoFileName" "logo.png".
-                string command = "SetWindowClientData \"" + this.Name + "\" " + index.ToString() + " \"" + clientName + "\" \"" + valueName + "\" \"" + value + "\"";
+                string command = "SetWindowClientData \"" + this.Name + "\" " + index.ToString() + " \"" + clientName + "\" \"" + valueName + "\" \"" + (value ?? string.Empty).Replace("\"", "\"\"") + "\"";
                 return Appliance.ErrorFromResult(appliance.SendCommand(command));
             }
 
