@@ -167,6 +167,11 @@ public class EncodeSampleTests
             Choose(form, "sourceEnc", 0);
             Ui.Select(form, "inputComboBox", "Input2");
             Assert.StartsWith("Source: Input2", standIn.Query("Encoder \"Source Encode 1\""));
+
+            // A click on the list's empty space leaves nothing selected.
+            Ui.Get<ListView>(form, "sourceEnc").SelectedIndices.Clear();
+            Assert.False(Ui.Get<GroupBox>(form, "settingsGroupBox").Enabled);
+            Assert.False(Ui.Get<Button>(form, "encodeButton").Enabled);
         }
     }
 
@@ -181,6 +186,7 @@ public class EncodeSampleTests
             Assert.Equal(" Desktop Encode 2 (rtsp://" + standIn.Address + ":8554/DesktopEncode2)", Item(form, "desktopEnc", 1).Text);
             Assert.Equal(0, Item(form, "desktopEnc", 1).ImageIndex);
             Assert.Contains("RTSPState: Active", standIn.Query("RtspServer \"Desktop Encode 2\""));
+            Assert.False(Ui.Get<GroupBox>(form, "settingsGroupBox").Enabled);
 
             Choose(form, "desktopEnc", 1);
             Assert.Equal("Stop Encode", Ui.Get<Button>(form, "encodeButton").Text);

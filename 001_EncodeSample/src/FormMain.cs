@@ -237,9 +237,13 @@ namespace Encode_Sample {
         private void DesktopEnc_SelectedIndexChanged(object sender, EventArgs e) {
             Cursor.Current = Cursors.WaitCursor;
             var listview = sender as ListView;
-            // Clearing a selection also raises this event with nothing selected. That case returns
-            // at once, which lets other code clear selections without reloading settings.
-            if (listview.SelectedIndices.Count == 0) return;
+            // Clearing a selection also raises this event with nothing selected. That case only
+            // disables the settings and buttons until an item is selected again, which lets other
+            // code clear selections without reloading settings.
+            if (listview.SelectedIndices.Count == 0) {
+                this.settingsGroupBox.Enabled = this.encodeButton.Enabled = this.deleteButton.Enabled = false;
+                return;
+            }
             // Selecting in one list clears the other, so at most one item is selected across both
             // lists. The settings handlers rely on this: an empty desktop selection means the
             // source list holds the target.
@@ -352,7 +356,10 @@ namespace Encode_Sample {
         private void SourceEnc_SelectedIndexChanged(object sender, EventArgs e) {
             Cursor.Current = Cursors.WaitCursor;
             var listview = sender as ListView;
-            if (listview.SelectedIndices.Count == 0) return;
+            if (listview.SelectedIndices.Count == 0) {
+                this.settingsGroupBox.Enabled = this.encodeButton.Enabled = this.deleteButton.Enabled = false;
+                return;
+            }
             if (this.desktopEnc.SelectedIndices.Count != 0)
                 this.desktopEnc.Items[this.desktopEnc.SelectedIndices[0]].Selected = false;
 
@@ -650,6 +657,7 @@ namespace Encode_Sample {
                     this.desktopEnc.Items[this.desktopEnc.SelectedIndices[0]].ImageIndex = 1;
             }
 
+            this.settingsGroupBox.Enabled = false;
             this.encodeButton.Enabled = false;
             this.deleteButton.Enabled = false;
             // Clearing both selections ends the edit. The selection handlers return early on an
@@ -675,8 +683,9 @@ namespace Encode_Sample {
             // it was created for.
             this.appliance.DeleteRtspServer(encodeName);
             this.appliance.DeleteEncoder(encodeName);
-            // This collapses the panel. The settings group itself stays enabled.
+            // This collapses the panel, and the settings group waits for an item to be selected.
             this.ToggleSettings(false, false);
+            this.settingsGroupBox.Enabled = false;
             this.encodeButton.Enabled = false;
             this.deleteButton.Enabled = false;
         }
