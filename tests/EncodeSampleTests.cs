@@ -229,6 +229,25 @@ public class EncodeSampleTests
             Assert.Equal("NotFound", standIn.Query("RtspServer \"Desktop Encode 2\""));
             Assert.Equal("NotFound", standIn.Query("Encoder \"Desktop Encode 2\""));
             Assert.StartsWith("Source: Desktop", standIn.Query("Encoder \"Desktop Encode 1\""));
+            Assert.False(Ui.Get<GroupBox>(form, "settingsGroupBox").Enabled);
+        }
+    }
+
+    [Fact]
+    public void Delete_OfAnEarlierEntryLeavesTheLaterOnesOnTheirOwnEncoders()
+    {
+        using (var standIn = new StandIn())
+        using (var form = WithDesktopEncodes(standIn, 3))
+        {
+            Choose(form, "desktopEnc", 1);
+            Ui.Click(form, "deleteButton");
+            Choose(form, "desktopEnc", 1);
+            Ui.Get<NumericUpDown>(form, "leftNumb").Value = 100;
+            Assert.StartsWith("Source: Desktop\r\nRegion: 100,0,1920,1080", standIn.Query("Encoder \"Desktop Encode 3\""));
+
+            Ui.Click(form, "deskEncButton");
+            Assert.Equal(" Desktop Encode 4 ()", Item(form, "desktopEnc", 2).Text);
+            Assert.Contains("EncoderName: Desktop Encode 4", standIn.Query("RtspServer \"Desktop Encode 4\""));
         }
     }
 

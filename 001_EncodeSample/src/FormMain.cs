@@ -8,9 +8,8 @@ using Encode_Sample.Properties;
 namespace Encode_Sample {
     /// <summary>
     /// Main window. Each stream is an appliance encoder plus an RTSP server that share one name,
-    /// "Desktop Encode N" or "Source Encode N". The name is never stored. Every handler rebuilds it
-    /// from the selected list position plus one, so the list order and the appliance-side names
-    /// must stay in step.
+    /// "Desktop Encode N" or "Source Encode N". The name is kept as the list item's Name, and every
+    /// handler reads it from the selected item, so it stays right after an earlier entry is deleted.
     /// </summary>
     public class FormMain : Form {
         private readonly ConnectForm connectForm;
@@ -219,10 +218,13 @@ namespace Encode_Sample {
         }
 
         private void DeskEncButton_Click(object sender, EventArgs e) {
-            // A new entry takes the number after the current count. It starts with image 1
-            // (stopped) and empty parentheses where the address will go.
-            string tempName = "Desktop Encode " + (this.desktopEnc.Items.Count + 1);
-            this.desktopEnc.Items.Add(" " + tempName + " ()", 1);
+            // A new entry takes the first number from the one after the current count that no entry
+            // holds. It starts with image 1 (stopped) and empty parentheses where the address will go.
+            int number = this.desktopEnc.Items.Count + 1;
+            while (this.desktopEnc.Items.ContainsKey("Desktop Encode " + number))
+                ++number;
+            string tempName = "Desktop Encode " + number;
+            this.desktopEnc.Items.Add(tempName, " " + tempName + " ()", 1);
             // Every desktop encoder starts with a fixed 0,0 to 1920,1080 region. The user changes
             // it later through the region fields.
             var tempRegion = new Rectangle(0, 0, 1920, 1080);
@@ -272,7 +274,7 @@ namespace Encode_Sample {
             // input row.
             if (this.settingsGroupBox.Text[0] == '⊟')
                 ToggleSettings(true, true);
-            string name = "Desktop Encode " + (this.desktopEnc.SelectedIndices[0] + 1);
+            string name = this.desktopEnc.SelectedItems[0].Name;
 
             //Load and show current settings
             NetworkAPI.Appliance.EncoderSettings settings;
@@ -344,8 +346,11 @@ namespace Encode_Sample {
         }
 
         private void SourceEncButton_Click(object sender, EventArgs e) {
-            string tempName = "Source Encode " + (this.sourceEnc.Items.Count + 1);
-            this.sourceEnc.Items.Add(" " + tempName + " ()", 1);
+            int number = this.sourceEnc.Items.Count + 1;
+            while (this.sourceEnc.Items.ContainsKey("Source Encode " + number))
+                ++number;
+            string tempName = "Source Encode " + number;
+            this.sourceEnc.Items.Add(tempName, " " + tempName + " ()", 1);
             // The first listed input becomes the initial source, and the user can change it later
             // in the input combo. This indexes item 0, so the controller must have reported at
             // least one Input source on connect.
@@ -382,7 +387,7 @@ namespace Encode_Sample {
             this.deleteButton.Enabled = true;
             if (this.settingsGroupBox.Text[0] == '⊟')
                 ToggleSettings(true, false);
-            string name = "Source Encode " + (this.sourceEnc.SelectedIndices[0] + 1);
+            string name = this.sourceEnc.SelectedItems[0].Name;
 
             //Load and show current settings
             NetworkAPI.Appliance.EncoderSettings settings;
@@ -448,9 +453,9 @@ namespace Encode_Sample {
             // All settings handlers resolve their target the same way. With no desktop selection,
             // the selected source item is used.
             if (this.desktopEnc.SelectedIndices.Count == 0)
-                encodeName = "Source Encode " + (this.sourceEnc.SelectedIndices[0] + 1);
+                encodeName = this.sourceEnc.SelectedItems[0].Name;
             else
-                encodeName = "Desktop Encode " + (this.desktopEnc.SelectedIndices[0] + 1);
+                encodeName = this.desktopEnc.SelectedItems[0].Name;
             NetworkAPI.Appliance.EncoderSettings settings;
             // Every change is a read-modify-write: fetch the current settings, replace one field,
             // send the whole structure back. Fields set by other handlers are kept.
@@ -462,9 +467,9 @@ namespace Encode_Sample {
         private void Resolution_ValueChanged(object sender, EventArgs e) {
             string encodeName;
             if (this.desktopEnc.SelectedIndices.Count == 0)
-                encodeName = "Source Encode " + (this.sourceEnc.SelectedIndices[0] + 1);
+                encodeName = this.sourceEnc.SelectedItems[0].Name;
             else
-                encodeName = "Desktop Encode " + (this.desktopEnc.SelectedIndices[0] + 1);
+                encodeName = this.desktopEnc.SelectedItems[0].Name;
             NetworkAPI.Appliance.EncoderSettings settings;
             this.appliance.GetEncoderSettings(encodeName, out settings);
             if (this.widthNumb.Value == 0) settings.FrameWidth = "Default";
@@ -477,9 +482,9 @@ namespace Encode_Sample {
         private void FramerateComboBox_SelectedIndexChanged(object sender, EventArgs e) {
             string encodeName;
             if (this.desktopEnc.SelectedIndices.Count == 0)
-                encodeName = "Source Encode " + (this.sourceEnc.SelectedIndices[0] + 1);
+                encodeName = this.sourceEnc.SelectedItems[0].Name;
             else
-                encodeName = "Desktop Encode " + (this.desktopEnc.SelectedIndices[0] + 1);
+                encodeName = this.desktopEnc.SelectedItems[0].Name;
             NetworkAPI.Appliance.EncoderSettings settings;
             this.appliance.GetEncoderSettings(encodeName, out settings);
             // The item text picks the enum value. Any text without a case here, including
@@ -519,9 +524,9 @@ namespace Encode_Sample {
         private void BitrateNumb_ValueChanged(object sender, EventArgs e) {
             string encodeName;
             if (this.desktopEnc.SelectedIndices.Count == 0)
-                encodeName = "Source Encode " + (this.sourceEnc.SelectedIndices[0] + 1);
+                encodeName = this.sourceEnc.SelectedItems[0].Name;
             else
-                encodeName = "Desktop Encode " + (this.desktopEnc.SelectedIndices[0] + 1);
+                encodeName = this.desktopEnc.SelectedItems[0].Name;
             NetworkAPI.Appliance.EncoderSettings settings;
             this.appliance.GetEncoderSettings(encodeName, out settings);
             // 0 Mbps means "Default" for both the target and the maximum rate.
@@ -543,9 +548,9 @@ namespace Encode_Sample {
         private void BitdepthComboBox_SelectedIndexChanged(object sender, EventArgs e) {
             string encodeName;
             if (this.desktopEnc.SelectedIndices.Count == 0)
-                encodeName = "Source Encode " + (this.sourceEnc.SelectedIndices[0] + 1);
+                encodeName = this.sourceEnc.SelectedItems[0].Name;
             else
-                encodeName = "Desktop Encode " + (this.desktopEnc.SelectedIndices[0] + 1);
+                encodeName = this.desktopEnc.SelectedItems[0].Name;
             NetworkAPI.Appliance.EncoderSettings settings;
             this.appliance.GetEncoderSettings(encodeName, out settings);
             switch (this.bitdepthComboBox.SelectedItem.ToString()) {
@@ -565,9 +570,9 @@ namespace Encode_Sample {
         private void SubsamplingComboBox_SelectedIndexChanged(object sender, EventArgs e) {
             string encodeName;
             if (this.desktopEnc.SelectedIndices.Count == 0)
-                encodeName = "Source Encode " + (this.sourceEnc.SelectedIndices[0] + 1);
+                encodeName = this.sourceEnc.SelectedItems[0].Name;
             else
-                encodeName = "Desktop Encode " + (this.desktopEnc.SelectedIndices[0] + 1);
+                encodeName = this.desktopEnc.SelectedItems[0].Name;
             NetworkAPI.Appliance.EncoderSettings settings;
             this.appliance.GetEncoderSettings(encodeName, out settings);
             switch (this.subsamplingComboBox.SelectedItem.ToString()) {
@@ -590,9 +595,9 @@ namespace Encode_Sample {
         private void InputComboBox_SelectedIndexChanged(object sender, EventArgs e) {
             string encodeName;
             if (this.desktopEnc.SelectedIndices.Count == 0)
-                encodeName = "Source Encode " + (this.sourceEnc.SelectedIndices[0] + 1);
+                encodeName = this.sourceEnc.SelectedItems[0].Name;
             else
-                encodeName = "Desktop Encode " + (this.desktopEnc.SelectedIndices[0] + 1);
+                encodeName = this.desktopEnc.SelectedItems[0].Name;
             NetworkAPI.Appliance.EncoderSettings settings;
             this.appliance.GetEncoderSettings(encodeName, out settings);
             settings.SourceName = this.inputComboBox.SelectedItem.ToString();
@@ -605,14 +610,14 @@ namespace Encode_Sample {
             string encodeName;
             bool start = false;
             if (this.desktopEnc.SelectedIndices.Count == 0) {
-                encodeName = "Source Encode " + (this.sourceEnc.SelectedIndices[0] + 1);
+                encodeName = this.sourceEnc.SelectedItems[0].Name;
                 // Image 1 (stopped) means this click starts the server. Any other image means it
                 // stops it.
                 if (this.sourceEnc.SelectedItems[0].ImageIndex == 1)
                     start = true;
             }
             else {
-                encodeName = "Desktop Encode " + (this.desktopEnc.SelectedIndices[0] + 1);
+                encodeName = this.desktopEnc.SelectedItems[0].Name;
                 if (this.desktopEnc.SelectedItems[0].ImageIndex == 1)
                     start = true;
             }
@@ -643,14 +648,14 @@ namespace Encode_Sample {
             // shows the server's reported state and the label shows its URL.
             this.appliance.GetRtspServerSettings(encodeName, out tempSettings);
             if (this.desktopEnc.SelectedIndices.Count == 0) {
-                this.sourceEnc.Items[this.sourceEnc.SelectedIndices[0]].Text = " Source Encode " + (this.sourceEnc.SelectedIndices[0] + 1) + " (" + tempSettings.URL + ")";
+                this.sourceEnc.Items[this.sourceEnc.SelectedIndices[0]].Text = " " + this.sourceEnc.SelectedItems[0].Name + " (" + tempSettings.URL + ")";
                 if (tempSettings.State == NetworkAPI.Appliance.RtspServerSettings.RtspServerState.Rtsp_Active)
                     this.sourceEnc.Items[this.sourceEnc.SelectedIndices[0]].ImageIndex = 0;
                 else
                     this.sourceEnc.Items[this.sourceEnc.SelectedIndices[0]].ImageIndex = 1;
             }
             else {
-                this.desktopEnc.Items[this.desktopEnc.SelectedIndices[0]].Text = " Desktop Encode " + (this.desktopEnc.SelectedIndices[0] + 1) + " (" + tempSettings.URL + ")";
+                this.desktopEnc.Items[this.desktopEnc.SelectedIndices[0]].Text = " " + this.desktopEnc.SelectedItems[0].Name + " (" + tempSettings.URL + ")";
                 if (tempSettings.State == NetworkAPI.Appliance.RtspServerSettings.RtspServerState.Rtsp_Active)
                     this.desktopEnc.Items[this.desktopEnc.SelectedIndices[0]].ImageIndex = 0;
                 else
@@ -672,11 +677,11 @@ namespace Encode_Sample {
             if (this.desktopEnc.SelectedIndices.Count == 0) {
                 // The name is built before Remove because removing the item drops its selected
                 // index.
-                encodeName = "Source Encode " + (this.sourceEnc.SelectedIndices[0] + 1);
+                encodeName = this.sourceEnc.SelectedItems[0].Name;
                 this.sourceEnc.Items[this.sourceEnc.SelectedIndices[0]].Remove();
             }
             else {
-                encodeName = "Desktop Encode " + (this.desktopEnc.SelectedIndices[0] + 1);
+                encodeName = this.desktopEnc.SelectedItems[0].Name;
                 this.desktopEnc.Items[this.desktopEnc.SelectedIndices[0]].Remove();
             }
             // Teardown runs in reverse order of creation: the RTSP server first, then the encoder
