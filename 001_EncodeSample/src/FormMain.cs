@@ -648,25 +648,24 @@ namespace Encode_Sample {
             // shows the server's reported state and the label shows its URL.
             this.appliance.GetRtspServerSettings(encodeName, out tempSettings);
             if (this.desktopEnc.SelectedIndices.Count == 0) {
-                this.sourceEnc.Items[this.sourceEnc.SelectedIndices[0]].Text = " " + this.sourceEnc.SelectedItems[0].Name + " (" + tempSettings.URL + ")";
+                this.sourceEnc.Items[this.sourceEnc.SelectedIndices[0]].Text = " " + encodeName + " (" + tempSettings.URL + ")";
                 if (tempSettings.State == NetworkAPI.Appliance.RtspServerSettings.RtspServerState.Rtsp_Active)
                     this.sourceEnc.Items[this.sourceEnc.SelectedIndices[0]].ImageIndex = 0;
                 else
                     this.sourceEnc.Items[this.sourceEnc.SelectedIndices[0]].ImageIndex = 1;
             }
             else {
-                this.desktopEnc.Items[this.desktopEnc.SelectedIndices[0]].Text = " " + this.desktopEnc.SelectedItems[0].Name + " (" + tempSettings.URL + ")";
+                this.desktopEnc.Items[this.desktopEnc.SelectedIndices[0]].Text = " " + encodeName + " (" + tempSettings.URL + ")";
                 if (tempSettings.State == NetworkAPI.Appliance.RtspServerSettings.RtspServerState.Rtsp_Active)
                     this.desktopEnc.Items[this.desktopEnc.SelectedIndices[0]].ImageIndex = 0;
                 else
                     this.desktopEnc.Items[this.desktopEnc.SelectedIndices[0]].ImageIndex = 1;
             }
 
-            this.settingsGroupBox.Enabled = false;
             this.encodeButton.Enabled = false;
             this.deleteButton.Enabled = false;
-            // Clearing both selections ends the edit. The selection handlers return early on an
-            // empty selection, so the user must reselect an item to act again.
+            // Clearing both selections ends the edit. The selection handlers then disable the
+            // settings, so the user must reselect an item to act again.
             this.desktopEnc.SelectedIndices.Clear();
             this.sourceEnc.SelectedIndices.Clear();
             Cursor.Current = Cursors.Default;
