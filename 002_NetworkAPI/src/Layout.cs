@@ -49,9 +49,7 @@ namespace NetworkAPI
             public Appliance.CommandStatus Copy(string newName)
             {
                 // This object stays on the layout copied; the copy is reached by its new name.
-                Appliance.CommandStatus status = Appliance.ErrorFromResult(appliance.SendCommand("CopyLayout \"" + this.Name + "\" \"" + newName + "\""));
-
-                return status;
+                return Appliance.ErrorFromResult(appliance.SendCommand("CopyLayout \"" + this.Name + "\" \"" + newName + "\""));
             }
 
             /// <summary>

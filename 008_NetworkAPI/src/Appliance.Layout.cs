@@ -144,9 +144,7 @@ namespace NetworkAPI
             /// <returns>CommandStatus</returns>
             public CommandStatus Copy(string newName)
             {
-                CommandStatus status = ErrorFromResult(appliance.SendCommand("CopyLayout \"" + this.Name + "\" \"" + newName + "\""));
-
-                return status;
+                return ErrorFromResult(appliance.SendCommand("CopyLayout \"" + this.Name + "\" \"" + newName + "\""));
             }
 
             /// <summary>
